@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class GUIInviteOwnDialog : TweenMover {
+	
+	public exSpriteFont text;
+	public exSpriteFont textNum;
+	private Texture2D	m_ballTex;
+	public Material 	m_ballMat;
+	
+	// Use this for initialization
+	void Start () {
+		
+		TextInfo();
+	}
+	// Update is called once per frame
+	void Update () {
+	}
+	public override void Scale()
+	{
+		this.gameObject.SetActive(true);
+		TitleLoad();
+		base.Scale();
+	}
+	
+	public override void OnFinishScale()
+	{
+		base.OnFinishScale();
+	}
+	
+	public override void Close()
+	{
+		base.Close();
+	}
+	
+	public override void OnFinishClose()
+	{
+		this.gameObject.SetActive(false);
+		TitleRelease();
+		base.OnFinishClose();
+	}
+	
+	public override void OnFinishBack()
+	{
+		base.OnFinishBack();
+	}
+	
+	public void TextInfo()
+	{
+		BallParam param = ParamManager.GetBallParamId(3);
+		
+		textNum.text = param.viewName[Property.LanguageIndex].Replace("\r"," ").Replace("\n"," ").Replace("\r\n"," ") + GameStrings.GetString("asta") + "10";
+		
+		text.text = GameStrings.GetString("InviteOwnText");
+		
+	}
+	
+	void	TitleLoad()
+	{
+		
+		if (m_ballTex == null)
+		{
+			m_ballTex = (Texture2D)Resources.Load( "UI/BallCollection", typeof(Texture2D) ) ;
+			if (m_ballTex != null) {
+				m_ballMat.mainTexture = m_ballTex;
+			} 
+		}
+	}
+	
+	void	TitleRelease()
+	{
+		if (m_ballTex != null) {
+			Resources.UnloadAsset(m_ballTex);
+			m_ballTex = null;
+		}
+		m_ballMat.mainTexture = null;
+	}
+}

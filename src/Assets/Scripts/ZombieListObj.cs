@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ZombieListObj : ListObjBase {
+
+	private int		zIndex;
+	private int		objIndex;
+	private int		zMax = 30;
+
+	// Use this for initialization
+	void Start () {
+
+		zIndex = -1;
+    }
+
+	// Update is called once per frame
+	void Update () {
+		Transform tmptr = null;
+
+		tmptr = gameObject.transform.FindChild("ZombieTex");
+		if( zIndex == -1 ) {
+			objIndex = tmptr.GetComponent<exSprite>().index;
+		}
+	}
+}
