@@ -179,6 +179,10 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
     public class Mesh : Object { }
+    public class TextAsset : Object
+    {
+        public string text;
+    }
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;

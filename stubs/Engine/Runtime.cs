@@ -193,7 +193,8 @@ namespace UnityEngine
     }
 
     /// <summary>Assets under the project's Resources folder (copied beside the program): a layout (.json) is a
-    /// prefab GameObject, a blank .png a Texture2D, a blank .wav an AudioClip (its text, if any, is its length).</summary>
+    /// prefab GameObject, a blank .png a Texture2D, a blank .wav an AudioClip (its text, if any, is its length),
+    /// a .txt a TextAsset.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
@@ -202,7 +203,7 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            foreach (string ext in new[] { ".json", ".png", ".wav" })
+            foreach (string ext in new[] { ".json", ".png", ".wav", ".txt" })
             {
                 string file = Path.Combine(EngineHost.ResourcesPath, path + ext);
                 if (!File.Exists(file)) continue;
@@ -224,6 +225,7 @@ namespace UnityEngine
         {
             if (ext == ".json") return Layout.LoadPrefab(file);
             if (ext == ".png") return new Texture2D(1, 1);
+            if (ext == ".txt") return new TextAsset { text = File.ReadAllText(file) };
             string text = File.ReadAllText(file).Trim();
             float length;
             return new AudioClip { length = float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out length) ? length : 1f };
