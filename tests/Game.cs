@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -31,17 +32,46 @@ public static class Game
         ResetStatics(Assembly.Load("Assembly-CSharp"));
     }
 
+    static Dictionary<FieldInfo, object> s_Initial;
+
+    /// <summary>Puts every static field of the game back to the value its type initialiser gave it (a type
+    /// initialiser runs once per process, so the values are taken once, before any test changes them).</summary>
     static void ResetStatics(Assembly game)
     {
-        HashSet<Type> types = new HashSet<Type>();
-        foreach (Type t in game.GetTypes())
-            for (Type b = t; b != null && b.Assembly == game; b = b.BaseType)
-                if (!b.ContainsGenericParameters) types.Add(b);
-        foreach (Type t in types)
+        if (s_Initial == null)
         {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+            s_Initial = new Dictionary<FieldInfo, object>();
+            HashSet<Type> types = new HashSet<Type>();
+            foreach (Type t in game.GetTypes())
+                for (Type b = t; b != null && b.Assembly == game; b = b.BaseType)
+                    if (!b.ContainsGenericParameters) types.Add(b);
+            foreach (Type t in types)
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) s_Initial[f] = Copy(f.GetValue(null));
+            }
         }
+        foreach (var pair in s_Initial) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    static object Copy(object v)
+    {
+        if (v == null || v is string || v.GetType().IsValueType || v is UnityEngine.Object) return v;
+        if (v is Array a)
+        {
+            Array c = (Array)a.Clone();
+            for (int i = 0; i < c.Length; i++) c.SetValue(Copy(a.GetValue(i)), i);
+            return c;
+        }
+        if (v is Delegate) return v;
+        if (v is System.Collections.IList || v is System.Collections.IDictionary)
+        {
+            object c = Activator.CreateInstance(v.GetType());
+            if (v is System.Collections.IList l) foreach (object e in l) ((System.Collections.IList)c).Add(Copy(e));
+            else foreach (System.Collections.DictionaryEntry e in (System.Collections.IDictionary)v) ((System.Collections.IDictionary)c)[e.Key] = Copy(e.Value);
+            return c;
+        }
+        return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
     }
 }
