@@ -322,7 +322,7 @@ public class StateGameMain
 	{
 		if(m_oldStageNum != GameManager.m_StageNum)
 		{
-			SoundMan.StopBGM();
+			SoundMan.StopBGM(0.0f);
 			m_oldStageNum = -1;
 		}
 		if(m_oldStageNum == -1)

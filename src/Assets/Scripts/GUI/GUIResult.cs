@@ -384,7 +384,7 @@ public class GUIResult : TweenMover
 
 	private void ExecInit()
 	{
-		this.SetNextState(RESULTSTATE.SCORE);
+		SetNextState(RESULTSTATE.SCORE);
 	}
 
 	private void ExecScore()
@@ -407,7 +407,7 @@ public class GUIResult : TweenMover
 		}
 		if (this.m_score_numcounter)
 		{
-			this.SetNextState(RESULTSTATE.SCOREBONUS);
+			SetNextState(RESULTSTATE.SCOREBONUS);
 		}
 	}
 
@@ -429,7 +429,7 @@ public class GUIResult : TweenMover
 		{
 			this.scorebonus_deltatime += Time.deltaTime / 1f;
 		}
-		this.SetNextState(RESULTSTATE.ZOMBIEPOINT);
+		SetNextState(RESULTSTATE.ZOMBIEPOINT);
 	}
 
 	private void ExecZombiePoint()
@@ -452,7 +452,7 @@ public class GUIResult : TweenMover
 		}
 		if (this.m_zombiepoint_numcounter)
 		{
-			this.SetNextState(RESULTSTATE.POINT);
+			SetNextState(RESULTSTATE.POINT);
 		}
 	}
 
@@ -481,7 +481,7 @@ public class GUIResult : TweenMover
 			this.m_faildFlag = true;
 			this.m_success_stamp.animation.Stop();
 			this.m_faild_stamp.animation.Stop();
-			this.SetNextState(RESULTSTATE.STAMP);
+			SetNextState(RESULTSTATE.STAMP);
 		}
 	}
 
@@ -510,7 +510,7 @@ public class GUIResult : TweenMover
 				this.TimeWait();
 			}
 			SoundMan.PlaySE(SE_KIND.RESULT_STAMP, 0f, 1f, false);
-			this.SetNextState(RESULTSTATE.NEWSTAGECHECK);
+			SetNextState(RESULTSTATE.NEWSTAGECHECK);
 		}
 	}
 
@@ -518,7 +518,7 @@ public class GUIResult : TweenMover
 	{
 		if (this.m_dialogcheckendflag || this.NewStageDiaLog.m_closefinishflag)
 		{
-			this.SetNextState(RESULTSTATE.COMPSTAGECHECK);
+			SetNextState(RESULTSTATE.COMPSTAGECHECK);
 		}
 		if (TweenMover.getMoveCounter() && !this.m_dialogcheckendflag && !this.NewStageDiaLog.m_closefinishflag)
 		{
@@ -530,7 +530,7 @@ public class GUIResult : TweenMover
 	{
 		if (this.m_compstagecheck || this.CompleteStage.m_stage_closefinish)
 		{
-			this.SetNextState(RESULTSTATE.COMPZOMBIECHECK);
+			SetNextState(RESULTSTATE.COMPZOMBIECHECK);
 		}
 		if (TweenMover.getMoveCounter() && !this.m_compstagecheck && !this.CompleteStage.m_stage_closefinish)
 		{
@@ -542,7 +542,7 @@ public class GUIResult : TweenMover
 	{
 		if (this.m_compzombiecheck || this.CompleteZombie.m_zombie_closefinish)
 		{
-			this.SetNextState(RESULTSTATE.RANKINGCHEC);
+			SetNextState(RESULTSTATE.RANKINGCHEC);
 		}
 		if (TweenMover.getMoveCounter() && !this.m_compzombiecheck && !this.CompleteZombie.m_zombie_closefinish)
 		{
@@ -560,7 +560,7 @@ public class GUIResult : TweenMover
 		}
 		if (this.RankingDialog.m_closefinishdialog)
 		{
-			this.SetNextState(RESULTSTATE.END);
+			SetNextState(RESULTSTATE.END);
 		}
 	}
 

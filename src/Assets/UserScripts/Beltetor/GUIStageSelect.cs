@@ -348,8 +348,8 @@ public class GUIStageSelect : TweenMover
                 
                 if (index < 0)
                 {
-                    exSprite s = GameUI.GetComponent<exSprite>();
-                    index = s.atlas.GetIndexByName("icon_gameselect00_open");
+                    exSprite gs = GameUI.GetComponent<exSprite>();
+                    index = gs.atlas.GetIndexByName("icon_gameselect00_open");
                 }
 
                 Transform GameTextUI = null;

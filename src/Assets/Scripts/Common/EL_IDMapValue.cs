@@ -1,0 +1,7 @@
+/// <summary>
+/// IDで引ける値
+/// </summary>
+public interface EL_IDMapValue<TKey>
+{
+	TKey GetID();
+}
