@@ -46,6 +46,8 @@ namespace UnityEngine
             Resources.Reset();
             PlayerPrefs.Reload();
             AudioListener.pause = false;
+            Native.Reset();
+            FacebookAndroid.Requests.Clear();
         }
 
         public static void LoadScene(string name)
