@@ -294,7 +294,8 @@ namespace UnityEngine
         public bool isPlaying { get { return m_Time >= 0f && !m_Paused; } }
         public float time { get { return m_Time < 0f ? 0f : m_Time; } }
 
-        public void Play() { m_Time = clip == null ? -1f : 0f; m_Paused = false; }
+        /// <summary>Plays the clip from its start, or resumes it where Pause left it (Unity 4 has no UnPause).</summary>
+        public void Play() { if (!m_Paused || m_Time < 0f) m_Time = clip == null ? -1f : 0f; m_Paused = false; }
         public void Stop() { m_Time = -1f; m_Paused = false; }
         public void Pause() { m_Paused = true; }
         public void PlayOneShot(AudioClip clip) { if (clip != null) m_OneShots.Add(new KeyValuePair<AudioClip, float>(clip, 0f)); }
