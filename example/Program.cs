@@ -3,6 +3,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
+        Property.ApiUrl = RankingServer.Start();   // the ranking server's stand-in, on this machine
         System.Console.WriteLine("The host has no main layout to load yet.");
         return 0;
     }
