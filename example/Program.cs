@@ -1,10 +1,26 @@
-// The host: stands in for the phone that runs the game. Filled by the issue "The start".
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Runs the game on the engine stand-in and reads the device's input from stdin, one command a line:
+/// tap NAME | touch X Y | move X Y | release | key Escape | wait SECONDS | knock PIN... (1..10) | hit NAME |
+/// screen | sound | quit. Lines starting with # are comments. What Debug writes is printed.
+/// </summary>
 public static class Program
 {
-    public static int Main(string[] args)
-    {
-        Property.ApiUrl = RankingServer.Start();   // the ranking server's stand-in, on this machine
-        System.Console.WriteLine("The host has no main layout to load yet.");
-        return 0;
-    }
+	public static int Main(string[] args)
+	{
+		Property.ApiUrl = RankingServer.Start();   // the ranking server's stand-in, on this machine
+		Host host = new Host();
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			Console.WriteLine("> " + line);
+			string output = host.Do(line);
+			if (output != null) Console.Write(output);
+			if (line.Trim() == "quit") return 0;
+		}
+		EngineHost.Quit();
+		return 0;
+	}
 }

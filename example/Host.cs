@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The host's part: it stands in for the phone and for what Unity would do around the scripts. It loads the main
+/// layout, runs frames at a fixed step and acts on commands as the device (touches, keys), the physics engine
+/// (pins knocked over, the ball's contacts) and the renderer (the text on screen).
+/// </summary>
+public class Host
+{
+	public const float FrameTime = 1f / 30f;
+
+	public Host()
+	{
+		EngineHost.LoadScene("Main");
+		Step();
+	}
+
+	/// <summary>Runs one command line; returns what it prints (screen), else null.</summary>
+	public string Do(string line)
+	{
+		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0 || w[0].StartsWith("#")) return null;
+		string arg = line.Trim().Substring(w[0].Length).Trim();
+		switch (w[0])
+		{
+			case "tap":
+				Vector2 p = ScreenPoint(arg);
+				EngineHost.SetFinger(0, p);
+				Step();
+				EngineHost.SetFinger(0, null);
+				Step();
+				break;
+			case "touch":
+			case "move":
+				EngineHost.SetFinger(0, new Vector2(F(w[1]), F(w[2])));
+				Step();
+				break;
+			case "release":
+				EngineHost.SetFinger(0, null);
+				Step();
+				break;
+			case "key":
+				EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+				Step();
+				break;
+			case "wait":
+				for (float t = F(w[1]); t > 0f; t -= FrameTime) Step();
+				break;
+			case "knock":
+				Knock(w);
+				break;
+			case "hit":
+				EngineHost.Contact(GameManager.Instance.BallCtrl.BallObj, Find(arg));
+				Step();
+				break;
+			case "screen":
+				return Screen();
+			case "sound":
+				return Sound();
+			case "quit":
+				EngineHost.Quit();
+				break;
+			default:
+				throw new ArgumentException("unknown command: " + w[0]);
+		}
+		return null;
+	}
+
+	public static void Step() { EngineHost.Step(FrameTime); }
+
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static GameObject Find(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) throw new ArgumentException("no active object " + name);
+		return go;
+	}
+
+	/// <summary>Where an object's collider shows on the screen, through the UI camera.</summary>
+	public static Vector2 ScreenPoint(string name)
+	{
+		GameObject go = Find(name);
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		Vector3 world = go.transform.TransformPoint(box == null ? Vector3.zero : box.center);
+		return GameManager.Instance.UICamera.WorldToScreenPoint(world);
+	}
+
+	/// <summary>Tips the standing pins numbered 1..10 over, as a rolling ball would.</summary>
+	static void Knock(string[] w)
+	{
+		Transform[] pins = PinManager.GetPinEnable();
+		for (int i = 1; i < w.Length; i++)
+		{
+			int n = int.Parse(w[i]) - 1;
+			if (pins != null && n >= 0 && n < pins.Length && pins[n] != null)
+				pins[n].localEulerAngles = new Vector3(90f, pins[n].localEulerAngles.y, 0f);
+		}
+	}
+
+	/// <summary>What sounds now: each playing clip with its volume, and whether it loops.</summary>
+	public static string Sound()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject go in EngineHost.AllObjects())
+		{
+			AudioSource src = go.GetComponent<AudioSource>();
+			if (src == null || !go.activeInHierarchy) continue;
+			foreach (AudioClip clip in src.Sounding())
+				sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0} volume {1:0.00}{2}", clip.name, src.volume, clip == src.clip && src.loop ? " loop" : ""));
+		}
+		return sb.ToString();
+	}
+
+	/// <summary>The text on screen: the text of every sprite font that shows (active, enabled, not clipped, not
+	/// scaled to nothing), in scene order.</summary>
+	public static string Screen()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject go in EngineHost.AllObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			exSpriteFont font = go.GetComponent<exSpriteFont>();
+			Vector3 scale = go.transform.lossyScale;
+			if (font != null && font.enabled && !font.clipped && scale.x != 0f && scale.y != 0f && !string.IsNullOrEmpty(font.text))
+				sb.AppendLine(go.name + ": " + font.text.Replace("\n", " / "));
+		}
+		return sb.ToString();
+	}
+}
