@@ -22,6 +22,17 @@ public static class Game
         Restart();
     }
 
+    /// <summary>A first run, booted and past the title (its first tap skips the intro): the start menu.</summary>
+    public static Host AtStartMenu()
+    {
+        Fresh();
+        Host host = new Host();
+        host.Do("tap TapToStart");
+        host.Do("tap TapToStart");
+        host.Do("wait 1");
+        return host;
+    }
+
     /// <summary>A new process with the same save file.</summary>
     public static void Restart()
     {
