@@ -116,19 +116,32 @@ public class Host
 		return sb.ToString();
 	}
 
-	/// <summary>The text on screen: the text of every sprite font that shows (active, enabled, not clipped, not
-	/// scaled to nothing), in scene order.</summary>
+	/// <summary>The text on screen: the text of every sprite font that shows (active, enabled, its renderer on, not
+	/// clipped, not scaled to nothing, inside a camera's view), in scene order.</summary>
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
+		List<Camera> cams = new List<Camera>();
+		foreach (GameObject go in EngineHost.AllObjects())
+			if (go.activeInHierarchy && go.camera != null) cams.Add(go.camera);
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
 			if (!go.activeInHierarchy) continue;
 			exSpriteFont font = go.GetComponent<exSpriteFont>();
 			Vector3 scale = go.transform.lossyScale;
-			if (font != null && font.enabled && !font.clipped && scale.x != 0f && scale.y != 0f && !string.IsNullOrEmpty(font.text))
+			if (font != null && font.enabled && !font.clipped && (go.renderer == null || go.renderer.enabled) && Seen(cams, go.transform.position) && scale.x != 0f && scale.y != 0f && !string.IsNullOrEmpty(font.text))
 				sb.AppendLine(go.name + ": " + font.text.Replace("\n", " / "));
 		}
 		return sb.ToString();
+	}
+
+	static bool Seen(List<Camera> cams, Vector3 p)
+	{
+		foreach (Camera c in cams)
+		{
+			Vector3 s = c.WorldToScreenPoint(p);
+			if (s.z > 0f && s.x >= 0f && s.x <= UnityEngine.Screen.width && s.y >= 0f && s.y <= UnityEngine.Screen.height) return true;
+		}
+		return false;
 	}
 }

@@ -49,6 +49,7 @@ public class GUIHelp : TweenMover {
 		if (NowIndex == 0)
 		{
 			isLeftButton.SetActive(false);
+			isRightButton.SetActive(true);
 		}
 		else if (NowIndex == (HelpMax - 1))
 		{
@@ -208,6 +209,7 @@ public class GUIHelp : TweenMover {
 				if(NowIndex == (HelpMax - 1)&& NextIndex == HelpMax)
 				{
 					nowPage.Move(0.2f);
+					ResetTime();
 					return;
 				}
 				else
@@ -226,6 +228,7 @@ public class GUIHelp : TweenMover {
 				if(NowIndex == 0 && NextIndex == -1)
 				{
 					nowPage.Move(0.2f);
+					ResetTime();
 					return;
 				}
 				else
