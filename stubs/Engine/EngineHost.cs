@@ -35,13 +35,14 @@ namespace UnityEngine
 
         // ---- host controls ----
 
-        /// <summary>Forgets every object, time, input and cached asset, as a new process would.</summary>
+        /// <summary>Forgets every object, time, input, screen size and cached asset, as a new process would.</summary>
         public static void Reset()
         {
             s_Objects.Clear(); s_DestroyQueue.Clear(); s_Coroutines.Clear(); s_Keep.Clear();
             OpenedUrls.Clear(); Exceptions.Clear();
             QuitRequested = false;
             Time.time = 0f; Time.deltaTime = 0f; Time.frameCount = 0;
+            SetScreenSize(480, 800);
             Input.Reset();
             Resources.Reset();
             PlayerPrefs.Reload();
