@@ -91,18 +91,17 @@ public class GUIController : MonoBehaviour
 
     bool IsButton(string state, string buttonName)
     {
-        Refresh();
         return m_Active && state != null && state == buttonName;
     }
 
     /// <summary>The touch went down on the button this frame.</summary>
-    public bool IsButtonPush(string buttonName) { return IsButton(m_Push, buttonName); }
+    public bool IsButtonPush(string buttonName) { Refresh(); return IsButton(m_Push, buttonName); }
     /// <summary>The touch is held on the button.</summary>
-    public bool IsButtonPress(string buttonName) { return IsButton(m_Press, buttonName); }
+    public bool IsButtonPress(string buttonName) { Refresh(); return IsButton(m_Press, buttonName); }
     /// <summary>The touch came up on the button this frame.</summary>
-    public bool IsButtonRelease(string buttonName) { return IsButton(m_Release, buttonName); }
+    public bool IsButtonRelease(string buttonName) { Refresh(); return IsButton(m_Release, buttonName); }
     /// <summary>The touch came up this frame on the button it went down on.</summary>
-    public bool IsButtonPressed(string buttonName) { return IsButton(m_Pressed, buttonName); }
+    public bool IsButtonPressed(string buttonName) { Refresh(); return IsButton(m_Pressed, buttonName); }
 
     /// <summary>
     /// Horizontal travel of the current touch in pixels, from where it went down: negative from left to right.
