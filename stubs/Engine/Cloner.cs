@@ -6,6 +6,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
+#pragma warning disable SYSLIB0050 // IsSerializable and IsNotSerialized mirror what Unity serialises
+
 namespace UnityEngine
 {
     internal static class Cloner
