@@ -128,6 +128,8 @@ namespace UnityEngine
                 foreach (BoxCollider box in go.GetComponents<BoxCollider>())
                 {
                     float d;
+                    Vector3 scale = box.transform.lossyScale;
+                    if (scale.x == 0f || scale.y == 0f || scale.z == 0f) continue;   // scaled to nothing: no volume to hit
                     if (box.enabled && HitBox(box, ray, out d) && d <= distance)
                         hits.Add(new RaycastHit { collider = box, distance = d, point = ray.GetPoint(d) });
                 }
