@@ -256,6 +256,7 @@ public class PinObj : MonoBehaviour
 
 	public void BreakPin(bool isBall)
 	{
+		if (m_isBreak) return;	// 倒れたピンは一度だけ壊す (GetPinCount が同じフレームに何度も呼ぶ)
 		m_isBreak = true;
 		
 		collider.enabled = false;

@@ -1251,7 +1251,7 @@ public class GameManager: MonoBehaviour
             }
             else if ((GetScoreFrame()[GetFrameCount() * 2] + GetScoreFrame()[GetFrameCount() * 2 + 1] == 10 
                       && GetScoreFrame()[GetFrameCount() * 2] != 10 && GetScoreFrame()[GetFrameCount() * 2 + 1] != 0 && m_GameMain.ThrowCount != 20)
-                     || (GetScoreFrame()[20] == 10 && GetScoreFrame()[19] != 10)) //スペア
+                     || (GetScoreFrame()[18] == 10 && GetScoreFrame()[19] + GetScoreFrame()[20] == 10 && GetScoreFrame()[20] > 0)) //スペア
             {
                 ScoreDirection.SpareDirection(); //スペア演出
                 scorecheckFlag = false;

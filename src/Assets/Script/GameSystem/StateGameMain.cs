@@ -572,7 +572,7 @@ public class StateGameMain
 		
 		if( m_frameCount >= 9)
 		{// last
-			if( m_throwCount%2==1 && m_framePinCounts[m_throwPlayerNum] [m_throwCount-1] < 10) 
+			if( m_throwCount%2==1 && m_framePinCounts[m_throwPlayerNum] [m_throwCount-1] < 10 || m_throwCount == 20 && m_framePinCounts[m_throwPlayerNum] [18] >= 10 && m_framePinCounts[m_throwPlayerNum] [19] < 10) 
 			{// メインのFlame
 
 				m_framePinCounts[m_throwPlayerNum] [m_throwCount] -= m_framePinCounts[m_throwPlayerNum] [m_throwCount-1];

@@ -225,7 +225,7 @@ public class Score : MonoBehaviour
 			exSpriteFont third = this.third[9];
 						
 			third.text = Socreboard[20] + "";
-			if (Socreboard[20] == FRAME_COUNT && Socreboard[19] != FRAME_COUNT)
+			if (Socreboard[18] == FRAME_COUNT && Socreboard[19] + Socreboard[20] == FRAME_COUNT)
 			{
 				third.text = "M";
 			}
