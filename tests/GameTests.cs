@@ -45,14 +45,16 @@ public class GameTests
 
     static string Board;
 
-    /// <summary>The score board: each frame's marks and total.</summary>
+    /// <summary>The score board as the screen shows it: each frame's marks, then its total.</summary>
     static string ReadBoard()
     {
         StringBuilder sb = new StringBuilder();
-        Transform score = GameManager.Instance.GameMainScore.transform;
-        for (int i = 0; i < 10; i++)
-            foreach (string part in new[] { "First", "Second", "Third", "Sum" })
-                sb.Append(score.FindChild("Frame" + i + "/" + part).GetComponent<exSpriteFont>().text + (part == "Sum" ? "|" : " "));
+        foreach (string line in Host.Screen().Split('\n'))
+        {
+            string[] kv = line.Split(new[] { ": " }, 2, System.StringSplitOptions.None);
+            if (kv[0] == "First" || kv[0] == "Second" || kv[0] == "Third") sb.Append(kv[1] + " ");
+            else if (kv[0] == "Sum") sb.Append(kv[1] + "|");
+        }
         return sb.ToString();
     }
 
@@ -66,7 +68,7 @@ public class GameTests
         Assert.Contains("Double: DOUBLE!", screens[1]);
         Assert.Contains("Turkey: TURKEY!", screens[2]);
         Assert.Contains("Spare: SPARE!", screens[4]);
-        Assert.Equal("W   30|W   57|W   77|7 M  96|9 P  105|G 8  113|5 4  122|W   140|6 2  148|W 3 4 165|", Board);
+        Assert.Equal("W 30|W 57|W 77|7 M 96|9 P 105|G 8 113|5 4 122|W 140|6 2 148|W 3 4 165|", Board);
         Assert.Equal(STATE.RESULT, GameManager.GetState());
         // each of the 101 zombies knocked over is broken once: 1 point each (stage 1's zombies), one kill, 10 or 20 coins
         Assert.Equal(101, StateGameMain.BreakPoint);
@@ -87,7 +89,7 @@ public class GameTests
         knocks[36] = 1; knocks[37] = 10; knocks[38] = 1; knocks[39] = 3; knocks[40] = 4; knocks[41] = 10;
         string[] screens = Play(host, knocks);
         Assert.Contains("Spare: SPARE!", screens[20]);
-        Assert.Equal("G P  0|G P  0|G P  0|G P  0|G P  0|G P  0|G P  0|G P  0|G P  0|W 3 M 20|", Board);
+        Assert.Equal("G P 0|G P 0|G P 0|G P 0|G P 0|G P 0|G P 0|G P 0|G P 0|W 3 M 20|", Board);
         Assert.Equal(20, StateGameMain.BreakPoint);
         Assert.Equal(20, Data.GetGameScore(0));
         Assert.Equal(40, Data.GetGamePoint(0));
