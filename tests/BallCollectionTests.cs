@@ -48,4 +48,25 @@ public class BallCollectionTests
         Assert.Equal(STATE.STAGE_SELECT, GameManager.GetState());
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void TheBallChosenInAGameIsThrownAndSpentAndWithNoneLeftBallZeroComesBack()
+    {
+        Host host = Game.AtStartMenu();
+        Data.AddBallCount(1, 1);
+        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
+            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5", "tap BallSelectButton", "wait 1",
+            "tap TapToContinue", "tap BowlTex1", "wait 0.5", "tap UesdButton", "wait 1" })
+            host.Do(line);
+        Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
+        Assert.Equal(1, BallController.sCurrentBallId);
+        foreach (string line in new[] { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release" })
+            host.Do(line);
+        Assert.Equal(1, BallController.sCurrentBallId);         // the throw rolls ball 1 and spends one
+        Assert.Equal(0, Data.GetBallCount(1));
+        host.Do("wait 9");
+        Assert.Equal(0, BallController.sCurrentBallId);         // none left: the next throw has ball 0
+        Assert.Equal(-1, Data.GetBallCount(0));
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }
