@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -31,6 +32,61 @@ public static class Game
         host.Do("tap TapToStart");
         host.Do("wait 1");
         return host;
+    }
+
+    /// <summary>From the start menu (a fresh save) to the first throw of stage 1's first game, past its two
+    /// tutorials (a tap each).</summary>
+    public static Host AtFirstThrow()
+    {
+        Host host = Game.AtStartMenu();
+        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
+            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5" })
+            host.Do(line);
+        return host;
+    }
+
+    /// <summary>One ball: the swipe (touch, pull down, flick up, follow through, let go), then the standing pins
+    /// first..last knocked over (none if 0). Returns the screen just after the score is taken (the direction shows).</summary>
+    public static string Throw(Host host, int first, int last)
+    {
+        StringBuilder knock = new StringBuilder("knock");
+        for (int i = first; i > 0 && i <= last; i++) knock.Append(" " + i);
+        foreach (string line in new[] { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release", knock.ToString(), "wait 3" })
+            host.Do(line);
+        return Host.Screen();
+    }
+
+    /// <summary>Plays the balls, then lets the last one be scored and runs to the result.</summary>
+    public static string[] Play(Host host, params int[] knocks)
+    {
+        string[] screens = new string[knocks.Length / 2];
+        for (int b = 0; b < screens.Length; b++)
+        {
+            screens[b] = Throw(host, knocks[2 * b], knocks[2 * b + 1]);
+            if (b + 1 < screens.Length) host.Do("wait 6");
+        }
+        for (int i = 0; i < 300 && GameManager.GetState() != STATE.RESULT; i++)
+        {
+            Host.Step();
+            if (GameManager.GetGameState() == GAME_STATE.GOTO_RESULT_WAIT) Board = ReadBoard();
+        }
+        return screens;
+    }
+
+    /// <summary>The score board as it showed just before the last game went to the result.</summary>
+    public static string Board;
+
+    /// <summary>The score board as the screen shows it: each frame's marks, then its total.</summary>
+    public static string ReadBoard()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (string line in Host.Screen().Split('\n'))
+        {
+            string[] kv = line.Split(new[] { ": " }, 2, System.StringSplitOptions.None);
+            if (kv[0] == "First" || kv[0] == "Second" || kv[0] == "Third") sb.Append(kv[1] + " ");
+            else if (kv[0] == "Sum") sb.Append(kv[1] + "|");
+        }
+        return sb.ToString();
     }
 
     /// <summary>A new process with the same save file.</summary>
