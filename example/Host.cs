@@ -53,6 +53,9 @@ public class Host
 			case "knock":
 				Knock(w);
 				break;
+			case "roll":
+				Roll(F(w[1]));
+				break;
 			case "hit":
 				EngineHost.Contact(GameManager.Instance.BallCtrl.BallObj, Find(arg));
 				Step();
@@ -99,6 +102,18 @@ public class Host
 			int n = int.Parse(w[i]) - 1;
 			if (pins != null && n >= 0 && n < pins.Length && pins[n] != null)
 				pins[n].localEulerAngles = new Vector3(90f, pins[n].localEulerAngles.y, 0f);
+		}
+	}
+
+	/// <summary>The physics engine's part for the thrown ball: for that long, each frame, the ball moves by the
+	/// velocity the game gave it, unless it is kinematic (nothing else is simulated: no gravity, no collisions).</summary>
+	static void Roll(float seconds)
+	{
+		Rigidbody ball = GameManager.Instance.BallCtrl.BallObj.rigidbody;
+		for (float t = seconds; t > 0f; t -= FrameTime)
+		{
+			if (!ball.isKinematic) ball.transform.position += ball.velocity * FrameTime;
+			Step();
 		}
 	}
 

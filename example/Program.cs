@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the game on the engine stand-in and reads the device's input from stdin, one command a line:
-/// tap NAME | touch X Y | move X Y | release | key Escape | wait SECONDS | knock PIN... (1..10) | hit NAME |
+/// tap NAME | touch X Y | move X Y | release | key Escape | wait SECONDS | roll SECONDS | knock PIN... (1..10) | hit NAME |
 /// screen | sound | quit. Lines starting with # are comments. What Debug writes is printed.
 /// </summary>
 public static class Program
