@@ -152,11 +152,11 @@ public class SoundObject {
 		return (!IsReady() && m_Source != null && m_Source.clip.name == clipName);
 	}
 	//------------------------------------------------------------------------------------------
-	//	clipName を鳴らしているか(止める途中は除く). remainTime にクリップの残り時間
+	//	clipName を鳴らしているか(止める途中は除く). playTime に鳴り始めてからの時間 (PlaySE は 0.1 秒以内の重複を鳴らさない)
 	//------------------------------------------------------------------------------------------
-	public bool IsPlayCheck(string clipName,ref float remainTime){
+	public bool IsPlayCheck(string clipName,ref float playTime){
 		if(IsReady() || m_Stop || m_Source == null || m_Source.clip.name != clipName){ return false; }
-		remainTime = m_Source.clip.length - m_Source.time;
+		playTime = m_Source.time;
 		return true;
 	}
 

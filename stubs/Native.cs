@@ -16,11 +16,14 @@ public static class Native
     public static readonly List<string> Calls = new List<string>();
     /// <summary>The shop menu button's state, as last set by SetShopMenuButton.</summary>
     public static bool ShopMenuButtonShown;
+    /// <summary>What getSoundResume answers: 0, unless a test plays the phone telling that another app took the audio.</summary>
+    public static int SoundResume;
 
     internal static void Reset()
     {
         Calls.Clear();
         ShopMenuButtonShown = false;
+        SoundResume = 0;
     }
 
     static void Record(string call, string outcome)
@@ -52,6 +55,6 @@ public static class Native
     public static void goReview() { Application.OpenURL(ReviewUrl); }
     public static void applicationQuit() { Application.Quit(); }
 
-    /// <summary>Non-zero when another application holds the audio focus; none does here.</summary>
-    public static int getSoundResume() { return 0; }
+    /// <summary>Non-zero when another application holds the audio focus.</summary>
+    public static int getSoundResume() { return SoundResume; }
 }
