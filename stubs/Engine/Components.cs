@@ -146,6 +146,9 @@ namespace UnityEngine
         static bool HitBox(BoxCollider box, Ray ray, out float distance)
         {
             Transform t = box.transform;
+            distance = 0f;
+            Vector3 sc = t.lossyScale;
+            if (sc.x == 0f || sc.y == 0f || sc.z == 0f) return false;   // scaled to nothing: no box to meet
             Vector3 o = t.InverseTransformPoint(ray.origin) - box.center;
             Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - box.center - o;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
