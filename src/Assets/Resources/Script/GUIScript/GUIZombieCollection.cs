@@ -616,7 +616,7 @@ public class GUIZombieCollection : TweenMover
                 return;
             }              
         }
-        if (GUIManager.IsButtonPressed("ZombieDialogBack") || GUIManager.IsKeyEscape())
+        if (GameManager.GetState() == STATE.ZOMBIECOLLECTIONDIALOG && (GUIManager.IsButtonPressed("ZombieDialogBack") || GUIManager.IsKeyEscape()))
         {//ゾンビ図鑑ダイアログ
             if (zombieModel != null)
             {

@@ -694,9 +694,6 @@ public static class PlayerState {
 		Money = Data.GetMoneyCount();
 		BallId = Data.GetLastBallId();
 		ClearZombieCount();
-		for (int i = 0; i < m_zombie.Length; i++) {
-			m_zombie[i] = Data.GetZombieCount(i);
-		}
 
 		userName = Data.GetUserName ();
 		rankingScore = Data.GetRankingPoint ();
