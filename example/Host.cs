@@ -74,8 +74,12 @@ public class Host
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	/// <summary>The active object of that name that shows on the screen (panels that share button names wait
+	/// off screen), else the first active one.</summary>
 	static GameObject Find(string name)
 	{
+		foreach (GameObject o in EngineHost.AllObjects())
+			if (o.activeInHierarchy && o.name == name && Seen(Cameras(), o.transform.position)) return o;
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new ArgumentException("no active object " + name);
 		return go;
@@ -116,19 +120,38 @@ public class Host
 		return sb.ToString();
 	}
 
-	/// <summary>The text on screen: the text of every sprite font that shows (active, enabled, not clipped, not
-	/// scaled to nothing), in scene order.</summary>
+	/// <summary>The text on screen: the text of every sprite font that shows (active, enabled, its renderer on, not
+	/// clipped, not scaled to nothing, inside a camera's view), in scene order.</summary>
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
+		List<Camera> cams = Cameras();
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
 			if (!go.activeInHierarchy) continue;
 			exSpriteFont font = go.GetComponent<exSpriteFont>();
 			Vector3 scale = go.transform.lossyScale;
-			if (font != null && font.enabled && !font.clipped && scale.x != 0f && scale.y != 0f && !string.IsNullOrEmpty(font.text))
+			if (font != null && font.enabled && !font.clipped && (go.renderer == null || go.renderer.enabled) && Seen(cams, go.transform.position) && scale.x != 0f && scale.y != 0f && !string.IsNullOrEmpty(font.text))
 				sb.AppendLine(go.name + ": " + font.text.Replace("\n", " / "));
 		}
 		return sb.ToString();
+	}
+
+	static List<Camera> Cameras()
+	{
+		List<Camera> cams = new List<Camera>();
+		foreach (GameObject go in EngineHost.AllObjects())
+			if (go.activeInHierarchy && go.camera != null) cams.Add(go.camera);
+		return cams;
+	}
+
+	static bool Seen(List<Camera> cams, Vector3 p)
+	{
+		foreach (Camera c in cams)
+		{
+			Vector3 s = c.WorldToScreenPoint(p);
+			if (s.z > 0f && s.x >= 0f && s.x <= UnityEngine.Screen.width && s.y >= 0f && s.y <= UnityEngine.Screen.height) return true;
+		}
+		return false;
 	}
 }
