@@ -45,14 +45,18 @@ public class ZombieCollectionTests
         host.Do("wait 0.5");
         Assert.Equal(STATE.ZOMBIECOLLECTIONDIALOG, GameManager.GetState());
         Assert.Contains("KillNum: " + GameStrings.GetString("ZombieCollectionTitlekill") + "5", Host.Screen());
+        Transform model = Obj("ZombieDialog/ZombieLocator/ZombieTex").transform;
+        Assert.Equal(1, model.childCount);                          // pin010
         host.Do("tap ZombieDialogBack");
         host.Do("wait 0.5");
+        Assert.Equal(0, model.childCount);
         Assert.False(Obj("Page1/obj09/NewIcon").activeSelf);
         Assert.True(Obj("Page0/obj00/NewIcon").activeSelf);
 
         host.Do("tap ZombieBackButton");
         host.Do("wait 1");
         Assert.Equal(STATE.STAGE_SELECT, GameManager.GetState());
+        Assert.Empty(EngineHost.Exceptions);
         host.Do("quit");
         Game.Restart();
         ToCollection();
