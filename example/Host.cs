@@ -74,8 +74,12 @@ public class Host
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	/// <summary>The active object of that name that shows on the screen (panels that share button names wait
+	/// off screen), else the first active one.</summary>
 	static GameObject Find(string name)
 	{
+		foreach (GameObject o in EngineHost.AllObjects())
+			if (o.activeInHierarchy && o.name == name && Seen(Cameras(), o.transform.position)) return o;
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new ArgumentException("no active object " + name);
 		return go;
@@ -121,9 +125,7 @@ public class Host
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
-		List<Camera> cams = new List<Camera>();
-		foreach (GameObject go in EngineHost.AllObjects())
-			if (go.activeInHierarchy && go.camera != null) cams.Add(go.camera);
+		List<Camera> cams = Cameras();
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
 			if (!go.activeInHierarchy) continue;
@@ -133,6 +135,14 @@ public class Host
 				sb.AppendLine(go.name + ": " + font.text.Replace("\n", " / "));
 		}
 		return sb.ToString();
+	}
+
+	static List<Camera> Cameras()
+	{
+		List<Camera> cams = new List<Camera>();
+		foreach (GameObject go in EngineHost.AllObjects())
+			if (go.activeInHierarchy && go.camera != null) cams.Add(go.camera);
+		return cams;
 	}
 
 	static bool Seen(List<Camera> cams, Vector3 p)
