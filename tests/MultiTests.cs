@@ -60,7 +60,7 @@ public class MultiTests
         new Host().Do("wait 1");
         Assert.True(money > 0);
         Assert.Equal(money, PlayerState.Money);
-        Assert.Equal(170, PlayerState.GetZombieCount(0) + PlayerState.GetZombieCount(1));
+        Assert.Equal(170, Data.GetZombieCount(0) + Data.GetZombieCount(1));
         Assert.Empty(EngineHost.Exceptions);
     }
 }
