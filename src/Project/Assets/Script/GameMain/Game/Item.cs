@@ -32,6 +32,7 @@ public static class ItemState
 
     public static bool UseItem(int id)
     {
+        Load();     // the save may have gained items since the boot (store purchases, rewards)
         if (m_itemCount[id] <= 0)
         {
             Util.Log("Item:" + id + " -> None!");
