@@ -54,7 +54,11 @@ public class Host
 				Knock(w);
 				break;
 			case "hit":
-				EngineHost.Contact(GameManager.Instance.BallCtrl.BallObj, Find(arg));
+				EngineHost.Contact(w.Length > 2 ? Obj(w[1]) : GameManager.Instance.BallCtrl.BallObj, Obj(w[w.Length - 1]));
+				Step();
+				break;
+			case "leave":
+				EngineHost.ContactExit(GameManager.Instance.BallCtrl.BallObj, Obj(arg));
 				Step();
 				break;
 			case "screen":
@@ -79,6 +83,16 @@ public class Host
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new ArgumentException("no active object " + name);
 		return go;
+	}
+
+	/// <summary>An active object by name, or the standing pin numbered 1..10.</summary>
+	static GameObject Obj(string name)
+	{
+		int n;
+		if (!int.TryParse(name, out n)) return Find(name);
+		Transform[] pins = PinManager.GetPinEnable();
+		if (pins == null || n < 1 || n > pins.Length || pins[n - 1] == null) throw new ArgumentException("no standing pin " + name);
+		return pins[n - 1].gameObject;
 	}
 
 	/// <summary>Where an object's collider shows on the screen, through the UI camera.</summary>

@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+
+public class ContactTests
+{
+    static void Swipe(Host host)
+    {
+        foreach (string line in new[] { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release" })
+            host.Do(line);
+    }
+
+    [Fact]
+    public void ACoinCountsOnceTheGutterMakesAGutterBallAndThePitEndsTheThrow()
+    {
+        Host host = Game.AtFirstThrow();
+        Swipe(host);
+        GameObject coin = GameObject.Find("Coin");
+        host.Do("hit Coin");                            // a Coin10 of game 1-1's coin pattern
+        Assert.Equal(10, PlayerState.Money);
+        Assert.Contains("se_coin1", Host.Sound());
+        Assert.True(coin == null);                      // taken: it cannot count again
+        host.Do("hit Gutter");
+        Assert.True(GameManager.m_IsGutter);
+        Assert.Contains("zb_se_gutterball volume 1.00 loop", Host.Sound());
+        Assert.DoesNotContain("zb_se_ballroll", Host.Sound());
+        host.Do("hit RemoveBall");                      // at once, not after the stopped ball's second
+        Assert.Equal(GAME_STATE.SCORE, GameManager.GetGameState());
+        host.Do("wait 3");
+        Assert.StartsWith("G ", Game.ReadBoard());
+        Assert.Equal(10, PlayerState.Money);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AFlameBallBreaksThePinItTouchesOnceAndAPinInThePitIsDownWithNoPoints()
+    {
+        Host host = Game.AtStartMenu();
+        Data.AddBallCount(3, 1);                        // a Fire Ball
+        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
+            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5", "tap BallSelectButton", "wait 1",
+            "tap TapToContinue", "tap BowlTex3", "wait 0.5", "tap UesdButton", "wait 1" })
+            host.Do(line);
+        Swipe(host);
+        host.Do("hit 1");
+        host.Do("hit 1");
+        host.Do("wait 0.5");
+        Assert.NotNull(PinManager.GetPinEnable()[0]);   // on fire: it breaks a second after the touch
+        host.Do("hit RemoveBall 2");
+        host.Do("hit RemoveBall");
+        host.Do("wait 3");
+        Assert.True(PinManager.GetPinEnable()[0] == null && PinManager.GetPinEnable()[1] == null);
+        Assert.StartsWith("2 ", Game.ReadBoard());
+        Assert.Equal(1, StateGameMain.BreakPoint);      // stage 1's zombies give 1 point, 10 or 20 coins
+        Assert.Equal(1, PlayerState.GetZombieCount(0) + PlayerState.GetZombieCount(1));
+        Assert.InRange(PlayerState.Money, 10, 20);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+}
