@@ -39,7 +39,9 @@ namespace UnityEngine
         /// <summary>Null while loading and on success; the failure (an HTTP status such as "404 Not Found", or why no answer came).</summary>
         public string error { get { return isDone ? m_Error : null; } }
         public string text { get { return isDone ? m_Text : ""; } }
-        bool IYieldWait.IsDone { get { return isDone; } }
+        /// <summary>A coroutine waiting on the request resumes the next frame with the answer: the host's frames take no
+        /// real time, so that frame waits for it (at most the client's timeout).</summary>
+        bool IYieldWait.IsDone { get { m_Task.Wait(); return true; } }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
     }
