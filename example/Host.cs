@@ -57,7 +57,11 @@ public class Host
 				Roll(F(w[1]));
 				break;
 			case "hit":
-				EngineHost.Contact(GameManager.Instance.BallCtrl.BallObj, Find(arg));
+				EngineHost.Contact(w.Length > 2 ? Obj(w[1]) : GameManager.Instance.BallCtrl.BallObj, Obj(w[w.Length - 1]));
+				Step();
+				break;
+			case "leave":
+				EngineHost.ContactExit(GameManager.Instance.BallCtrl.BallObj, Obj(arg));
 				Step();
 				break;
 			case "screen":
@@ -77,11 +81,25 @@ public class Host
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	/// <summary>The active object of that name that shows on the screen (panels that share button names wait
+	/// off screen), else the first active one.</summary>
 	static GameObject Find(string name)
 	{
+		foreach (GameObject o in EngineHost.AllObjects())
+			if (o.activeInHierarchy && o.name == name && Seen(Cameras(), o.transform.position)) return o;
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new ArgumentException("no active object " + name);
 		return go;
+	}
+
+	/// <summary>An active object by name, or the standing pin numbered 1..10.</summary>
+	static GameObject Obj(string name)
+	{
+		int n;
+		if (!int.TryParse(name, out n)) return Find(name);
+		Transform[] pins = PinManager.GetPinEnable();
+		if (pins == null || n < 1 || n > pins.Length || pins[n - 1] == null) throw new ArgumentException("no standing pin " + name);
+		return pins[n - 1].gameObject;
 	}
 
 	/// <summary>Where an object's collider shows on the screen, through the UI camera.</summary>
@@ -136,9 +154,7 @@ public class Host
 	public static string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
-		List<Camera> cams = new List<Camera>();
-		foreach (GameObject go in EngineHost.AllObjects())
-			if (go.activeInHierarchy && go.camera != null) cams.Add(go.camera);
+		List<Camera> cams = Cameras();
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
 			if (!go.activeInHierarchy) continue;
@@ -148,6 +164,14 @@ public class Host
 				sb.AppendLine(go.name + ": " + font.text.Replace("\n", " / "));
 		}
 		return sb.ToString();
+	}
+
+	static List<Camera> Cameras()
+	{
+		List<Camera> cams = new List<Camera>();
+		foreach (GameObject go in EngineHost.AllObjects())
+			if (go.activeInHierarchy && go.camera != null) cams.Add(go.camera);
+		return cams;
 	}
 
 	static bool Seen(List<Camera> cams, Vector3 p)

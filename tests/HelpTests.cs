@@ -15,7 +15,7 @@ public class HelpTests
         for (int n = 0; n < 6; n++)
         {
             Assert.Equal(n == i, s.Contains("HELP " + (n + 1) + "/6"));
-            Assert.Equal(n == i, GameObject.Find("Mark" + n).GetComponent<exSprite>().color.g == 1f);
+            Assert.Equal(n == i, GameObject.Find("GUIManager/Help/Mark" + n).GetComponent<exSprite>().color.g == 1f);
         }
         Assert.Equal(i > 0, s.Contains("LeftButton: <"));
         Assert.Equal(i < 5, s.Contains("RightButton: >"));
