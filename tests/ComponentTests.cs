@@ -226,8 +226,8 @@ public class ComponentTests
         Host.Step();
 
         Find("GUIManager/Collection").gameObject.SetActive(false);
-        Find("GUIManager/BallSelect").gameObject.SetActive(true);  // nor this one
-        Host.Step();
+        GUIManager.Instance.PanelMove(GUIManager.PANEL_KIND.BALLSELECT);  // nor this one (both run, parked off screen)
+        host.Do("wait 0.5");
         BowlListView bowls = Find("GUIManager/BallSelect/BowlListView").GetComponent<BowlListView>();
         Transform row = bowls.transform.FindChild("clip/list/obj02");
         Assert.Equal(8, row.FindChild("BowlTexobj08").GetComponent<exSprite>().index);

@@ -20,6 +20,7 @@ namespace UnityEngine
             EngineHost.CreatingPrefab = false;
             GameObject clone = CloneTree(src, map);
             EngineHost.CreatingPrefab = prefab;
+            EngineHost.s_HierarchyVersion++;
             clone.name = src.name + "(Clone)";
             clone.transform.localPosition = src.transform.position;
             clone.transform.localRotation = src.transform.rotation;

@@ -19,8 +19,10 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly HashSet<Object> s_Keep = new HashSet<Object>();
-        static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool CreatingPrefab;
+        /// <summary>Changes whenever an object's activity or place in the hierarchy may have changed.</summary>
+        internal static int s_HierarchyVersion;
 
         /// <summary>Where Resources.Load and LoadLevel read from.</summary>
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -146,7 +148,7 @@ namespace UnityEngine
 
         internal static void WriteLog(string message) { if (LogWriter != null) LogWriter(message); }
 
-        internal static void Register(GameObject go) { if (!go.m_IsPrefab) s_Objects.Add(go); }
+        internal static void Register(GameObject go) { s_HierarchyVersion++; if (!go.m_IsPrefab) s_Objects.Add(go); }
         internal static void KeepOnLoad(Object o) { s_Keep.Add(o is Component c ? c.gameObject : o); }
 
         internal static Component AddComponent(GameObject go, Type type, bool awake)
@@ -187,7 +189,7 @@ namespace UnityEngine
 
         static MethodInfo FindMethod(Type type, string name)
         {
-            var key = new KeyValuePair<Type, string>(type, name);
+            var key = (type, name);
             MethodInfo found;
             if (s_Methods.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
@@ -289,6 +291,7 @@ namespace UnityEngine
         static void DestroyNow(Object o)
         {
             if (o.m_Destroyed) return;
+            s_HierarchyVersion++;
             if (o is GameObject go)
             {
                 foreach (Transform child in new List<Transform>(go.transform.m_Children)) DestroyNow(child.gameObject);

@@ -49,6 +49,8 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal bool m_ActiveSelf = true;
         internal bool m_IsPrefab;
+        int m_ActiveVersion = -1;
+        bool m_ActiveCache;
         Transform m_Transform;
 
         public string tag = "Untagged";
@@ -72,9 +74,11 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Destroyed || !m_ActiveSelf) return false;
+                if (m_ActiveVersion == EngineHost.s_HierarchyVersion) return m_ActiveCache;
                 Transform p = m_Transform.parent;
-                return p == null ? !m_IsPrefab : p.gameObject.activeInHierarchy;
+                m_ActiveCache = !m_Destroyed && m_ActiveSelf && (p == null ? !m_IsPrefab : p.gameObject.activeInHierarchy);
+                m_ActiveVersion = EngineHost.s_HierarchyVersion;
+                return m_ActiveCache;
             }
         }
 
@@ -82,6 +86,7 @@ namespace UnityEngine
         {
             if (m_ActiveSelf == value) return;
             m_ActiveSelf = value;
+            EngineHost.s_HierarchyVersion++;
             if (value && activeInHierarchy) EngineHost.AwakeTree(this);
             else if (!value) EngineHost.StopCoroutinesInTree(this);
         }

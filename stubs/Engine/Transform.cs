@@ -46,6 +46,7 @@ namespace UnityEngine
                 Vector3 scale = lossyScale;
                 if (m_Parent != null) m_Parent.m_Children.Remove(this);
                 m_Parent = value;
+                EngineHost.s_HierarchyVersion++;
                 if (value != null) value.m_Children.Add(this);
                 position = pos;
                 rotation = rot;
