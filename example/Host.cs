@@ -85,8 +85,9 @@ public class Host
 	/// off screen), else the first active one.</summary>
 	static GameObject Find(string name)
 	{
+		List<Camera> cams = Cameras();
 		foreach (GameObject o in EngineHost.AllObjects())
-			if (o.activeInHierarchy && o.name == name && Seen(Cameras(), o.transform.position)) return o;
+			if (o.activeInHierarchy && o.name == name && Seen(cams, o.transform.position)) return o;
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new ArgumentException("no active object " + name);
 		return go;

@@ -19,7 +19,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly HashSet<Object> s_Keep = new HashSet<Object>();
-        static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string), (MethodInfo, bool)> s_Methods = new Dictionary<(Type, string), (MethodInfo, bool)>();
         internal static bool CreatingPrefab;
         /// <summary>Changes whenever an object's activity or place in the hierarchy may have changed.</summary>
         internal static int s_HierarchyVersion;
@@ -121,21 +121,21 @@ namespace UnityEngine
             Collider ca = a.collider, cb = b.collider;
             if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
             {
-                SendAll(a, "OnTriggerEnter", cb);
-                SendAll(b, "OnTriggerEnter", ca);
+                Send(a, "OnTriggerEnter", cb, true);
+                Send(b, "OnTriggerEnter", ca, true);
             }
             else
             {
-                SendAll(a, "OnCollisionEnter", new Collision(cb));
-                SendAll(b, "OnCollisionEnter", new Collision(ca));
+                Send(a, "OnCollisionEnter", new Collision(cb), true);
+                Send(b, "OnCollisionEnter", new Collision(ca), true);
             }
         }
 
         /// <summary>The two objects part (OnCollisionExit on both sides).</summary>
         public static void ContactExit(GameObject a, GameObject b)
         {
-            SendAll(a, "OnCollisionExit", new Collision(b.collider));
-            SendAll(b, "OnCollisionExit", new Collision(a.collider));
+            Send(a, "OnCollisionExit", new Collision(b.collider), true);
+            Send(b, "OnCollisionExit", new Collision(a.collider), true);
         }
 
         public static IEnumerable<GameObject> AllObjects() { return new List<GameObject>(s_Objects); }
@@ -187,14 +187,15 @@ namespace UnityEngine
 
         static bool Runs(MonoBehaviour mb) { return !mb.m_Destroyed && mb.enabled && mb.gameObject.activeInHierarchy; }
 
-        static MethodInfo FindMethod(Type type, string name)
+        /// <summary>The message's method on the type (or its nearest base), and whether it takes the argument.</summary>
+        static (MethodInfo, bool) FindMethod(Type type, string name)
         {
             var key = (type, name);
-            MethodInfo found;
+            (MethodInfo, bool) found;
             if (s_Methods.TryGetValue(key, out found)) return found;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found.Item1 == null; t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == name && m.GetParameters().Length <= 1) { found = m; break; }
+                    if (m.Name == name && m.GetParameters().Length <= 1) { found = (m, m.GetParameters().Length == 1); break; }
             s_Methods[key] = found;
             return found;
         }
@@ -202,11 +203,11 @@ namespace UnityEngine
         /// <summary>Calls a message on one behaviour, if it has it; true when it had.</summary>
         static bool Call(MonoBehaviour mb, string name, object arg)
         {
-            MethodInfo m = FindMethod(mb.GetType(), name);
+            var (m, takesArg) = FindMethod(mb.GetType(), name);
             if (m == null) return false;
             try
             {
-                object result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
+                object result = m.Invoke(mb, takesArg ? new[] { arg } : null);
                 if (result is IEnumerator routine) StartCoroutine(mb, routine);
             }
             catch (TargetInvocationException e)
@@ -217,17 +218,12 @@ namespace UnityEngine
             return true;
         }
 
-        static void SendAll(GameObject go, string name, object arg)
-        {
-            foreach (Component c in new List<Component>(go.m_Components))
-                if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.enabled) Call(mb, name, arg);
-        }
-
-        internal static bool Send(GameObject go, string name, object arg, bool _)
+        /// <summary>Calls a message on every behaviour of the object (the enabled ones only, if asked); true when one had it.</summary>
+        internal static bool Send(GameObject go, string name, object arg, bool enabledOnly)
         {
             bool any = false;
             foreach (Component c in new List<Component>(go.m_Components))
-                if (c is MonoBehaviour mb && !mb.m_Destroyed) any |= Call(mb, name, arg);
+                if (c is MonoBehaviour mb && !mb.m_Destroyed && (mb.enabled || !enabledOnly)) any |= Call(mb, name, arg);
             return any;
         }
 
@@ -244,7 +240,8 @@ namespace UnityEngine
             foreach (Coroutine co in s_Coroutines) if (co.m_Owner == owner) co.m_Done = true;
         }
 
-        internal static void StopCoroutinesInTree(GameObject go)
+        /// <summary>Ends the coroutines of behaviours that are gone or no longer active.</summary>
+        internal static void StopInactiveCoroutines()
         {
             foreach (Coroutine co in s_Coroutines)
                 if (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy) co.m_Done = true;

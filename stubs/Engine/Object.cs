@@ -88,7 +88,7 @@ namespace UnityEngine
             m_ActiveSelf = value;
             EngineHost.s_HierarchyVersion++;
             if (value && activeInHierarchy) EngineHost.AwakeTree(this);
-            else if (!value) EngineHost.StopCoroutinesInTree(this);
+            else if (!value) EngineHost.StopInactiveCoroutines();
         }
 
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
@@ -137,7 +137,7 @@ namespace UnityEngine
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
-            if (!EngineHost.Send(this, methodName, value, true))
+            if (!EngineHost.Send(this, methodName, value, false))
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
