@@ -52,16 +52,11 @@ public class BallCollectionTests
     [Fact]
     public void TheBallChosenInAGameIsThrownAndSpentAndWithNoneLeftBallZeroComesBack()
     {
-        Host host = Game.AtStartMenu();
-        Data.AddBallCount(1, 1);
-        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
-            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5", "tap BallSelectButton", "wait 1",
-            "tap TapToContinue", "tap BowlTex1", "wait 0.5", "tap UesdButton", "wait 1" })
-            host.Do(line);
+        Host host = Game.AtFirstThrow(() => Data.AddBallCount(1, 1));
+        Game.Run(host, "tap BallSelectButton", "wait 1", "tap TapToContinue", "tap BowlTex1", "wait 0.5", "tap UesdButton", "wait 1");
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         Assert.Equal(1, BallController.sCurrentBallId);
-        foreach (string line in new[] { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release" })
-            host.Do(line);
+        Game.Run(host, Game.Swipe);
         Assert.Equal(1, BallController.sCurrentBallId);         // the throw rolls ball 1 and spends one
         Assert.Equal(0, Data.GetBallCount(1));
         host.Do("wait 9");

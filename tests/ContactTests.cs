@@ -3,17 +3,11 @@ using Xunit;
 
 public class ContactTests
 {
-    static void Swipe(Host host)
-    {
-        foreach (string line in new[] { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release" })
-            host.Do(line);
-    }
-
     [Fact]
     public void ACoinCountsOnceTheGutterMakesAGutterBallAndThePitEndsTheThrow()
     {
         Host host = Game.AtFirstThrow();
-        Swipe(host);
+        Game.Run(host, Game.Swipe);
         GameObject coin = GameObject.Find("Coin");
         host.Do("hit Coin");                            // a Coin10 of game 1-1's coin pattern
         Assert.Equal(10, PlayerState.Money);
@@ -34,13 +28,9 @@ public class ContactTests
     [Fact]
     public void AFlameBallBreaksThePinItTouchesOnceAndAPinInThePitIsDownWithNoPoints()
     {
-        Host host = Game.AtStartMenu();
-        Data.AddBallCount(3, 1);                        // a Fire Ball
-        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
-            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5", "tap BallSelectButton", "wait 1",
-            "tap TapToContinue", "tap BowlTex3", "wait 0.5", "tap UesdButton", "wait 1" })
-            host.Do(line);
-        Swipe(host);
+        Host host = Game.AtFirstThrow(() => Data.AddBallCount(3, 1));   // a Fire Ball
+        Game.Run(host, "tap BallSelectButton", "wait 1", "tap TapToContinue", "tap BowlTex3", "wait 0.5", "tap UesdButton", "wait 1");
+        Game.Run(host, Game.Swipe);
         host.Do("hit 1");
         host.Do("hit 1");
         host.Do("wait 0.5");

@@ -23,25 +23,33 @@ public static class Game
         Restart();
     }
 
-    /// <summary>A first run, booted and past the title (its first tap skips the intro): the start menu.</summary>
-    public static Host AtStartMenu()
+    /// <summary>The throw's swipe: touch, pull down, flick up, follow through, let go.</summary>
+    public static readonly string[] Swipe = { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release" };
+
+    /// <summary>Runs the host's commands in turn.</summary>
+    public static void Run(Host host, params string[] lines)
+    {
+        foreach (string line in lines) host.Do(line);
+    }
+
+    /// <summary>A first run (what <paramref name="save"/> writes is in the save before the start), booted and past
+    /// the title (its first tap skips the intro): the start menu.</summary>
+    public static Host AtStartMenu(Action save = null)
     {
         Fresh();
+        if (save != null) save();
         Host host = new Host();
-        host.Do("tap TapToStart");
-        host.Do("tap TapToStart");
-        host.Do("wait 1");
+        Run(host, "tap TapToStart", "tap TapToStart", "wait 1");
         return host;
     }
 
-    /// <summary>From the start menu (a fresh save) to the first throw of stage 1's first game, past its two
-    /// tutorials (a tap each).</summary>
-    public static Host AtFirstThrow()
+    /// <summary>From the start menu (a fresh save, with what <paramref name="save"/> writes) to the first throw of
+    /// stage 1's first game, past its two tutorials (a tap each).</summary>
+    public static Host AtFirstThrow(Action save = null)
     {
-        Host host = Game.AtStartMenu();
-        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
-            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5" })
-            host.Do(line);
+        Host host = AtStartMenu(save);
+        Run(host, "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
+            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5");
         return host;
     }
 
@@ -51,8 +59,8 @@ public static class Game
     {
         StringBuilder knock = new StringBuilder("knock");
         for (int i = first; i > 0 && i <= last; i++) knock.Append(" " + i);
-        foreach (string line in new[] { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release", knock.ToString(), "wait 3" })
-            host.Do(line);
+        Run(host, Swipe);
+        Run(host, knock.ToString(), "wait 3");
         return Host.Screen();
     }
 

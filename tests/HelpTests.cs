@@ -6,7 +6,6 @@ public class HelpTests
     static readonly string[] SwipeLeft = { "touch 400 400", "move 300 400", "move 100 400", "release", "wait 0.3" };
     static readonly string[] SwipeRight = { "touch 100 400", "move 300 400", "move 400 400", "release", "wait 0.3" };
 
-    static void Do(Host host, params string[] lines) { foreach (string l in lines) host.Do(l); }
 
     /// <summary>Page i shows alone, with its mark green and the arrows that lead somewhere.</summary>
     static void At(int i)
@@ -25,27 +24,27 @@ public class HelpTests
     public void PagingRightAndLeftVisitsEveryPageAndClosingReturns()
     {
         Host host = Game.AtStartMenu();
-        Do(host, "tap HelpButton", "wait 1");
+        Game.Run(host, "tap HelpButton", "wait 1");
         Assert.Equal(STATE.HELP, GameManager.GetState());
         At(0);
         for (int i = 1; i < 6; i++)
         {
-            Do(host, i == 2 ? SwipeLeft : new[] { "tap RightButton", "wait 0.3" });
+            Game.Run(host, i == 2 ? SwipeLeft : new[] { "tap RightButton", "wait 0.3" });
             At(i);
         }
-        Do(host, SwipeLeft);                                       // nothing past the last page
+        Game.Run(host, SwipeLeft);                                       // nothing past the last page
         At(5);
-        Do(host, "key Escape", "wait 1");
+        Game.Run(host, "key Escape", "wait 1");
         Assert.Equal(STATE.START, GameManager.GetState());
-        Do(host, "tap HelpButton", "wait 1");
+        Game.Run(host, "tap HelpButton", "wait 1");
         At(0);
-        for (int i = 1; i < 6; i++) Do(host, "tap RightButton", "wait 0.3");
+        for (int i = 1; i < 6; i++) Game.Run(host, "tap RightButton", "wait 0.3");
         for (int i = 4; i >= 0; i--)
         {
-            Do(host, i == 2 ? SwipeRight : new[] { "tap LeftButton", "wait 0.3" });
+            Game.Run(host, i == 2 ? SwipeRight : new[] { "tap LeftButton", "wait 0.3" });
             At(i);
         }
-        Do(host, "tap HelpBackButton", "wait 1");
+        Game.Run(host, "tap HelpBackButton", "wait 1");
         Assert.Equal(STATE.START, GameManager.GetState());
         Assert.DoesNotContain("HELP ", Host.Screen());
         Assert.Contains("HelpButton: HELP", Host.Screen());

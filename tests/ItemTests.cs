@@ -7,14 +7,7 @@ public class ItemTests
     /// <summary>A new save holding the items, then stage 1's first game at its first throw.</summary>
     static Host AtFirstThrow(int guards, int replaces)
     {
-        Game.Fresh();
-        Data.SetItemCount(0, guards);
-        Data.SetItemCount(1, replaces);
-        Host host = new Host();
-        foreach (string line in new[] { "tap TapToStart", "tap TapToStart", "wait 1", "tap SinglePlayButton", "wait 1", "tap Button0",
-            "wait 0.5", "tap Game_0", "wait 4", "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5" })
-            host.Do(line);
-        return host;
+        return Game.AtFirstThrow(() => { Data.SetItemCount(0, guards); Data.SetItemCount(1, replaces); });
     }
 
     static int Standing()

@@ -15,11 +15,10 @@ public class MultiTests
     public void TwoPlayersBowlAFrameEachKeepTheirOwnScoresAndTheResultListsBothWithNothingSavedAsBest()
     {
         Host host = Game.AtStartMenu();
-        foreach (string line in new[] { "tap MultiPlayButton", "wait 1", "tap PlayerOff3", "wait 0.5" }) host.Do(line);
+        Game.Run(host, "tap MultiPlayButton", "wait 1", "tap PlayerOff3", "wait 0.5");
         Assert.Equal(4, GameManager.GetMultiNum());
-        foreach (string line in new[] { "tap PlayerClose2", "wait 0.5", "tap MultiNextButton", "wait 1", "tap Button0", "wait 4",
-            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5" })
-            host.Do(line);
+        Game.Run(host, "tap PlayerClose2", "wait 0.5", "tap MultiNextButton", "wait 1", "tap Button0", "wait 4",
+            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5");
         Assert.Equal(2, GameManager.GetMultiNum());
         string player = GameStrings.GetString("PLAYER");
         // player 1 strikes every ball, player 2 knocks 4 then 1 in each frame, on a fresh rack

@@ -3,11 +3,6 @@ using Xunit;
 
 public class PauseTests
 {
-    static void Run(Host host, params string[] lines)
-    {
-        foreach (string line in lines) host.Do(line);
-    }
-
     static bool BallOn() { return GameManager.Instance.BallCtrl.gameObject.activeSelf; }
 
     [Fact]
@@ -15,23 +10,24 @@ public class PauseTests
     {
         Host host = Game.AtFirstThrow();
         Game.Throw(host, 1, 7);
-        Run(host, "wait 6", "tap MenuButton", "wait 1");
+        Game.Run(host, "wait 6", "tap MenuButton", "wait 1");
         Assert.Equal(STATE.PAUSE_MENU, GameManager.GetState());
         Assert.Contains("ResumeButton: RESUME", Host.Screen());
         Assert.False(BallOn());
-        Run(host, "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release", "wait 1");
+        Game.Run(host, Game.Swipe);
+        host.Do("wait 1");
         Assert.Equal(GAME_STATE.THROW, GameManager.GetGameState());     // the swipe threw nothing
-        Run(host, "tap ResumeButton", "wait 1");
+        Game.Run(host, "tap ResumeButton", "wait 1");
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         Assert.DoesNotContain("RESUME", Host.Screen());
         Assert.True(BallOn());
-        Run(host, "key Escape", "wait 1");                              // Escape while aiming pauses, PoseBackButton resumes
+        Game.Run(host, "key Escape", "wait 1");                              // Escape while aiming pauses, PoseBackButton resumes
         Assert.Equal(STATE.PAUSE_MENU, GameManager.GetState());
-        Run(host, "tap PoseBackButton", "wait 1", "tap HowToButton", "wait 1");
+        Game.Run(host, "tap PoseBackButton", "wait 1", "tap HowToButton", "wait 1");
         Assert.Equal(STATE.HOWTO, GameManager.GetState());
         Assert.Contains("HowToText: HOW TO PLAY", Host.Screen());
         Assert.False(BallOn());
-        Run(host, "tap HowToBackButton", "wait 1");
+        Game.Run(host, "tap HowToBackButton", "wait 1");
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         Assert.True(BallOn());
         Assert.Contains("Spare: SPARE!", Game.Throw(host, 8, 10));    // the second ball of the first frame
@@ -43,25 +39,25 @@ public class PauseTests
     {
         Host host = Game.AtFirstThrow();
         Game.Throw(host, 1, 10);
-        Run(host, "wait 6", "tap MenuButton", "wait 1", "tap PoseOptionButton", "wait 1");
+        Game.Run(host, "wait 6", "tap MenuButton", "wait 1", "tap PoseOptionButton", "wait 1");
         Assert.Equal(STATE.OPTION, GameManager.GetState());
-        Run(host, "tap OptionBackButton", "wait 1");
+        Game.Run(host, "tap OptionBackButton", "wait 1");
         Assert.Equal(STATE.PAUSE_MENU, GameManager.GetState());
-        Run(host, "tap PoseHelpButton", "wait 1");
+        Game.Run(host, "tap PoseHelpButton", "wait 1");
         Assert.Equal(STATE.HELP, GameManager.GetState());
-        Run(host, "key Escape", "wait 1", "tap RetireButton", "wait 1");
+        Game.Run(host, "key Escape", "wait 1", "tap RetireButton", "wait 1");
         Assert.Equal(STATE.RETIREDIALG, GameManager.GetState());
         Assert.Contains("Text: " + GameStrings.GetString("Retire"), Host.Screen());
-        Run(host, "tap No", "wait 1");
+        Game.Run(host, "tap No", "wait 1");
         Assert.Equal(STATE.PAUSE_MENU, GameManager.GetState());
         Assert.DoesNotContain(GameStrings.GetString("Retire"), Host.Screen());
-        Run(host, "tap RetireButton", "wait 1", "tap Yes", "wait 3");
+        Game.Run(host, "tap RetireButton", "wait 1", "tap Yes", "wait 3");
         Assert.Equal(STATE.GAME_SELECT, GameManager.GetState());
         Assert.DoesNotContain("RESUME", Host.Screen());
         Assert.Equal(0, Data.GetGameScore(0));
         Assert.Equal(0, Data.GetGamePoint(0));
         Assert.Equal(0, Data.GetRankingPoint());
-        Run(host, "tap Game_0", "wait 4");                              // the retired game is selected: one tap starts it
+        Game.Run(host, "tap Game_0", "wait 4");                              // the retired game is selected: one tap starts it
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         Assert.Equal(GAME_STATE.THROW, GameManager.GetGameState());
         Assert.Equal(0, GameManager.GetFrameCount());

@@ -9,10 +9,9 @@ public class SaveTests
     public void AQuitKeepsTheProgressAndAQuitAtTheTitleCountsTheKillsOnce()
     {
         Host host = Game.AtStartMenu();
-        foreach (string line in new[] { "tap OptionButton", "wait 1", "tap BGMButton", "tap OptionBackButton", "wait 1",
+        Game.Run(host, "tap OptionButton", "wait 1", "tap BGMButton", "tap OptionBackButton", "wait 1",
             "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4",
-            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5" })
-            host.Do(line);
+            "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 0.5");
         Game.Play(host, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10);
         int money = PlayerState.Money, kills = PlayerState.GetZombieCount(0) + PlayerState.GetZombieCount(1);
         int point = Data.GetGamePoint(0);

@@ -7,8 +7,7 @@ public class ShopTests
     public void FromStageSelectAProductAsksTheStoreAndBackReturns()
     {
         Host host = Game.AtStartMenu();
-        foreach (string line in new[] { "tap SinglePlayButton", "wait 1", "tap StoreButton", "wait 1" })
-            host.Do(line);
+        Game.Run(host, "tap SinglePlayButton", "wait 1", "tap StoreButton", "wait 1");
         Assert.Equal(STATE.SHOP, GameManager.GetState());
         Assert.True(Native.ShopMenuButtonShown);
         Assert.Contains("AdTextDescription: ゲーム中の広告が表示されなくなります。", Host.Screen());
@@ -25,8 +24,7 @@ public class ShopTests
     public void ItemsThePhoneGrantsShowInTheItemDialogAndCanBeUsed()
     {
         Host host = Game.AtFirstThrow();
-        foreach (string line in new[] { "tap Item0SelectButton", "wait 0.5", "tap GutterButton", "wait 1", "tap GutterBuyButton" })
-            host.Do(line);
+        Game.Run(host, "tap Item0SelectButton", "wait 0.5", "tap GutterButton", "wait 1", "tap GutterBuyButton");
         Assert.Equal(STATE.SHOP, GameManager.GetState());      // none held: the shop
         Assert.Contains("RequestPurchase 0", Native.Calls);
         host.Do("wait 1");
@@ -39,8 +37,7 @@ public class ShopTests
         host.Do("wait 1");
         Assert.Equal(STATE.ITEMDIALOG, GameManager.GetState());
         Assert.Contains("GutterNum: × 3", Host.Screen());
-        foreach (string line in new[] { "tap GutterButton", "wait 0.5", "tap UseButton", "wait 1" })
-            host.Do(line);
+        Game.Run(host, "tap GutterButton", "wait 0.5", "tap UseButton", "wait 1");
         Assert.True(GameManager.Instance.StageMan.IsUpGuard());
         Assert.Equal(2, Data.GetItemCount(0));
         Assert.Empty(EngineHost.Exceptions);

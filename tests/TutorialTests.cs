@@ -3,8 +3,6 @@ using Xunit;
 
 public class TutorialTests
 {
-    static readonly string[] Swipe = { "touch 240 600", "move 240 400", "move 240 500", "move 240 600", "move 240 700", "release" };
-
     static string Text(string key) { return "Text: " + GameStrings.GetString(key).Replace("\n", " / "); }
 
     /// <summary>Runs frames until a tutorial shows (or a while passes); the screen then.</summary>
@@ -14,25 +12,23 @@ public class TutorialTests
         return Host.Screen();
     }
 
-    static void Do(Host host, params string[] lines) { foreach (string line in lines) host.Do(line); }
-
     [Fact]
     public void AFreshSaveCoachesTheFirstGameOnceEachTapReturnsToWhereItWasAndNothingShowsAgain()
     {
         Host host = Game.AtStartMenu();
-        Do(host, "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4");
+        Game.Run(host, "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 4");
         foreach (string key in new[] { "TutBallSlide", "TutBallThrow" })
         {
             Assert.Equal(STATE.TUTORIAL, GameManager.GetState());
             Assert.Contains(Text(key), Host.Screen());
-            Do(host, "tap TapToContinue", "wait 0.5");
+            Game.Run(host, "tap TapToContinue", "wait 0.5");
         }
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         Assert.Equal(GAME_STATE.THROW, GameManager.GetGameState());
         Assert.DoesNotContain("TapToContinue", Host.Screen());
 
         // the first ball rolls past z 5: the curve tutorial holds it where it is; a tap lets it roll on
-        Do(host, Swipe);
+        Game.Run(host, Game.Swipe);
         host.Do("roll 3");
         Transform ball = GameManager.Instance.BallCtrl.BallObj.transform;
         float z = ball.position.z;
@@ -40,9 +36,9 @@ public class TutorialTests
         Assert.Contains(Text("TutBallCurve"), Host.Screen());
         host.Do("roll 1");
         Assert.Equal(z, ball.position.z);
-        Do(host, "tap TapToContinue", "roll 0.5");
+        Game.Run(host, "tap TapToContinue", "roll 0.5");
         Assert.True(ball.position.z > z && Data.GetTutorialEnd(2));
-        Do(host, "knock 1 2 3 4 5 6 7 8 9 10", "wait 9");
+        Game.Run(host, "knock 1 2 3 4 5 6 7 8 9 10", "wait 9");
         Game.Play(host, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10, 1, 10);
 
         // the result: the border line, then the total points, each back to the stamp; the next game once cleared
@@ -55,22 +51,22 @@ public class TutorialTests
         Assert.Equal(RESULTSTATE.STAMP, GUIResult.GetState());
         Assert.True(Data.GetTutorialEnd(3) && Data.GetTutorialEnd(4));
         for (int i = 0; i < 600 && GameManager.GetState() != STATE.RANKINGDIALOG; i++) Host.Step();
-        Do(host, "wait 1", "tap CancelButton");
+        Game.Run(host, "wait 1", "tap CancelButton");
         Assert.Contains(Text("ResultNext"), NextTutorial(300));
         host.Do("tap TapToContinue");
         Assert.Equal(RESULTSTATE.END, GUIResult.GetState());
         Assert.Equal(STATE.RESULT, GameManager.GetState());
 
         // the next game and, after a restart, the first game again: no tutorial, also with the ball past z 5
-        Do(host, "wait 1", "tap NextButton", "wait 4");
+        Game.Run(host, "wait 1", "tap NextButton", "wait 4");
         Assert.Equal(1, GameManager.StageGameNum);
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         host.Do("quit");
         Game.Restart();
         host = new Host();
-        Do(host, "tap TapToStart", "tap TapToStart", "wait 1", "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 0.5", "tap Game_0", "wait 4");
+        Game.Run(host, "tap TapToStart", "tap TapToStart", "wait 1", "tap SinglePlayButton", "wait 1", "tap Button0", "wait 0.5", "tap Game_0", "wait 0.5", "tap Game_0", "wait 4");
         Assert.Equal(GAME_STATE.THROW, GameManager.GetGameState());
-        Do(host, Swipe);
+        Game.Run(host, Game.Swipe);
         host.Do("roll 3");
         Assert.True(GameManager.Instance.BallCtrl.BallObj.transform.position.z > 5f);
         Assert.Equal(TUT_STATE.NONE, TutorialManager.m_state);
