@@ -199,11 +199,6 @@ namespace UnityEngine
         public Texture mainTexture;
         readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-        public Vector2 GetTextureOffset(string propertyName)
-        {
-            Vector2 v;
-            return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
-        }
     }
 
     public class Renderer : Component
@@ -250,7 +245,6 @@ namespace UnityEngine
             m_Time = 0f;
             return true;
         }
-        public bool Play() { foreach (string c in clips.Keys) return Play(c); return false; }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void CrossFade(string animation) { Play(animation); }
         public AnimationState CrossFadeQueued(string animation, float fadeLength)

@@ -36,13 +36,11 @@ namespace UnityEngine
         static readonly List<Touch> s_Touches = new List<Touch>();
         internal static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
         static Vector3 s_MousePosition;
 
         public static Vector3 acceleration { get; internal set; }
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static Touch[] touches { get { return s_Touches.ToArray(); } }
         public static Vector3 mousePosition { get { return s_MousePosition; } }
 
         static TouchPhase? Primary { get { return s_Touches.Count > 0 ? s_Touches[0].phase : (TouchPhase?)null; } }
@@ -53,7 +51,6 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) { return buttonName == "Fire1" && GetMouseButtonDown(0); }
         public static bool GetButtonUp(string buttonName) { return buttonName == "Fire1" && GetMouseButtonUp(0); }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_KeysUp.Contains(key); }
 
         /// <summary>Turns what the host set since the last frame into this frame's touches and keys.</summary>
         internal static void BeginFrame()
@@ -85,8 +82,6 @@ namespace UnityEngine
             s_Wanted.Clear();
             s_Touches.Sort((a, b) => a.fingerId.CompareTo(b.fingerId));
             if (s_Touches.Count > 0) s_MousePosition = s_Touches[0].position;
-            s_KeysUp.Clear();
-            s_KeysUp.UnionWith(s_KeysDown);
             s_KeysDown.Clear();
             s_KeysDown.UnionWith(s_PendingKeys);
             s_PendingKeys.Clear();
@@ -95,7 +90,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_Wanted.Clear(); s_Down.Clear(); s_Touches.Clear();
-            s_PendingKeys.Clear(); s_KeysDown.Clear(); s_KeysUp.Clear();
+            s_PendingKeys.Clear(); s_KeysDown.Clear();
             s_MousePosition = Vector3.zero;
             acceleration = Vector3.zero;
         }
