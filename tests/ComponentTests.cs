@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The components that nothing in the code creates: the layout attaches them, the engine starts them.
-/// Events inside animation clips do not exist here (the art is missing): a test sends them as the engine would.
+/// Events inside animation clips come from the layout's clips, as the engine sends them.
 /// </summary>
 public class ComponentTests
 {
@@ -37,11 +37,11 @@ public class ComponentTests
     {
         Game.Fresh();
         Host host = new Host();
-        GameObject bg = Find("GUIManager/Title/Bg").gameObject;
         Assert.DoesNotContain("TAP TO START", Host.Screen());
-        bg.SendMessage("GoTitleLogo");          // the "TitleBg" clip's events (AnimTitleLogo)
+        host.Do("wait 2");                      // the "TitleBg" clip's events (AnimTitleLogo): GoTitleLogo at 1.5 s
         Assert.True(Find("GUIManager/Title/Logo").animation.IsPlaying("TitleLogo"));
-        bg.SendMessage("GoTapToStart");
+        Assert.DoesNotContain("TAP TO START", Host.Screen());
+        host.Do("wait 1");                      // GoTapToStart at 2.5 s
         Assert.True(Find("GUIManager/Title/TapToStart").animation.IsPlaying("TapToStart"));
         Assert.Contains("TapToStart: TAP TO START", Host.Screen());
         host.Do("tap TapToStart");              // no skip needed: the first tap starts
@@ -81,14 +81,12 @@ public class ComponentTests
         GameObject strike = Find("ScoreDirection/Strike").gameObject, turkey = Find("ScoreDirection/Turkey").gameObject;
         dir.StrikeDirection();                  // as GameManager.ScoreCheck
         dir.TurkeyDirection();
-        foreach (GameObject go in new[] { strike, turkey })
-            foreach (string e in new[] { "ScoreDirectionSE", "TurekeySE", "TurekeyVoxSE", "DoubleSE", "DoubleVoxSE" })
-                go.SendMessage(e);              // the "Strike" clip's events (ScpreDirectionSE)
+        host.Do("wait 0.5");                    // the "Strike" clip's events (ScpreDirectionSE), each object's own
         string sound = Host.Sound();
         foreach (string clip in new[] { "vox_strike", "vox_turkey", "se_cheering", "se_turkey" }) Assert.Contains(clip, sound);
         Assert.DoesNotContain("vox_double", sound);
         Assert.DoesNotContain("vox_spare", sound);
-        host.Do("wait 1");
+        host.Do("wait 0.5");
         Assert.True(strike.activeSelf);
         host.Do("wait 0.6");                    // the 1.5 s clip has ended (AnimationEndDeactive)
         Assert.False(strike.activeSelf);

@@ -226,10 +226,12 @@ namespace UnityEngine
 
     public sealed class AnimationState { }
 
-    /// <summary>Plays named clips for their lengths (the layout gives each clip's length in seconds).</summary>
+    /// <summary>Plays named clips for their lengths (the layout gives each clip's length in seconds), and sends a clip's
+    /// events (method name and time in the clip, from the layout) to its object as the play passes them.</summary>
     public class Animation : Behaviour
     {
         public Dictionary<string, float> clips = new Dictionary<string, float>();
+        public Dictionary<string, Dictionary<string, float>> events = new Dictionary<string, Dictionary<string, float>>();
         [NonSerialized] string m_Playing;
         [NonSerialized] float m_Time;
         readonly Queue<string> m_Queue = new Queue<string>();
@@ -260,10 +262,19 @@ namespace UnityEngine
         internal void Tick(float dt)
         {
             if (m_Playing == null || !enabled) return;
+            float from = m_Time;
             m_Time += dt;
-            while (m_Playing != null && m_Time >= clips[m_Playing])
+            while (m_Playing != null)
             {
-                m_Time -= clips[m_Playing];
+                string clip = m_Playing;
+                bool ends = m_Time >= clips[clip];
+                Dictionary<string, float> clipEvents;
+                if (events.TryGetValue(clip, out clipEvents))
+                    foreach (KeyValuePair<string, float> e in clipEvents)
+                        if (e.Value >= from && (e.Value < m_Time || ends)) gameObject.SendMessage(e.Key, null);
+                if (!ends || m_Playing != clip) break;
+                m_Time -= clips[clip];
+                from = 0f;
                 m_Playing = m_Queue.Count > 0 ? m_Queue.Dequeue() : null;
             }
         }

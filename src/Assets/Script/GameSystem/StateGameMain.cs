@@ -561,7 +561,7 @@ public class StateGameMain
 				SoundMan.PlaySE( SE_KIND.BOOING, 0.0f, SoundMan.Instance.g_VolumeSE, false);
 			}
 		}
-		if( m_throwCount%2==1 && m_framePinCounts[m_throwPlayerNum] [m_throwCount-1] >= 8 && m_framePinCounts[m_throwPlayerNum] [m_throwCount] == 0) {
+		if( m_throwCount%2==1 && m_framePinCounts[m_throwPlayerNum] [m_throwCount-1] >= 8 && m_framePinCounts[m_throwPlayerNum] [m_throwCount] == m_framePinCounts[m_throwPlayerNum] [m_throwCount-1] % 10) {
 			SoundMan.PlaySE( SE_KIND.BOOING, 0.0f, SoundMan.Instance.g_VolumeSE, false);
 		}
 		
