@@ -16,8 +16,12 @@ public static class Program
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			Console.WriteLine("> " + line);
-			string output = host.Do(line);
-			if (output != null) Console.Write(output);
+			try
+			{
+				string output = host.Do(line);
+				if (output != null) Console.Write(output);
+			}
+			catch (Exception e) { Console.WriteLine(e.Message); }   // a mistaken command: say why, read the next
 			if (line.Trim() == "quit") return 0;
 		}
 		EngineHost.Quit();

@@ -26,6 +26,19 @@ public class ContactTests
     }
 
     [Fact]
+    public void OnceTheThrowHasEndedTheBallTouchesNothing()
+    {
+        Host host = Game.AtFirstThrow();
+        Game.Run(host, Game.Swipe);
+        Game.Run(host, "wait 1", "hit Coin", "hit RemoveBall", "wait 8");   // the ball stopped by itself and is gone
+        Assert.Equal(0, PlayerState.Money);
+        Game.Run(host, Game.Swipe);
+        host.Do("wait 0.3");
+        Assert.Equal(GAME_STATE.ATTACK, GameManager.GetGameState());        // the next throw is not cut short
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
     public void AFlameBallBreaksThePinItTouchesOnceAndAPinInThePitIsDownWithNoPoints()
     {
         Host host = Game.AtFirstThrow(() => Data.AddBallCount(3, 1));   // a Fire Ball

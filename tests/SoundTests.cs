@@ -38,7 +38,7 @@ public class SoundTests
             "tap TapToContinue", "wait 0.5", "tap TapToContinue", "wait 1.5");
         Assert.Equal("BGM_00 volume 1.00 loop", Host.Sound().Trim());
         Game.Run(host, Game.Swipe);
-        host.Do("wait 2");
+        host.Do("roll 1.5");
         Assert.Contains("zb_se_ballroll volume 1.00 loop", Host.Sound());  // a 1 s clip, looping
         Game.Run(host, "hit Pin001", "hit Pin001");                    // the roll stops; two hits a frame apart
         Assert.Equal(0, Count("zb_se_ballroll"));

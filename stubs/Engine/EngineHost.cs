@@ -115,10 +115,12 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>The physics engine's part: two objects touch. Triggers get OnTriggerEnter, others OnCollisionEnter, on both sides.</summary>
+        /// <summary>The physics engine's part: two objects touch. Triggers get OnTriggerEnter, others OnCollisionEnter, on both sides;
+        /// nothing, unless both are active with an enabled collider.</summary>
         public static void Contact(GameObject a, GameObject b)
         {
             Collider ca = a.collider, cb = b.collider;
+            if (!Touches(a) || !Touches(b)) return;
             if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
             {
                 Send(a, "OnTriggerEnter", cb, true);
@@ -134,9 +136,12 @@ namespace UnityEngine
         /// <summary>The two objects part (OnCollisionExit on both sides).</summary>
         public static void ContactExit(GameObject a, GameObject b)
         {
+            if (!Touches(a) || !Touches(b)) return;
             Send(a, "OnCollisionExit", new Collision(b.collider), true);
             Send(b, "OnCollisionExit", new Collision(a.collider), true);
         }
+
+        static bool Touches(GameObject go) { return go.activeInHierarchy && go.collider != null && go.collider.enabled; }
 
         public static IEnumerable<GameObject> AllObjects() { return new List<GameObject>(s_Objects); }
         public static IEnumerable<GameObject> Roots()
