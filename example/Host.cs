@@ -36,11 +36,11 @@ public class Host
 				break;
 			case "touch":
 			case "move":
-				EngineHost.SetFinger(0, new Vector2(F(w[1]), F(w[2])));
+				EngineHost.SetFinger(w.Length > 3 ? int.Parse(w[3]) : 0, new Vector2(F(w[1]), F(w[2])));
 				Step();
 				break;
 			case "release":
-				EngineHost.SetFinger(0, null);
+				EngineHost.SetFinger(w.Length > 1 ? int.Parse(w[1]) : 0, null);
 				Step();
 				break;
 			case "key":
@@ -68,6 +68,16 @@ public class Host
 				return Screen();
 			case "sound":
 				return Sound();
+			case "pause":
+				EngineHost.Pause(true);
+				Step();
+				EngineHost.Pause(false);
+				Step();
+				break;
+			case "audio":
+				Native.SoundResume = w[1] == "taken" ? 1 : 0;
+				Step();
+				break;
 			case "quit":
 				EngineHost.Quit();
 				break;
@@ -136,10 +146,11 @@ public class Host
 		}
 	}
 
-	/// <summary>What sounds now: each playing clip with its volume, and whether it loops.</summary>
+	/// <summary>What sounds now: each playing clip with its volume, and whether it loops (held while the audio
+	/// listener is paused).</summary>
 	public static string Sound()
 	{
-		StringBuilder sb = new StringBuilder();
+		StringBuilder sb = new StringBuilder(AudioListener.pause ? "audio paused\n" : "");
 		foreach (GameObject go in EngineHost.AllObjects())
 		{
 			AudioSource src = go.GetComponent<AudioSource>();

@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Runs the game on the engine stand-in and reads the device's input from stdin, one command a line:
-/// tap NAME | touch X Y | move X Y | release | key Escape | wait SECONDS | roll SECONDS | knock PIN... (1..10) | hit NAME |
-/// screen | sound | quit. Lines starting with # are comments. What Debug writes is printed.
+/// tap NAME | touch X Y [FINGER] | move X Y [FINGER] | release [FINGER] | key Escape | wait SECONDS | roll SECONDS |
+/// knock PIN... (1..10) | hit NAME | hit A B | leave NAME | screen | sound | pause | audio taken|back | quit.
+/// Lines starting with # are comments. What Debug writes is printed.
 /// </summary>
 public static class Program
 {
