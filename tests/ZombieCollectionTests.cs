@@ -36,6 +36,7 @@ public class ZombieCollectionTests
         Assert.True(Listed("Page0/obj07") && Listed("Page1/obj09"));
         Assert.False(Listed("Page1/obj08") || Listed("Page5/obj40"));
 
+        Game.Run(host, "touch 100 400", "move 200 400", "move 300 400", "move 400 400", "release", "wait 1");  // past the first page: back
         host.Do("tap RightButton");
         host.Do("wait 0.5");
         Assert.Contains("PageIndexText: stage2", Host.Screen());

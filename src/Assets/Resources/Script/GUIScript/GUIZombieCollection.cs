@@ -223,6 +223,7 @@ public class GUIZombieCollection : TweenMover
             if (NowIndex == 0)
             {
                 isLeftButton.SetActive(false);
+                isRightButton.SetActive(true);
             }
             else if (NowIndex == ZombieMax - 1)
             {
@@ -438,6 +439,7 @@ public class GUIZombieCollection : TweenMover
 					if(NowIndex == ZombieMax-1 && NextIndex == ZombieMax)
 					{
 						nowPage.Move(0.2f); 
+						ResetTime();
 						return;
 					}
 					nextPage.Move(0.2f);
@@ -451,6 +453,7 @@ public class GUIZombieCollection : TweenMover
 					if(NowIndex == 0 && NextIndex == -1)
 					{
 						nowPage.Move(0.2f);
+						ResetTime();
 						return;
 					}
 					nextPage.Move(0.2f);
@@ -870,7 +873,7 @@ public class GUIZombieCollection : TweenMover
 
             IncentiveTexCheck(2);
             IncentiveTextCheck(2);
-            Data.SetItemCount(0, 3);
+            Data.SetItemCount(0, Data.GetItemCount(0) + 3);
 
             GameManager.SetNextState(STATE.INCENTIVEDIALOG);
 
@@ -882,7 +885,7 @@ public class GUIZombieCollection : TweenMover
 
             IncentiveTexCheck(3);
             IncentiveTextCheck(3);
-            Data.SetItemCount(1, 10);
+            Data.SetItemCount(1, Data.GetItemCount(1) + 10);
 
             GameManager.SetNextState(STATE.INCENTIVEDIALOG);
 
