@@ -84,16 +84,16 @@ public static class Game
     /// <summary>The score board as it showed just before the last game went to the result.</summary>
     public static string Board;
 
-    /// <summary>The score board as the screen shows it: each frame's marks, then its total.</summary>
+    /// <summary>The HUD's score board (it shows while the player aims): each frame's marks, then its total.</summary>
     public static string ReadBoard()
     {
         StringBuilder sb = new StringBuilder();
-        foreach (string line in Host.Screen().Split('\n'))
-        {
-            string[] kv = line.Split(new[] { ": " }, 2, System.StringSplitOptions.None);
-            if (kv[0] == "First" || kv[0] == "Second" || kv[0] == "Third") sb.Append(kv[1] + " ");
-            else if (kv[0] == "Sum") sb.Append(kv[1] + "|");
-        }
+        foreach (Transform frame in GameManager.Instance.GameMainScore.transform)
+            foreach (Transform mark in frame)
+            {
+                exSpriteFont font = mark.GetComponent<exSpriteFont>();
+                if (font != null && !string.IsNullOrEmpty(font.text)) sb.Append(font.text + (mark.name == "Sum" ? "|" : " "));
+            }
         return sb.ToString();
     }
 

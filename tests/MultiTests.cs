@@ -53,6 +53,7 @@ public class MultiTests
         host.Do("wait 1");
         Assert.Equal(STATE.START, GameManager.GetState());
         Assert.Contains("MultiPlayButton", Host.Screen());
+        Assert.DoesNotContain("First: W", Host.Screen());
         int money = PlayerState.Money;
         host.Do("quit");
         Game.Restart();

@@ -54,6 +54,7 @@ public class PauseTests
         Game.Run(host, "tap RetireButton", "wait 1", "tap Yes", "wait 3");
         Assert.Equal(STATE.GAME_SELECT, GameManager.GetState());
         Assert.DoesNotContain("RESUME", Host.Screen());
+        Assert.DoesNotContain("First: W", Host.Screen());                    // nor the HUD's board
         Assert.Equal(0, Data.GetGameScore(0));
         Assert.Equal(0, Data.GetGamePoint(0));
         Assert.Equal(0, Data.GetRankingPoint());

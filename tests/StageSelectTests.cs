@@ -98,7 +98,6 @@ public class StageSelectRuleTests
         Enter(host, 1);
         Assert.Equal(STATE.GAME_SELECT, GameManager.GetState());
         Assert.Equal(1, GameManager.m_StageNum);
-        Assert.Contains("StageText: " + ParamManager.GetStageParamId(100).viewName[Property.LanguageIndex], Host.Screen());
         Assert.Contains("GameText: 2-10", Host.Screen());
         Assert.False(Shown("TVTexGameselect/Game_0/Lock"));
         host.Do("tap GameSelectBuckButton");

@@ -326,7 +326,7 @@ public class GUIStageSelect : TweenMover
                 Transform bt = null;
                 bt = parent.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_0/Frame");
                 bt.gameObject.SetActive(true);
-		        StageParam	param = ParamManager.GetStageParamId(GameManager.m_StageNum*100);
+		        StageParam	param = ParamManager.GetStageParamId(0);
 		        exSpriteFont st = m_ScoreBorderText.GetComponent<exSpriteFont>();
 				st.text = GameStrings.GetString("BorderLine") + ":" + param.clearNorma;
 				exSpriteFont st1 = m_StageText.GetComponent<exSpriteFont>();

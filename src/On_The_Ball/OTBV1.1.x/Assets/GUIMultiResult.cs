@@ -240,7 +240,7 @@ public class GUIMultiResult : TweenMover {
 							{
 								Frame3.text = frameScore[20] +"";
 								
-								if(frameScore[20] == 10 && frameScore[19] != 10)
+								if(frameScore[18] == 10 && frameScore[19] + frameScore[20] == 10)
 								{
 									Frame3.text = "M";
 								}
