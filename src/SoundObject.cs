@@ -29,16 +29,11 @@ public class SoundObject {
 	//	音源プレハブから再生用オブジェクトを用意する(同じプレハブなら使い回す)
 	//------------------------------------------------------------------------------------------
 	public bool Init(GameObject sourcePrefab){
-		if(sourcePrefab == null){ return false; }
 		if(m_Object == null || m_Prefab != sourcePrefab){
 			Release();
 			m_Object = (GameObject)Object.Instantiate(sourcePrefab);
 			m_Source = m_Object.audio;
 			m_Prefab = sourcePrefab;
-		}
-		if(m_Source == null){
-			Release();
-			return false;
 		}
 		return true;
 	}
@@ -112,10 +107,6 @@ public class SoundObject {
 	//------------------------------------------------------------------------------------------
 	public void Update(){
 		if(IsReady() || m_Pause){ return; }
-		if(m_Source == null){
-			Free();
-			return;
-		}
 		if(m_FadeTime > 0.0f){
 			m_FadeTimer += Time.deltaTime;
 			m_Source.volume = Mathf.Lerp(m_FadeFrom, m_FadeTo, m_FadeTimer / m_FadeTime);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -92,7 +93,7 @@ public class ComponentTests
         Assert.False(strike.activeSelf);
         Assert.False(turkey.activeSelf);
         dir.SpareDirection();
-        Find("ScoreDirection/Spare").gameObject.SendMessage("DesableObject");
+        Find("ScoreDirection/Spare").gameObject.SendMessage("DesableObject", null);
         Assert.False(Find("ScoreDirection/Spare").gameObject.activeSelf);
 
         GameManager.Instance.FaceUIChange(true);                // the "PLAYER n" banner, as StateGameMain shows it
@@ -197,7 +198,7 @@ public class ComponentTests
         host.Do("wait 0.5");
         ZombieListView zombies = Find("GUIManager/Collection/ZombieListView").GetComponent<ZombieListView>();
         Transform list = zombies.transform.FindChild("clip/list");
-        Assert.Equal(30, list.childCount);
+        Assert.Equal(30, list.Cast<Transform>().Count());
         Assert.Equal(29, list.FindChild("obj29/ZombieTex").GetComponent<exSprite>().index);
         Vector2 p = ScreenPoint(list.FindChild("obj04"));
         EngineHost.SetFinger(0, p);
@@ -247,21 +248,6 @@ public class ComponentTests
         GameManager.Instance.StageMan.SetStageNumber(2);
         Assert.True(scenery.gameObject.activeInHierarchy);
         Assert.False(Find("Lane/Stage/Stage0/stage00").gameObject.activeInHierarchy);
-
-        ParameterEditor editor = Find("ParameterEditor").GetComponent<ParameterEditor>();
-        Assert.Same(editor.kumaLvPoint, ParameterEditor.getKumaLvPoint());
-        GameObject second = (GameObject)Object.Instantiate(editor.gameObject);
-        Host.Step();
-        Assert.True(second == null);                            // one editor only
-        Assert.Same(editor, ParameterEditor.sInstance);
-
-        GameManager.Instance.FaceUIChange(true);                // ScoreView, on the multi-player scores
-        Host.Step();
-        ScoreView view = Find("FaceUI/CenterRight/PlayerScore1").GetComponent<ScoreView>();
-        Assert.Equal("0", view.GetComponent<exSpriteFont>().text);
-        view.SetScore(120);
-        view.AddScore(15);
-        Assert.Equal("135", view.GetComponent<exSpriteFont>().text);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -1,18 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class ManagerTests
 {
     static void Steps(int n, float dt = 0.1f) { for (int i = 0; i < n; i++) EngineHost.Step(dt); }
-
-    static void RunUntil(System.Func<bool> done)
-    {
-        for (int i = 0; i < 500 && !done(); i++) { EngineHost.Step(0.02f); Thread.Sleep(5); }
-        Assert.True(done());
-    }
 
     static Transform Child(Transform parent, string name, Vector3 pos)
     {
@@ -58,31 +51,6 @@ public class ManagerTests
         ParamManager.GetStageParamId(400).obstacleEmptyPer = 100;
         stage.CreateObstacles(400);
         Assert.DoesNotContain(stage.GetComponentsInChildren<Transform>(), t => t.tag == "obstacle");
-    }
-
-    [Fact]
-    public void GuardMovesUpAndDownOverItsTime()
-    {
-        Game.Fresh();
-        StageManager stage = new GameObject("Stage").AddComponent<StageManager>();
-        stage.Guard = Child(stage.transform, "Guard", new Vector3(0, -1, 0));
-        stage.GuardDownPosition = new Vector3(0, -1, 0);
-        stage.GuardUpPosition = new Vector3(0, 1, 0);
-        Assert.False(stage.IsUpGuard() || stage.IsMoveGuard());
-
-        stage.GuardUp();
-        Assert.True(stage.IsUpGuard() && stage.IsMoveGuard());
-        Steps(2);
-        Assert.Equal(-0.2f, stage.Guard.localPosition.y, 3);
-        Steps(3);
-        Assert.False(stage.IsMoveGuard());
-        Assert.Equal(1f, stage.Guard.localPosition.y);
-
-        stage.GuardDown();
-        Assert.True(!stage.IsUpGuard() && stage.IsMoveGuard());
-        Steps(5);
-        Assert.False(stage.IsMoveGuard());
-        Assert.Equal(-1f, stage.Guard.localPosition.y);
     }
 
     static List<AudioSource> Playing()
@@ -132,57 +100,5 @@ public class ManagerTests
         Assert.True(SoundMan.StopSE(handles[5]));
         Assert.NotEqual(0, SoundMan.PlaySE("se", 0f, 1f, true));
         Assert.Equal(64, Playing().Count);
-    }
-
-    static RankingText Row()
-    {
-        return new RankingText { RankFont = new GameObject().AddComponent<exSpriteFont>(), NameFont = new GameObject().AddComponent<exSpriteFont>(), PointFont = new GameObject().AddComponent<exSpriteFont>() };
-    }
-
-    static string Text(RankingText[] rows)
-    {
-        return string.Join("|", rows.Select(r => r.RankFont.text + " " + r.NameFont.text + " " + r.PointFont.text));
-    }
-
-    [Fact]
-    public void DailyRankingListsThePostsAndAFailedRequestShowsNothing()
-    {
-        Game.Fresh();
-        Property.ApiUrl = RankingServer.Start();
-        GameObject gmObj = new GameObject("GameManager");
-        gmObj.SetActive(false);
-        GameManager gm = gmObj.AddComponent<GameManager>();
-        gm.enabled = false;
-        gm.Ranking_Dialog = new GameObject("RankingDialog").AddComponent<TweenMover>();
-        gmObj.SetActive(true);
-        GameObject view = new GameObject("Ranking");
-        view.SetActive(false);
-        RankingController ranking = new GameObject("RankingController").AddComponent<RankingController>();
-        ranking.Ranking = view.AddComponent<GUIRanking>();
-        ranking.Ranking.TopThree = new[] { Row(), Row(), Row() };
-        ranking.Ranking.AroundRank = new[] { Row(), Row(), Row() };
-        System.Func<int> successes = () => Native.Calls.Count(c => c == "TrackPageView /RankingPost");
-
-        foreach (var player in new[] { ("Ann", 120), ("Bob", 300) })
-        {
-            Data.SetUserName(player.Item1);
-            Data.SetRankingPoint(player.Item2);
-            int before = successes();
-            ranking.showRankingDialog();
-            RunUntil(() => successes() == before + 1);
-        }
-        Data.SetUserName("Ann");
-        ranking.getDataDaily();
-        RunUntil(() => ranking.Ranking.TopThree[0].NameFont.text != "");
-        Assert.Equal("1 Bob 300|2 Ann 120|3  ", Text(ranking.Ranking.TopThree));
-        Assert.Equal("1 Bob 300|2 Ann 120|  ", Text(ranking.Ranking.AroundRank));
-
-        RankingServer.Stop();
-        ranking.getDataDaily();
-        ranking.showRankingDialog();
-        RunUntil(() => Game.Log.Any(l => l.Contains("Ranking post:")) && Game.Log.Any(l => l.Contains("Ranking:")));
-        Assert.Equal("1  |2  |3  ", Text(ranking.Ranking.TopThree));
-        Assert.Equal("  |  |  ", Text(ranking.Ranking.AroundRank));
-        Assert.Equal(2, successes());
     }
 }

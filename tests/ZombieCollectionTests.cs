@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,10 +48,10 @@ public class ZombieCollectionTests
         Assert.Equal(STATE.ZOMBIECOLLECTIONDIALOG, GameManager.GetState());
         Assert.Contains("KillNum: " + GameStrings.GetString("ZombieCollectionTitlekill") + "5", Host.Screen());
         Transform model = Obj("ZombieDialog/ZombieLocator/ZombieTex").transform;
-        Assert.Equal(1, model.childCount);                          // pin010
+        Assert.Single(model.Cast<Transform>());                          // pin010
         host.Do("tap ZombieDialogBack");
         host.Do("wait 0.5");
-        Assert.Equal(0, model.childCount);
+        Assert.Empty(model.Cast<Transform>());
         Assert.False(Obj("Page1/obj09/NewIcon").activeSelf);
         Assert.True(Obj("Page0/obj00/NewIcon").activeSelf);
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity 4 engine (UnityEngine): Instantiate. Copies a hierarchy with its components'
-// serialisable fields (public or [SerializeField], not [NonSerialized]); references into the copied
+// serialisable fields (public, not [NonSerialized]); references into the copied
 // hierarchy point into the copy, others stay; the clone gets Awake.
 using System;
 using System.Collections;
@@ -53,7 +53,7 @@ namespace UnityEngine
 
         internal static bool IsEngineType(Type t) { return t.Assembly == typeof(Object).Assembly; }
 
-        /// <summary>The fields Unity would serialise: public or [SerializeField], not static, readonly or [NonSerialized]
+        /// <summary>The fields Unity would serialise: public, not static, readonly or [NonSerialized]
         /// (for the engine's own components, all their fields but the readonly and [NonSerialized] ones).</summary>
         internal static IEnumerable<FieldInfo> SerialisedFields(Type type, Type stop)
         {
@@ -62,7 +62,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized) continue;
-                    if (IsEngineType(t) || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
+                    if (IsEngineType(t) || f.IsPublic) yield return f;
                 }
             }
         }

@@ -102,18 +102,14 @@ namespace UnityEngine
     {
         readonly Collider m_Collider;
         public Collision(Collider other) { m_Collider = other; }
-        public Collider collider { get { return m_Collider; } }
         public GameObject gameObject { get { return m_Collider.gameObject; } }
         public Transform transform { get { return m_Collider.transform; } }
-        public Rigidbody rigidbody { get { return m_Collider.rigidbody; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
@@ -131,7 +127,7 @@ namespace UnityEngine
                     Vector3 scale = box.transform.lossyScale;
                     if (scale.x == 0f || scale.y == 0f || scale.z == 0f) continue;   // scaled to nothing: no volume to hit
                     if (box.enabled && HitBox(box, ray, out d) && d <= distance)
-                        hits.Add(new RaycastHit { collider = box, distance = d, point = ray.GetPoint(d) });
+                        hits.Add(new RaycastHit { collider = box, distance = d });
                 }
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
@@ -197,8 +193,8 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Texture mainTexture;
-        readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-        public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
+        /// <summary>Where the texture starts on the surface; nothing is drawn here, so nothing keeps it.</summary>
+        public void SetTextureOffset(string propertyName, Vector2 offset) { }
     }
 
     public class Renderer : Component
@@ -248,7 +244,6 @@ namespace UnityEngine
             return true;
         }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public void CrossFade(string animation) { Play(animation); }
         public AnimationState CrossFadeQueued(string animation, float fadeLength)
         {
             if (!clips.ContainsKey(animation)) return null;

@@ -24,12 +24,10 @@ namespace UnityEngine
         /// <summary>Changes whenever an object's activity or place in the hierarchy may have changed.</summary>
         internal static int s_HierarchyVersion;
 
-        /// <summary>Where Resources.Load and LoadLevel read from.</summary>
+        /// <summary>Where Resources.Load and LoadScene read from.</summary>
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
         /// <summary>Where Debug writes; the console by default.</summary>
         public static Action<string> LogWriter = Console.WriteLine;
-        /// <summary>URLs opened through Application.OpenURL.</summary>
-        public static readonly List<string> OpenedUrls = new List<string>();
         /// <summary>Set by Application.Quit: the host then ends the program (Quit).</summary>
         public static bool QuitRequested;
         /// <summary>Exceptions thrown by the scripts' messages; as in Unity, they are logged and the frame goes on.</summary>
@@ -41,7 +39,7 @@ namespace UnityEngine
         public static void Reset()
         {
             s_Objects.Clear(); s_DestroyQueue.Clear(); s_Coroutines.Clear(); s_Keep.Clear();
-            OpenedUrls.Clear(); Exceptions.Clear();
+            Exceptions.Clear();
             QuitRequested = false;
             Time.time = 0f; Time.deltaTime = 0f; Time.frameCount = 0;
             SetScreenSize(480, 800);
@@ -57,7 +55,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in Roots())
                 if (!s_Keep.Contains(go)) DestroyNow(go);
-            Application.loadedLevelName = name;
             Layout.LoadScene(Path.Combine(ResourcesPath, "Scenes", name + ".json"));
         }
 
@@ -66,7 +63,6 @@ namespace UnityEngine
         /// <summary>Puts finger <paramref name="id"/> down at (or moves it to) a screen point, or lifts it (null), for the next frame.</summary>
         public static void SetFinger(int id, Vector2? position) { Input.s_Wanted[id] = position; }
         public static void PressKey(KeyCode key) { Input.s_PendingKeys.Add(key); }
-        public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
         /// <summary>One frame: Start, Update, coroutines, LateUpdate, animation and audio, OnGUI, then the destroys due.</summary>
         public static void Step(float deltaTime)
@@ -238,11 +234,6 @@ namespace UnityEngine
             Advance(co);
             if (!co.m_Done) s_Coroutines.Add(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in s_Coroutines) if (co.m_Owner == owner) co.m_Done = true;
         }
 
         /// <summary>Ends the coroutines of behaviours that are gone or no longer active.</summary>

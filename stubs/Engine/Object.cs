@@ -56,7 +56,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -127,9 +126,7 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             if (!EngineHost.Send(this, methodName, value, false))
@@ -167,8 +164,6 @@ namespace UnityEngine
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
@@ -179,8 +174,6 @@ namespace UnityEngine
         public Animation animation { get { return m_GameObject.animation; } }
         public AudioSource audio { get { return m_GameObject.audio; } }
 
-        public bool CompareTag(string tag) { return m_GameObject.tag == tag; }
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
     }
 
@@ -211,7 +204,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -219,7 +211,4 @@ namespace UnityEngine
     {
         public AddComponentMenu(string menuName) { }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+    public enum KeyCode { Escape = 27 }
 
     public struct Touch
     {
@@ -107,11 +107,7 @@ namespace UnityEngine
     public static class Application
     {
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static string loadedLevelName { get; internal set; } = "";
-
-        /// <summary>Builds the scene from its layout (Resources/Scenes/NAME.json), replacing the current one.</summary>
-        public static void LoadLevel(string name) { EngineHost.LoadScene(name); }
-        public static void OpenURL(string url) { EngineHost.OpenedUrls.Add(url); Debug.Log("OpenURL: " + url); }
+        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
         public static void Quit() { EngineHost.QuitRequested = true; }
     }
 
@@ -152,24 +148,13 @@ namespace UnityEngine
             JsonElement v;
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
         }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            JsonElement v;
-            return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
-        }
-        public static void SetFloat(string key, float value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static string GetString(string key, string defaultValue)
         {
             JsonElement v;
             return Values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static void SetString(string key, string value) { Values[key] = JsonSerializer.SerializeToElement(value); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -182,10 +167,7 @@ namespace UnityEngine
         internal static void Reload() { s_Values = null; }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     /// <summary>Assets under the project's Resources folder (copied beside the program): a layout (.json) is a
     /// prefab GameObject, a blank .png a Texture2D, a blank .wav an AudioClip (its text, if any, is its length),

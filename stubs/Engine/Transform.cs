@@ -33,8 +33,6 @@ namespace UnityEngine
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Transform parent
         {
@@ -56,7 +54,6 @@ namespace UnityEngine
             }
         }
         public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-        public int childCount { get { return m_Children.Count; } }
 
         /// <summary>A child by name, or a descendant by a "/" path; inactive ones included, as in Unity.</summary>
         public Transform FindChild(string name)
@@ -72,7 +69,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform Find(string name) { return FindChild(name); }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 

@@ -54,7 +54,7 @@ public class StageManager : MonoBehaviour
     public void CreateObstacles(int gameId)
     {
         StageParam param = ParamManager.GetStageParamId(gameId);
-        if (param == null || param.obstacles == null || param.obstacles.Length <= 0)
+        if (param.obstacles.Length <= 0)
         {
             return;
         }
@@ -65,20 +65,11 @@ public class StageManager : MonoBehaviour
 
         string pattern = param.obstacles[Random.Range(0, param.obstacles.Length)];
         Transform[] points = null;
-        if (!ObstaclePosition.sGetObsTrans(pattern, ref points))
-        {
-            Debug.LogWarning("Obstacle pattern " + pattern + " is Not Found.");
-            return;
-        }
+        ObstaclePosition.sGetObsTrans(pattern, ref points);
         foreach (Transform point in points)
         {
             ObstacleParam obs = ParamManager.GetObstacleParamName(point.name);
-            GameObject prefab = (obs == null) ? null : (GameObject)Resources.Load("Obj/Obstacle/" + obs.prefabName);
-            if (prefab == null)
-            {
-                Debug.LogWarning("Obstacle " + point.name + " is Not Found.");
-                continue;
-            }
+            GameObject prefab = (GameObject)Resources.Load("Obj/Obstacle/" + obs.prefabName);
             GameObject obj = (GameObject)Instantiate(prefab, point.position, point.rotation);
             obj.transform.parent = transform;
             m_Obstacles.Add(obj);
