@@ -81,7 +81,7 @@ public static class Game
         return screens;
     }
 
-    /// <summary>The score board as it showed just before the last game went to the result.</summary>
+    /// <summary>The score board as it stood just before the last game went to the result.</summary>
     public static string Board;
 
     /// <summary>The HUD's score board (it shows while the player aims): each frame's marks, then its total.</summary>

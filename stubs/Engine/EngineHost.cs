@@ -117,7 +117,7 @@ namespace UnityEngine
         {
             Collider ca = a.collider, cb = b.collider;
             if (!Touches(a) || !Touches(b)) return;
-            if ((ca != null && ca.isTrigger) || (cb != null && cb.isTrigger))
+            if (ca.isTrigger || cb.isTrigger)
             {
                 Send(a, "OnTriggerEnter", cb, true);
                 Send(b, "OnTriggerEnter", ca, true);
