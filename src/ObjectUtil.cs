@@ -18,7 +18,7 @@ public static class ObjectUtil{
 			SetActive( iObj , iState );
 		}
 		foreach( Transform child in iObj.transform ){
-			SetActiveAll( child.gameObject , iState , andParent);
+			SetActiveAll( child.gameObject , iState , true);
 		}
 	}
 	//------------------------------------------------------------------------------------------

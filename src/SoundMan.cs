@@ -18,9 +18,9 @@ public class SoundMan : EL_Singleton<SoundMan> {
 	public AudioClip[] g_SE;			//	SE音源配列
 	public AudioClip[] g_ENV;		//	ENV音源配列
 
-	static AudioClip[] m_BGM = null;		//	BGM音源配列
-	static AudioClip[] m_SE = null;		//	SE音源配列
-	static AudioClip[] m_ENV = null;		//	ENV音源配列
+	static AudioClip[] m_BGM = new AudioClip[SoundDataHanldeBuffMAX];		//	BGM音源配列
+	static AudioClip[] m_SE = new AudioClip[SoundDataHanldeBuffMAX];		//	SE音源配列
+	static AudioClip[] m_ENV = new AudioClip[SoundDataHanldeBuffMAX];		//	ENV音源配列
 
 	static GameObject m_BGMSource = null;	//	BGMサウンドデータ
 	static GameObject m_SESource = null;	//	SEサウンドデータ
@@ -230,7 +230,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		bool isHit = false;
 		int index = -1;
 		//	既に鳴っていないBGMの場合はリターンする
-		if(CheckPlay(str))
+		if(!CheckPlay(str))
 		{
 			return false;
 		}
@@ -462,7 +462,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		if(buff!=null){
 			for(int i=0; i<buff.Length; i++){
 				if(buff[i]==null){ continue; }
-				if(buff[i].name==str){ return true; }
+				if(buff[i].name==System.IO.Path.GetFileName(str)){ return true; }
 			}
 		}
 		//	実機では無限ロードの可能性があるので、
@@ -517,7 +517,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		if(buff!=null){
 			for(int i=0; i<buff.Length; i++){
 				if(buff[i]==null){ continue; }
-				if(buff[i].name==str){ buff[i]=null; return true; }
+				if(buff[i].name==System.IO.Path.GetFileName(str)){ buff[i]=null; return true; }
 			}
 		}
 		return false;

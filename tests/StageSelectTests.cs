@@ -113,5 +113,12 @@ public class StageSelectRuleTests
         host.Do("wait 0.1");
         Assert.Equal(STATE.GAME_MAIN, GameManager.GetState());
         Assert.Equal(1, GameManager.m_StageNum * 100 + GameManager.m_GameNum);    // game 1-2
+
+        StageParentParam school = ParamManager.GetStageParameter().GetParentParam(1);    // asked for zombie page 1 (1-based, as the zombie id)
+        school.forUnlockZombieId = 0;
+        school.forUnlockZombiePage = 1;
+        Assert.False(ParamManager.GetStageParameter().IsUnlockStage(1));
+        for (int i = 0; i < ZombieParameter.pageMaxId; i++) Data.SetZombieCount(i, 1);
+        Assert.True(ParamManager.GetStageParameter().IsUnlockStage(1));
     }
 }

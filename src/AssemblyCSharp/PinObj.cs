@@ -219,9 +219,9 @@ public class PinObj : MonoBehaviour
 
 			Vector3 dir2 = obj.transform.position - transform.position;
 			
-			vc2 = new Vector3(vc.x + dir2.x , 20, (vc.z + dir2.z) / this.m_Param.weight);
+			vc2 = new Vector3(vc.x + dir2.x , 20, (vc.z + dir2.z) / rigidbody.mass);
 
-			rigidbody.AddForce(vc2 * 200 / this.m_Param.weight);
+			rigidbody.AddForce(vc2 * 200 / rigidbody.mass);
 				
 			if (PinManager.Instance.HitSound != null)
 			{
@@ -343,6 +343,7 @@ public class PinObj : MonoBehaviour
             Destroy(m_Parts[i].gameObject, 1.0f);
 		}
 		
+		if (m_Param == null) { Destroy(gameObject); return; }	// パラメータの無いゾンビは点もお金も無し
 		StateGameMain.BreakPoint += m_Param.zombiePoint;
 		
 		int money = Random.Range(m_Param.moneyMin, m_Param.moneyMax);

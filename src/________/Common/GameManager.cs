@@ -1234,7 +1234,7 @@ public class GameManager: MonoBehaviour
     {
         if (scorecheckFlag)
         {
-            if (strike_continuation_count[StateGameMain.PlayerNum] == 3 || strike_continuation_count[StateGameMain.PlayerNum] == 6 || strike_continuation_count[StateGameMain.PlayerNum] == 9) //ターキー
+            if (strike_continuation_count[StateGameMain.PlayerNum] == 3 || strike_continuation_count[StateGameMain.PlayerNum] == 6 || strike_continuation_count[StateGameMain.PlayerNum] == 9 || strike_continuation_count[StateGameMain.PlayerNum] == 12) //ターキー
             {
                 ScoreDirection.TurkeyDirection(); //ターキー演出
                 scorecheckFlag = false;

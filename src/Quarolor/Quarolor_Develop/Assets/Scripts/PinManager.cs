@@ -576,7 +576,7 @@ public static class PlayerState {
 		int nextExp = ParamManager.GetLevelParamId (Level);
 		if (m_exp >= nextExp) {
 			m_exp -= nextExp;
-			if( !isLvMax(Level+1)){ 
+			if( !isLvMax(Level)){ 
 				Level++;
 			}
 		}
@@ -605,12 +605,13 @@ public static class PlayerState {
 		}
 	}
 	public static bool AddMoney(int value) {
-		Money += value;
-		if (Money < 0) {
+		int money = m_money + value;
+		Money = money;
+		if (money < 0) {
 			Money = 0;
 			return (false);
 		}
-		if (Money > 9999999) {
+		if (money > 9999999) {
 			Money = 9999999;
 			return (false);
 		}

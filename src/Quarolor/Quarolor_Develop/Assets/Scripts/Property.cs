@@ -31,8 +31,8 @@ public static class Property {
 	public static string logfile = "zbowl.log";
 	
 	// API URL
-	public static string DEVELOPMENT_API_URL = "http://stg.api.example/";
-	public static string PRODUCTION_API_URL = "http://api.example/";
+	public static string DEVELOPMENT_API_URL = "https://stg.api.example/";
+	public static string PRODUCTION_API_URL = "https://api.example/";
 	public static int APP_ID = 6;
 	public static int RANKING_TYPE_INCREMENT = 0;
 	public static int RANKING_TYPE_HIGHSCORE = 1;

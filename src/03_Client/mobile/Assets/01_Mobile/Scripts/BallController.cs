@@ -595,8 +595,10 @@ public class BallController : MonoBehaviour {
     			this.m_StPos = Vector3.zero;
     			this.m_EdPos = Vector3.zero;
     			this.m_ShootPowTime = 0;
-                Touch touch = Input.GetTouch(0);
-                m_StPos = touch.position;
+                if (Input.touchCount > 0) {
+                    Touch touch = Input.GetTouch(0);
+                    m_StPos = touch.position;
+                }
     			return false;
             }
         } else {
@@ -722,7 +724,7 @@ public class BallController : MonoBehaviour {
             if (m_ShootLength.y < 100) { m_ShootLength.y = 100; }
             m_ShootTime = 0;
             m_ShootPowTime = -1;
-            ObjectUtil.SetActive(m_HandTrans.gameObject, false);
+            if (m_HandTrans != null) { ObjectUtil.SetActive(m_HandTrans.gameObject, false); }
             return true;
         }
 
@@ -806,7 +808,7 @@ public class BallController : MonoBehaviour {
             Vector3 zo = BallObj.transform.position;
             zo.y = v1.y;
             BallObj.transform.position = zo;
-            ObjectUtil.SetActive(m_HandTrans.gameObject,false);
+            if (m_HandTrans != null) { ObjectUtil.SetActive(m_HandTrans.gameObject,false); }
             return true;
         }
         return false;
@@ -835,7 +837,7 @@ public class BallController : MonoBehaviour {
 
         if (v.y <= v1.y) {
             m_ShootTime = 0;
-            ObjectUtil.SetActive(m_HandTrans.gameObject, false);
+            if (m_HandTrans != null) { ObjectUtil.SetActive(m_HandTrans.gameObject, false); }
             return true;
         }
         return false;
@@ -867,6 +869,7 @@ public class BallController : MonoBehaviour {
         }
         if (isSet) {
             m_ShootLength *= 400f;
+            if (m_ShootLength.y <= 0) { m_ShootLength.y = 100; }
             if (m_ShootLength.y < 100) { m_ShootLength *= 100 / m_ShootLength.y; }
             m_CurveDir = Vector3.zero;
             if (this.m_ShootTime < 1.2f && this.m_ShootTime > 0.8f) {
@@ -875,7 +878,7 @@ public class BallController : MonoBehaviour {
                 m_CurveDir.x = (1 - this.m_ShootTime) / 100;
             }
             m_ShootTime = 0;
-            ObjectUtil.SetActive(this.m_HandTrans.gameObject, false);
+            if (this.m_HandTrans != null) { ObjectUtil.SetActive(this.m_HandTrans.gameObject, false); }
             return true;
         }
         return false;
@@ -1060,6 +1063,7 @@ public class BallController : MonoBehaviour {
             m_NextBallId = num;
             return true;
         }
+        m_NextBallId = -1;
         GameObject hand_obj = null;
         GameObject ball_obj = null;
         //また腕はめんどうなので

@@ -58,6 +58,7 @@ public static class ItemState
 
     public static void AddItemCount(int id, int val)
     {
+        Load();
         m_itemCount[id] += val;
         if (m_itemCount[id] < 0)
         {

@@ -91,7 +91,7 @@ public class StageParameter : ParameterBase<StageParameter, StageParam>
         {
             for (int i = 0; i < ZombieParameter.pageMaxId; i++)
             {
-                if (Data.GetZombieCount(i + (pram.forUnlockZombiePage * ZombieParameter.pageMaxId)) <= 0)
+                if (Data.GetZombieCount(i + ((pram.forUnlockZombiePage - 1) * ZombieParameter.pageMaxId)) <= 0)
                 {
                     return false;
                 }
