@@ -107,6 +107,7 @@ public class GUIOption : TweenMover {
 	public override void OnFinishBack(){
 		base.OnFinishBack();
 		gameObject.SetActive(false);
+		TitleRelease();
 	}
 	private void TitleLoad(){
 		if( m_stageTex == null){

@@ -206,6 +206,9 @@ public class ComponentTests
         EngineHost.SetFinger(0, null);
         Host.Step();
         Assert.Equal(4, zombies.GetPushIndex());
+        Drag(p, 0f, 10f, 2);                                    // a finger that slips 10 px still taps
+        Assert.Equal(4, zombies.GetPushIndex());
+        host.Do("wait 1");
         Drag(p, 0f, 200f, 4);                                   // a drag scrolls and is no tap
         Assert.Equal(-1, zombies.GetPushIndex());
         Assert.True(list.localPosition.y > 150f);
@@ -218,11 +221,12 @@ public class ComponentTests
         Assert.DoesNotContain("Text: 15", Host.Screen());
         Drag(ScreenPoint(tests.transform), -330f, 0f, 6);
         Assert.Contains("Text: 17", Host.Screen());
+        host.Do("wait 1");                                      // the list settles
         EngineHost.SetFinger(0, ScreenPoint(tests.transform.FindChild("clip/list/obj16")));
         Host.Step();
-        Assert.Equal(17, tests.GetPushIndex());
         EngineHost.SetFinger(0, null);
         Host.Step();
+        Assert.Equal(17, tests.GetPushIndex());
 
         Find("GUIManager/Collection").gameObject.SetActive(false);
         GUIManager.Instance.PanelMove(GUIManager.PANEL_KIND.BALLSELECT);  // nor this one (both run, parked off screen)

@@ -47,7 +47,7 @@ public class GUIInviteDialog : TweenMover {
 		
 		BallParam param = ParamManager.GetBallParamId(3);
 		
-		textNum.text = param.viewName[Property.LanguageIndex].Replace("\r"," ").Replace("\n"," ").Replace("\r\n"," ") + GameStrings.GetString("asta") + "10";
+		textNum.text = param.viewName[Property.LanguageIndex].Replace("\r\n"," ").Replace("\r"," ").Replace("\n"," ") + GameStrings.GetString("asta") + "10";
 	}
 
 	void	TitleLoad()

@@ -93,6 +93,10 @@ public class TestListView : ListViewBase<TestListObj>
         m_PushIndex = -1;
         if (Input.touchCount > 0)
         {
+            if (Input.GetTouch(0).phase != TouchPhase.Ended)
+            {
+                return;
+            }
             tmppos = Input.GetTouch(0).position;
         }
         else
@@ -138,6 +142,10 @@ public class TestListView : ListViewBase<TestListObj>
 
         TestListObj workobj = null;
         int index = m_List.IndexOf(obj);
+        if (index < 0)
+        {
+            return false;
+        }
 
         workobj = m_List[index];
 

@@ -184,7 +184,7 @@ public class ZombieListView : ListViewBase<ZombieListObj>
             if (tmpobj != null && tmpobj.renderer.enabled )
             {
 				if( tp == TouchPhase.Ended ) {
-					if( (m_EdPos - m_StPos).sqrMagnitude < p_TapMagnitude )
+					if( (m_EdPos - m_StPos).magnitude < p_TapMagnitude )
 				    {
 						m_PushIndex = tmpobj.Index;
 					}
@@ -209,6 +209,10 @@ public class ZombieListView : ListViewBase<ZombieListObj>
     {
         ZombieListObj workobj = null;
         int index = m_List.IndexOf(obj);
+        if (index < 0)
+        {
+            return false;
+        }
 
         workobj = m_List[index];
 
@@ -243,7 +247,7 @@ public class ZombieListView : ListViewBase<ZombieListObj>
     
     public bool CheckMagnitude()
     {
-        return ( (m_EdPos - m_StPos).sqrMagnitude < p_TapMagnitude );
+        return ( (m_EdPos - m_StPos).magnitude < p_TapMagnitude );
     }
     
     /// <summary>

@@ -227,6 +227,7 @@ public class ListViewBase< Type > : MonoBehaviour
 		// ダイアログ
 		if( m_DialogFlag )
 		{
+			if( touch_phase == TouchPhase.Canceled || touch_phase == TouchPhase.Ended ){ m_TouchFlag = false; }
 			return;
 		}
 

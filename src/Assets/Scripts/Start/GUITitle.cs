@@ -35,7 +35,7 @@ public class GUITitle : TweenMover
         if(input)
         {
             m_Bg.transform.localPosition = new Vector3(0, -20, 0);
-            m_Logo.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            m_Logo.transform.localRotation = Quaternion.identity;
             m_Logo.transform.localScale = new Vector3(1, 1, 1);
             exSpriteFont spriteFont = m_TapToStart.GetComponent<exSpriteFont>();
             spriteFont.enabled = true;

@@ -79,7 +79,7 @@ public class PinchZoom : MonoBehaviour
 			flickRotation.enabled=true;
 		}
 		if( AnimationZoom ) {
-			mTarget -= ( ZoomMax-ZoomMin )/AnimationDuration;
+			mTarget -= ( ZoomMax-ZoomMin )/AnimationDuration * Time.deltaTime;
 			SetZoom( mTarget );
 		}
 		

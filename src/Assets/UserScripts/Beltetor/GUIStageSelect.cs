@@ -726,7 +726,7 @@ public class GUIStageSelect : TweenMover
 	 exSpriteFont st2 = m_StageText.GetComponent<exSpriteFont>();
 	 st2.text = param.viewName[ Property.LanguageIndex ];
 	 exSpriteFont st3 = m_HightScoreText.GetComponent<exSpriteFont>();
-	 st3.text = GameStrings.GetString("HightScore") + ":"+Data.GetGameScore(GameManager.m_StageNum*100+GameManager.m_GameNum);
+	 st3.text = GameStrings.GetString("HightScore") + ":"+Data.GetGamePoint(GameManager.m_StageNum*100+GameManager.m_GameNum);
 	 ZombieTex( GameManager.m_StageNum*100+GameManager.m_GameNum );
 
 	 if( clickcheck[GameManager.m_GameNum] )

@@ -144,7 +144,7 @@ public class GUIMenu : TweenMover {
 				Frame1.text = GameManager.GetScoreFrame()[GameManager.GetFrameCount() * 2 + 1] + "";
 			}
 			
-			if(GameManager.GetScoreFrame()[GameManager.GetFrameCount() * 2] + GameManager.GetScoreFrame()[GameManager.GetFrameCount() * 2 + 1] == 10)
+			if(GameManager.GetScoreFrame()[GameManager.GetFrameCount() * 2] + GameManager.GetScoreFrame()[GameManager.GetFrameCount() * 2 + 1] == 10 && GameManager.GetScoreFrame()[GameManager.GetFrameCount() * 2 + 1] != 0)
 			{
 				Frame1.text = "M";
 			}

@@ -1016,6 +1016,13 @@ public class GUIZombieCollection : TweenMover
         }
         m_collectionMat.mainTexture = null;
 
+        if (m_zombieTex != null)
+        {
+            Resources.UnloadAsset(m_zombieTex);
+            m_zombieTex = null;
+        }
+        m_zombieMat.mainTexture = null;
+
         if (m_ballTex != null)
         {
             Resources.UnloadAsset(m_ballTex);

@@ -142,7 +142,7 @@ public class BowlListView : ListViewBase<BowlListObj> {
 			obj = obj2.GetComponent<BowlListObj>();
 			if( obj!=null ) {
 				if(obj.renderer.enabled && phase==TouchPhase.Ended) {
-					if( (m_EdPos - m_StPos).sqrMagnitude < p_TapMagnitude) {
+					if( (m_EdPos - m_StPos).magnitude < p_TapMagnitude) {
 						// 押されたアイテムに対してイベント要求
 						m_PushIndex = obj.Index;
 					}
@@ -163,6 +163,9 @@ public class BowlListView : ListViewBase<BowlListObj> {
 	{
 		BowlListObj tmp = null;
 		int index = m_List.IndexOf(obj);
+		if( index < 0 ) {
+			return false;
+		}
 		tmp = m_List[index];
 		if( tmp != null ) {
 			m_List.Remove(tmp);
@@ -188,7 +191,7 @@ public class BowlListView : ListViewBase<BowlListObj> {
 	 * マグニチュードで判定
 	 */
 	public bool CheckMagnitude(){
-		return (m_EdPos - m_StPos).sqrMagnitude < p_TapMagnitude;
+		return (m_EdPos - m_StPos).magnitude < p_TapMagnitude;
 	}
 
 	/**
