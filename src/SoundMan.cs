@@ -134,12 +134,12 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		SoundObject work = null;		// サウンドの実態
 		
 		//	BGMイネーブル取得
-		bool flag = Data.GetBgmEnable();
+		bool bgmEnable = Data.GetBgmEnable();
 		
 		m_LastBGMName = str;
 		
 		//	もしも無音状態だったら鳴らさないで終うりやがれ～
-		if(flag == false)
+		if(bgmEnable == false)
 		{
 			return false;
 		}
@@ -154,10 +154,10 @@ public class SoundMan : EL_Singleton<SoundMan> {
 			return false;
 		}
 		//	Resourceから読み込ませる
-		GameObject tmpInstance = (GameObject)Resources.Load("Sound/BGM/" + str);
-		if(tmpInstance != null && tmpInstance.audio != null)
+		GameObject prefab = (GameObject)Resources.Load("Sound/BGM/" + str);
+		if(prefab != null && prefab.audio != null)
 		{
-			clip = tmpInstance.audio.clip;
+			clip = prefab.audio.clip;
 		}
 		if(clip == null){
 			return false;
@@ -180,11 +180,11 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		
 		AudioClip clip = null;				//	クリップへのコンポーネントが入る変数
 		//	BGMイネーブル取得
-		bool flag = Data.GetBgmEnable();
+		bool bgmEnable = Data.GetBgmEnable();
 		
 		
 		//	もしも無音状態だったら鳴らさないで終うりやがれ～
-		if(flag == false)
+		if(bgmEnable == false)
 		{
 			m_LastBGMName = str;
 			return false;
@@ -197,10 +197,10 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		}
 		
 		//	Resourceから読み込ませる
-		GameObject tmpInstance = (GameObject)Resources.Load("Sound/BGM/" + str);
-		if(tmpInstance != null && tmpInstance.audio != null)
+		GameObject prefab = (GameObject)Resources.Load("Sound/BGM/" + str);
+		if(prefab != null && prefab.audio != null)
 		{
-			clip = tmpInstance.audio.clip;
+			clip = prefab.audio.clip;
 		}
 		if(clip == null){
 			return false;
@@ -223,7 +223,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 	}
 	//------------------------------------------------------------------------------------------
 	//	音楽を止める
-	//	@para iResult  :再生音源
+	//	@para str      :再生音源
 	//	@para fadeTime :フェードの時間
 	//------------------------------------------------------------------------------------------
 	public static bool StopBGM(string str,float fadeTime){
@@ -271,7 +271,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 
 	//------------------------------------------------------------------------------------------
 	//	SEを再生
-	//	@para iResult  :再生音源
+	//	@para kind     :再生音源
 	//	@para fadeTime :フェードの時間
 	//	@para volume   :再生ボリューム
 	//	@para loop 	   :ループするかどうか
@@ -292,16 +292,16 @@ public class SoundMan : EL_Singleton<SoundMan> {
 	//	@para loop 	   :ループするかどうか
 	//------------------------------------------------------------------------------------------
 	public static int PlaySE(string str,float fadeTime,float volume,bool loop){
-		int		iResult = -1;
+		int		index = -1;
 		AudioClip clip = null;	//	CreateInstanceした時に使うワーク
 		SoundObject work = null;		//	サウンドの実態
 		float		retTime = 0.0f;//	残りタイム
 		
 		//	SEイネーブル取得
-		bool flag = Data.GetSEEnable();
+		bool seEnable = Data.GetSEEnable();
 		
 		//	もしも無音状態だったら鳴らさないで終うりやがれ～
-		if(flag == false)
+		if(seEnable == false)
 		{
 			return 0;
 		}
@@ -311,8 +311,8 @@ public class SoundMan : EL_Singleton<SoundMan> {
 			return 0;
 		}
 		//	ファイル名から再生番号を取得する
-		iResult = GetSE(str);
-		if(iResult == -1){
+		index = GetSE(str);
+		if(index == -1){
 			return 0;
 		}
 		
@@ -324,7 +324,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 			return 0;
 		}
 		//	指定したインデックスに、ロードされているサウンドが存在しないならエラー
-		clip = m_SE[iResult];
+		clip = m_SE[index];
 		if(clip == null){
 			return 0;
 		}
@@ -340,7 +340,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 	
 	//------------------------------------------------------------------------------------------
 	//
-	//	@para iHandle:再生ハンドル
+	//	@para handle:再生ハンドル
 	//------------------------------------------------------------------------------------------
 	public static bool StopSE(int handle)
 	{
@@ -378,11 +378,11 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		}
 	}
 	
-	public static void PauseAll(bool flg){
+	public static void PauseAll(bool pause){
 		for( int i = 0 ; i < m_Object.Length ; ++i ){
-			m_Object[i].Pause(flg);
+			m_Object[i].Pause(pause);
 		}
-		if( flg == false ) {
+		if( pause == false ) {
             if(m_LastBGMName != string.Empty){
                 FadeBGM(m_LastBGMName,0.0f,m_VolumeBGM);
                 m_LastBGMName = string.Empty;
@@ -418,17 +418,17 @@ public class SoundMan : EL_Singleton<SoundMan> {
 	public static bool CheckPlay(string str,ref float time){
 		float		tiem = 0.0f;
 		float		mintime = 1000.0f;
-		bool		flag = false;
+		bool		isHit = false;
 		
 		for( int i = 0 ; i < m_Object.Length ; ++i ){
 			if(m_Object[i].IsPlayCheck(str, ref tiem) && tiem < mintime)
 			{
 				mintime = tiem;
 				time = mintime;
-				flag = true;
+				isHit = true;
 			}
 		}
-		return flag;
+		return isHit;
 	}
 	//------------------------------------------------------------------------------------------
 	//	BGMをResourceから呼びだしておく
@@ -457,7 +457,7 @@ public class SoundMan : EL_Singleton<SoundMan> {
 	//------------------------------------------------------------------------------------------
 	static bool Load(string str,ref AudioClip[] buff){
 		AudioClip work = null;
-		bool	flag = false;
+		bool	stored = false;
 		//	同じものが二重にロードされない様にチェックする
 		if(buff!=null){
 			for(int i=0; i<buff.Length; i++){
@@ -473,12 +473,12 @@ public class SoundMan : EL_Singleton<SoundMan> {
 		//	配列のメモリに格納↓
 		for(int i=0; i<buff.Length; i++){
 			if(buff[i]!=null){ continue; }
-			flag = true;
+			stored = true;
 			buff[i] = work;
 			break;
 		}
 		//	存在し空きのないばあい
-		if(flag==false){ 
+		if(stored==false){ 
 			Resources.UnloadAsset(work);
 			work = null;
 			return false; 
