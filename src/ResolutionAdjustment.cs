@@ -7,7 +7,7 @@ public class ResolutionAdjustment{
 	static int mCalclationFrame = -1;	//	何度も計算しないチェック
 	static Vector2 mAdjustmentRate = new Vector2( 1.0f , 1.0f );		//	解像度の変更比率
 	static Vector2 mAdjustmentRateReverce = new Vector2( 1.0f , 1.0f );		//	解像度の変更比率 戻す
-	static Vector2 mTest = new Vector2( 1.0f , 1.0f );
+	static Vector2 mAspectRate = new Vector2( 1.0f , 1.0f );
 
 	public static void	CalculateScreenRate()
 	{
@@ -24,11 +24,11 @@ public class ResolutionAdjustment{
 			
 		
 		if( Screen.width > Screen.height  ){
-			mTest.x = (float)Screen.height/ (float)Screen.width;
-			mTest.y = 1.0f;
+			mAspectRate.x = (float)Screen.height/ (float)Screen.width;
+			mAspectRate.y = 1.0f;
 		}else{
-			mTest.x = 1.0f;
-			mTest.y = (float)Screen.width/ (float)Screen.height;
+			mAspectRate.x = 1.0f;
+			mAspectRate.y = (float)Screen.width/ (float)Screen.height;
 		}
 		
 		mAdjustmentRateReverce.x = WIDTH / Screen.width;
@@ -41,9 +41,9 @@ public class ResolutionAdjustment{
 		return mAdjustmentRate;
 	}
 	
-	public static Vector2	GetScreenRate2()
+	public static Vector2	GetAspectRate()
 	{
-		return mTest;
+		return mAspectRate;
 	}
 	
 	public static float	GetScreenRateFloat()

@@ -69,7 +69,7 @@ public class ComponentTests
         Near(new Vector3(60f, 0f, 0f), Find("FaceUI/CenterRight").localPosition);
         ResolutionAdjustment.CalculateScreenRate();                                     // no caller: its calls are its job
         Assert.True(ResolutionAdjustment.GetScreenRate() == Vector2.one);               // 600/480 is capped at 1
-        Assert.True(ResolutionAdjustment.GetScreenRate2() == new Vector2(1f, 0.75f));
+        Assert.True(ResolutionAdjustment.GetAspectRate() == new Vector2(1f, 0.75f));
         Assert.True(ResolutionAdjustment.Reverse(new Vector2(100f, 100f)) == new Vector2(80f, 100f));
         Assert.Empty(EngineHost.Exceptions);
     }
