@@ -23,7 +23,7 @@ public class RankingController : EL_Singleton<RankingController> {
 		StartCoroutine(GetData(Property.RANKING_TERM_DAILY));
 	}
 
-	public void showRankingDialog(){
+	public void postRanking(){
 		StartCoroutine(PostPoint());
 	}
 
