@@ -16,10 +16,10 @@ namespace UnityEngine
         {
             GameObject src = original is GameObject g ? g : ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            bool prefab = EngineHost.CreatingPrefab;
+            bool wasPrefab = EngineHost.CreatingPrefab;
             EngineHost.CreatingPrefab = false;
             GameObject clone = CloneTree(src, map);
-            EngineHost.CreatingPrefab = prefab;
+            EngineHost.CreatingPrefab = wasPrefab;
             EngineHost.s_HierarchyVersion++;
             clone.name = src.name + "(Clone)";
             clone.transform.localPosition = src.transform.position;
