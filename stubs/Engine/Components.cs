@@ -124,8 +124,6 @@ namespace UnityEngine
                 foreach (BoxCollider box in go.GetComponents<BoxCollider>())
                 {
                     float d;
-                    Vector3 scale = box.transform.lossyScale;
-                    if (scale.x == 0f || scale.y == 0f || scale.z == 0f) continue;   // scaled to nothing: no volume to hit
                     if (box.enabled && HitBox(box, ray, out d) && d <= distance)
                         hits.Add(new RaycastHit { collider = box, distance = d });
                 }
@@ -151,7 +149,6 @@ namespace UnityEngine
             Vector3 d = t.InverseTransformPoint(ray.origin + ray.direction) - box.center - o;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
             float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { box.size.x / 2f, box.size.y / 2f, box.size.z / 2f };
-            distance = 0f;
             for (int i = 0; i < 3; i++)
             {
                 if (System.Math.Abs(ds[i]) < 1e-9f)
