@@ -106,7 +106,7 @@ public class GUIItemDialog : TweenMover
 			if(GUIManager.IsButtonPressed("CancelButton") || GUIManager.IsKeyEscape())
 			{
 				Close();
-				GameManager.Instance.BallCtrl.SetActive( true, (BallController.State != (int)BallController.AlignState.Control) );
+				GameManager.Instance.BallCtrl.SetActive( true, (BallController.State != BallController.STATE_BALL_MOVE) );
 				GameManager.SetNextState(STATE.GAME_MAIN);
 				GameManager.Instance.onCancelSound();
 			}
@@ -170,7 +170,7 @@ public class GUIItemDialog : TweenMover
 					this.transform.localScale = new Vector3(0f,0f,1f);
 				}
 				itemNum = -1;
-				GameManager.Instance.BallCtrl.SetActive( true, (BallController.State != (int)BallController.AlignState.Control) );
+				GameManager.Instance.BallCtrl.SetActive( true, (BallController.State != BallController.STATE_BALL_MOVE) );
 				GameManager.SetNextState(STATE.GAME_MAIN);
 				GameManager.Instance.onClickSound();
 				return;

@@ -22,7 +22,7 @@ public class BallCollider : MonoBehaviour
         }
         else if (other.gameObject.tag == "RearWall")
         {            
-            BallController.State = BallController.STATE.CROSS;            
+            BallController.State = BallController.STATE_BALL_GUTTER_MOVE;            
         }
         else if (other.gameObject.tag == "obstacle")
         {
@@ -76,7 +76,7 @@ public class BallCollider : MonoBehaviour
 
     void OnCollisionExit(Collision other)
     {
-        if (other.gameObject.tag == "Floor" && BallController.State == BallController.STATE.FALL)
+        if (other.gameObject.tag == "Floor" && BallController.State == BallController.STATE_BALL_GUTTER_MOVE)
         {
             BallController.StopSeRoll();
             SoundMan.PlaySE("zb_se_ballfall", 0f, SoundMan.Instance.g_VolumeSE, false);

@@ -13,17 +13,13 @@ public class BallController : MonoBehaviour {
     private const int DEF_BALL_ID = 0;
 
     //--- 状態
-    private const int STATE_ATTACK = 0;
+    public const int STATE_ATTACK = 0;
     private const int STATE_ATTACK_POS = 1;
     private const int STATE_ATTACK_CHECK = 2;
     private const int STATE_ATTACK_BALL = 3;
-    private const int STATE_BALL_MOVE = 4;
-    private const int STATE_BALL_GUTTER_MOVE = 5;
+    public const int STATE_BALL_MOVE = 4;
+    public const int STATE_BALL_GUTTER_MOVE = 5;
     private const int STATE_TUTORIAL = 6;
-    //--- 外から見る状態名 (奥の壁に当たって落ちていく / 投げた後で手を出さない)
-    public static class STATE { public const int CROSS = STATE_BALL_GUTTER_MOVE, FALL = STATE_BALL_GUTTER_MOVE; }
-    public static class BALL_STATE { public const int FLOW = STATE_BALL_MOVE; }
-    public enum AlignState { Control = STATE_BALL_MOVE }
 
     public GameObject BallObj;
     public GameObject BallChild = null;
@@ -1122,8 +1118,3 @@ public class BallController : MonoBehaviour {
         return true;
     }
 }
-
-/// <summary>
-/// 投げた後の玉の状態 (BallController.State と比べる)
-/// </summary>
-public static class BALL_STATE { public const int WAIT = BallController.BALL_STATE.FLOW; }

@@ -435,7 +435,7 @@ public class GameManager: MonoBehaviour
 
                 if (m_StateBall == STATE.GAME_MAIN)
                 {
-                    BallCtrl.SetActive (true, BallController.State != BALL_STATE.WAIT);
+                    BallCtrl.SetActive (true, BallController.State != BallController.STATE_BALL_MOVE);
                     m_PoseMenuFlag = false;
                 }
 
@@ -465,7 +465,7 @@ public class GameManager: MonoBehaviour
             }
             else if (GUIManager.IsButtonPressed("PoseBackButton") || GUIManager.IsButtonPressed("ResumeButton") || GUIManager.IsKeyEscape())
             {
-                BallCtrl.SetActive (true, BallController.State != BALL_STATE.WAIT);
+                BallCtrl.SetActive (true, BallController.State != BallController.STATE_BALL_MOVE);
                 GUIManager.Instance.PanelClose(GUIManager.PANEL_KIND.MENU);
 
                 SetNextState(STATE.GAME_MAIN);
@@ -691,7 +691,7 @@ public class GameManager: MonoBehaviour
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.BALLSELECT) || GUIManager.IsKeyEscape())
             {
-                BallCtrl.SetActive (true, BallController.State != BALL_STATE.WAIT);
+                BallCtrl.SetActive (true, BallController.State != BallController.STATE_BALL_MOVE);
                 
                 SetNextState(STATE.GAME_MAIN);
                 
@@ -851,7 +851,7 @@ public class GameManager: MonoBehaviour
                 GUIManager.Instance.PanelBack(GUIManager.PANEL_KIND.HOWTO);
 
                 //-- ゲームモードに戻る
-                BallCtrl.SetActive (true, BallController.State != BALL_STATE.WAIT);
+                BallCtrl.SetActive (true, BallController.State != BallController.STATE_BALL_MOVE);
 
                 SetNextState(STATE.GAME_MAIN);
                 onCancelSound();

@@ -219,7 +219,7 @@ public class GUIBowlCollection : TweenMover
                 if (GameManager.GetGameState() == GAME_STATE.THROW)
                 {
                     Back();
-                    GameManager.Instance.BallCtrl.SetActive(true, (BallController.State != BallController.BALL_STATE.FLOW));
+                    GameManager.Instance.BallCtrl.SetActive(true, (BallController.State != BallController.STATE_BALL_MOVE));
                     GameManager.SetNextState(STATE.GAME_MAIN);
                     GameManager.Instance.BallCtrl.SetBallNumber(BowlNumber);
                     GameManager.Instance.onCancelSound();
