@@ -995,7 +995,7 @@ public class BallController : MonoBehaviour {
         if ((int)effNum < 0 || (int)effNum >= (this.EffPrefabs.Length)) {
             return;
         }
-        if ((int)effNum == 0 || this.EffPrefabs[(int)effNum] == null) {
+        if (effNum == BALL_EFF.NONE || this.EffPrefabs[(int)effNum] == null) {
             return;
         }
         GameObject eff_Object = (GameObject)Instantiate(this.EffPrefabs[(int)effNum].gameObject);

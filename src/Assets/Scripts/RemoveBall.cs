@@ -9,7 +9,7 @@ public class RemoveBall : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other) {
 		if (other.tag == "Ball") {
-			BallController.State = 0;
+			BallController.State = BallController.STATE_ATTACK;
 			other.transform.position = BallSpawnPos.position;
 			other.rigidbody.isKinematic = true;
 			// ゾンビ死亡の次はリセットも兼ねて
