@@ -650,9 +650,9 @@ public class BallController : MonoBehaviour {
 
         this.m_ShootTime += Time.deltaTime;
 
-        Vector3 v = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
-        v.x = m_ReleasePosition.x;
-        BallObj.transform.position = Curve.Bezier(new Vector3[]{m_ReleasePosition, v} , this.m_ShootTime);
+        Vector3 endPos = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
+        endPos.x = m_ReleasePosition.x;
+        BallObj.transform.position = Curve.Bezier(new Vector3[]{m_ReleasePosition, endPos} , this.m_ShootTime);
         BallObj.transform.localRotation = Quaternion.Euler(m_ofsy*3 * Mathf.Pow(1 - m_ShootTime, 1) * -90, 180, 0);
 
         Vector3 nowPos = Vector3.zero;
@@ -773,13 +773,13 @@ public class BallController : MonoBehaviour {
         this.m_ShootTime += Time.deltaTime;
         float t = 1 - ofsy * ofsy * ofsy;
         if (t <= 0) { t = 0; }
-        Vector3 v = Vector3.zero;
-        Vector3 v1 = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
-        Vector3 v2 = BallObj.transform.localPosition;
-        v.x = v2.x;
-        v.y = v1.y + Mathf.Pow(m_ofsy, 2) * 40 * Mathf.Pow(t,2);
-        v.z = v1.z - m_ofsy * 8 * t;
-        BallObj.transform.localPosition = v;
+        Vector3 pos = Vector3.zero;
+        Vector3 spawnPos = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
+        Vector3 ballLocalPos = BallObj.transform.localPosition;
+        pos.x = ballLocalPos.x;
+        pos.y = spawnPos.y + Mathf.Pow(m_ofsy, 2) * 40 * Mathf.Pow(t,2);
+        pos.z = spawnPos.z - m_ofsy * 8 * t;
+        BallObj.transform.localPosition = pos;
         BallObj.transform.localPosition -= new Vector3( 0, BallObj.transform.parent.localPosition.y, BallObj.transform.parent.localPosition.z );
 
         if (m_HandTrans != null) {
@@ -801,9 +801,9 @@ public class BallController : MonoBehaviour {
             m_ShootTime = 0;
             this.m_ShootPowTime = -1;
             this.m_LastOfsY = 0;
-            Vector3 zo = BallObj.transform.position;
-            zo.y = v1.y;
-            BallObj.transform.position = zo;
+            Vector3 ballPos = BallObj.transform.position;
+            ballPos.y = spawnPos.y;
+            BallObj.transform.position = ballPos;
             if (m_HandTrans != null) { ObjectUtil.SetActive(m_HandTrans.gameObject,false); }
             return true;
         }
@@ -814,13 +814,13 @@ public class BallController : MonoBehaviour {
         this.m_ShootTime += Time.deltaTime;
         float t = 1 - this.m_ShootTime*this.m_ShootTime*this.m_ShootTime;
         if (t <= 0) { t = 0; }
-        Vector3 v = Vector3.zero;
-        Vector3 v1 = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
-        Vector3 v2 = BallObj.transform.localPosition;
-        v.x = v2.x;
-        v.y = v1.y + Mathf.Pow(m_ofsy, 2) * 40 * Mathf.Pow(t, 2);
-        v.z = v1.z - m_ofsy * 8 * t;
-        BallObj.transform.localPosition = v;
+        Vector3 pos = Vector3.zero;
+        Vector3 spawnPos = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
+        Vector3 ballLocalPos = BallObj.transform.localPosition;
+        pos.x = ballLocalPos.x;
+        pos.y = spawnPos.y + Mathf.Pow(m_ofsy, 2) * 40 * Mathf.Pow(t, 2);
+        pos.z = spawnPos.z - m_ofsy * 8 * t;
+        BallObj.transform.localPosition = pos;
         BallObj.transform.localPosition -= new Vector3(0, BallObj.transform.parent.localPosition.y, BallObj.transform.parent.localPosition.z);
 
         if (m_HandTrans != null) {
@@ -831,7 +831,7 @@ public class BallController : MonoBehaviour {
             HandMat.color = c;
         }
 
-        if (v.y <= v1.y) {
+        if (pos.y <= spawnPos.y) {
             m_ShootTime = 0;
             if (m_HandTrans != null) { ObjectUtil.SetActive(m_HandTrans.gameObject, false); }
             return true;
@@ -850,14 +850,14 @@ public class BallController : MonoBehaviour {
             m_PlusMinus *= -1;
         }
         float t = 1 - this.m_ShootTime;
-        Vector3 v = Vector3.zero;
-        Vector3 v1 = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
-        Vector3 v2 = BallObj.transform.position;
-        Vector3 v3 = m_ShootLength;
-        v.x = v2.x;
-        v.y = v1.y + v3.y * 0.5f * Mathf.Pow(m_ShootPowTime, 2) * Mathf.Pow(t, 2);
-        v.z = v1.z - v3.y * m_ShootPowTime * t;
-        BallObj.transform.position = v;
+        Vector3 pos = Vector3.zero;
+        Vector3 spawnPos = LocatorPosition.GetPosition(LOCPOS.BALL_SPAWN);
+        Vector3 ballPos = BallObj.transform.position;
+        Vector3 shootLength = m_ShootLength;
+        pos.x = ballPos.x;
+        pos.y = spawnPos.y + shootLength.y * 0.5f * Mathf.Pow(m_ShootPowTime, 2) * Mathf.Pow(t, 2);
+        pos.z = spawnPos.z - shootLength.y * m_ShootPowTime * t;
+        BallObj.transform.position = pos;
         BallObj.transform.localRotation = Quaternion.Euler(Mathf.Pow(m_ShootPowTime, 3) * t*t * -90, 180, 0);
 
         if (Input.GetButtonDown("Fire1")) {
@@ -1051,12 +1051,12 @@ public class BallController : MonoBehaviour {
     //--- ボールの番号
     //-- param: 00から始まる番号
     //-- return: bool 読み込み結果
-    public bool SetBallNumber(int num) {
+    public bool SetBallNumber(int ballId) {
         if (State == STATE_BALL_MOVE) {
             if (m_NextBallId != -1) {
                 return false;
             }
-            m_NextBallId = num;
+            m_NextBallId = ballId;
             return true;
         }
         m_NextBallId = -1;
@@ -1077,8 +1077,8 @@ public class BallController : MonoBehaviour {
         }
         hand_obj = null;
         //--- ボールのパラメータ設定
-        m_CurrentBallParam = ParamManager.GetBallParamId(num);
-        ball_obj = (GameObject)Resources.Load("Obj/Ball/ball" + string.Format("{0:D3}", num));
+        m_CurrentBallParam = ParamManager.GetBallParamId(ballId);
+        ball_obj = (GameObject)Resources.Load("Obj/Ball/ball" + string.Format("{0:D3}", ballId));
         if (ball_obj == null) {
             Util.Log("Failed Resources.Load !");
             return false;
@@ -1088,7 +1088,7 @@ public class BallController : MonoBehaviour {
             Util.Log("Failed Resources.Load !");
             return false;
         }
-        m_ballNum = num;
+        m_ballNum = ballId;
         ball_obj.transform.parent = BallObj.transform;
         ball_obj.transform.localPosition = Vector3.zero;
         ball_obj.transform.localScale = Vector3.one;
