@@ -82,13 +82,12 @@ public class PinManager : EL_Singleton<PinManager> {
 			m_Pins = new Transform[PinPos.Length];
 		}
 
-		int num = (int)GameManager.StageGameNum;
-		StageParam stageParam = ParamManager.GetStageParamId(num);
+		StageParam stageParam = ParamManager.GetStageParamId(GameManager.StageGameNum);
 
-		int[] index = new int[PinPos.Length];
-		for (int i = 0; i < index.Length; i++) {
-			index[i] = 1;
-			GetPinId(ref index[i], null);
+		int[] pinIds = new int[PinPos.Length];
+		for (int i = 0; i < pinIds.Length; i++) {
+			pinIds[i] = 1;
+			GetPinId(ref pinIds[i], null);
 		}
 
 		for (int i = 0; i < PinPos.Length; i++) {
@@ -96,14 +95,14 @@ public class PinManager : EL_Singleton<PinManager> {
 				break;
 			}
 
-			CreatePinOnce(i,index[i]);
+			CreatePinOnce(i,pinIds[i]);
 
 		}
 		ObjectUtil.SetActive(PinBase.gameObject,false);
 	}
 
-	public void CreatePinOnce(int i, int id ) {
-		Vector3 strPos = LocatorPosition.GetPosition((LOCPOS)(PIN_LOCPOS_START + i));
+	public void CreatePinOnce(int pinNumber, int id ) {
+		Vector3 strPos = LocatorPosition.GetPosition((LOCPOS)(PIN_LOCPOS_START + pinNumber));
 		strPos.y = PinLift.position.y;
 
 		// ひな形の可視をON
@@ -122,16 +121,16 @@ public class PinManager : EL_Singleton<PinManager> {
 		PinObj po = null;
 		po = pin.GetComponent<PinObj>();
 		if (po != null) {
-			po.PinNumber = i;
+			po.PinNumber = pinNumber;
 		}
-		m_Pins[i] = pin;
+		m_Pins[pinNumber] = pin;
 
 	}
 
 	/// <summary>
 	/// ピン確率
 	/// </summary>
-	public void GetPinId(ref int Index, string enableId)
+	public void GetPinId(ref int pinId, string enableId)
 	{
 		bool isActive;
 		int id = 0;
@@ -147,9 +146,8 @@ public class PinManager : EL_Singleton<PinManager> {
 
 		isActive = (enableId != null && enableId.Length > 0 && id > 0);
 
-		int num = (int)GameManager.StageGameNum;
 		int total = 0;
-		StageParam stageParam = ParamManager.GetStageParamId(num);
+		StageParam stageParam = ParamManager.GetStageParamId(GameManager.StageGameNum);
 		if (stageParam == null) {
 			return;
 		}
@@ -182,7 +180,7 @@ public class PinManager : EL_Singleton<PinManager> {
 			}
 
 			if (seed < per) {
-				Index = zom[stageParam.appearZombies[i]].id;
+				pinId = zom[stageParam.appearZombies[i]].id;
 				break;
 			} else {
 				seed -= per;
@@ -354,7 +352,7 @@ public class PinManager : EL_Singleton<PinManager> {
 
 
 		//高さの管理用
-		float coin = 0.025f;
+		float heightOfs = 0.025f;
 
 		switch ( m_LiftState ) {
 		default:
@@ -389,7 +387,7 @@ public class PinManager : EL_Singleton<PinManager> {
 					m_Pins[i].rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 					// Y軸だけ、リフトと同じにすることで、リフトにくっついて動いていることを演出する
 					Vector3 trPos = m_Pins[i].transform.localPosition;
-					trPos.y = PinLift.position.y-coin;
+					trPos.y = PinLift.position.y-heightOfs;
 					m_Pins[i].transform.localPosition = trPos;
 					m_Pins[i].transform.localRotation = Quaternion.Euler(0f,180f,0f);
 				}
@@ -469,7 +467,7 @@ public class PinManager : EL_Singleton<PinManager> {
 					m_Pins[i].rigidbody.constraints = RigidbodyConstraints.FreezeAll;
 					// Y軸だけ、リフトと同じにすることで、リフトにくっついて動いていることを演出する
 					Vector3 trPos = m_Pins[i].transform.localPosition;
-					trPos.y = PinLift.position.y-coin;
+					trPos.y = PinLift.position.y-heightOfs;
 					m_Pins[i].transform.localPosition = trPos;
 				}
 				break;
@@ -623,11 +621,11 @@ public static class PlayerState {
 	}
 	private static int m_ballId;
 	static int[] m_zombie;
-	public static void AddZombieCount(int id, int num) {
+	public static void AddZombieCount(int id, int add) {
 		if ((id < 0) || (id > m_zombie.Length - 1)) {
 			return;
 		}
-		m_zombie[id] += num;
+		m_zombie[id] += add;
 	}
 	public static int GetZombieCount(int id) {
 		return (m_zombie[id]);
@@ -720,9 +718,9 @@ public static class PlayerState {
 			return;
 		}
 		for (int i = 0; i < m_zombie.Length; i++) {
-			int seedCount = Data.GetZombieCount(i);
-			seedCount += m_zombie[i];
-			Data.SetZombieCount(i, seedCount);
+			int count = Data.GetZombieCount(i);
+			count += m_zombie[i];
+			Data.SetZombieCount(i, count);
 		}
 	}
 };
