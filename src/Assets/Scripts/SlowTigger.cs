@@ -13,21 +13,21 @@ public class SlowTigger : MonoBehaviour
             return;
         }
 
-        int num = 0;
-        int all = PinManager.GetPinCount(ref num);
+        int pinPlace = 0;
+        int pinCount = PinManager.GetPinCount(ref pinPlace);
 
         Vector3 ballDir = BallController.ShootLength;
 
-        if (all == 9 || all == 8)
+        if (pinCount == 9 || pinCount == 8)
         {
             GameManager.SetFpsRate(0.1f);
         }
         else if(ballDir.y > 250)
         {
-            PinObj obj = transform.parent.GetComponent<PinObj>();
-            if (obj != null)
+            PinObj pinObj = transform.parent.GetComponent<PinObj>();
+            if (pinObj != null)
             {
-                if (obj.PinNumber == 1 || obj.PinNumber == 2)
+                if (pinObj.PinNumber == 1 || pinObj.PinNumber == 2)
                 {
                     GameManager.SetFpsRate(0.1f);
                 }
