@@ -89,34 +89,34 @@ public class PinObj : MonoBehaviour
 		m_isBreak = false;
 		m_effTimer = 0;
 
-		int num = 0;
+		int partsCount = 0;
 		int index = 0;
 		
 		foreach(Transform parts in transform)
 		{
 			if (parts.tag == PinManager.PIN_TAG)
 			{
-				num++;
+				partsCount++;
 			}
 			
 			foreach(Transform parts2 in parts)
 			{
 				if (parts2.tag == PinManager.PIN_TAG)
 				{
-					num++;
+					partsCount++;
 				}
 
                 foreach (Transform parts3 in parts2)
                 {
 					if (parts3.tag == PinManager.PIN_TAG)
 					{
-						num++;
+						partsCount++;
 					}
                 }
 			}
 		}
 		
-		m_Parts = new Transform[num];
+		m_Parts = new Transform[partsCount];
 		
 		foreach(Transform parts in transform)
 		{
@@ -215,13 +215,13 @@ public class PinObj : MonoBehaviour
 			Vector3 ballDir = BallController.ShootLength;
 			Vector3 bcurveDir = GameManager.Instance.BallCtrl.CurveDir;
 			Vector3 vc = new Vector3(ballDir.x / 10 + bcurveDir.x, 0, ballDir.y);
-            Vector3 vc2 = Vector3.zero;
+            Vector3 force = Vector3.zero;
 
-			Vector3 dir2 = obj.transform.position - transform.position;
+			Vector3 hitDir = obj.transform.position - transform.position;
 			
-			vc2 = new Vector3(vc.x + dir2.x , 20, (vc.z + dir2.z) / rigidbody.mass);
+			force = new Vector3(vc.x + hitDir.x , 20, (vc.z + hitDir.z) / rigidbody.mass);
 
-			rigidbody.AddForce(vc2 * 200 / rigidbody.mass);
+			rigidbody.AddForce(force * 200 / rigidbody.mass);
 				
 			if (PinManager.Instance.HitSound != null)
 			{
