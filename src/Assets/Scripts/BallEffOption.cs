@@ -77,25 +77,25 @@ public class BallEffOption : MonoBehaviour
                 return;
             }
 
-            BALL_EFF effkindA = EffType;
-            BALL_EFF effkindB = BALL_EFF.NONE;
+            BALL_EFF scatterKind = EffType;
+            BALL_EFF effectKind = BALL_EFF.NONE;
 
-            if (effkindA == BALL_EFF.SHOTGUN)
+            if (scatterKind == BALL_EFF.SHOTGUN)
             {
-                effkindB = BALL_EFF.SHOTGUN_EFF;
+                effectKind = BALL_EFF.SHOTGUN_EFF;
             }
-            if (effkindA == BALL_EFF.ACID)
+            if (scatterKind == BALL_EFF.ACID)
             {
-                effkindA = BALL_EFF.ACID_CLEAROBJ;
-                effkindB = BALL_EFF.ACID;
+                scatterKind = BALL_EFF.ACID_CLEAROBJ;
+                effectKind = BALL_EFF.ACID;
             }
-            if (effkindA == BALL_EFF.BOMB)
+            if (scatterKind == BALL_EFF.BOMB)
             {
-                effkindA = BALL_EFF.ACID_CLEAROBJ;
-                effkindB = BALL_EFF.BOMB;
+                scatterKind = BALL_EFF.ACID_CLEAROBJ;
+                effectKind = BALL_EFF.BOMB;
             }
 
-            if (effkindB == BALL_EFF.NONE)
+            if (effectKind == BALL_EFF.NONE)
             {
                 return;
             }
@@ -103,14 +103,14 @@ public class BallEffOption : MonoBehaviour
             Transform eff = null;
             GameObject clone = null;
 
-            eff = GameManager.Instance.BallCtrl.EffPrefabs[(int)effkindB];
+            eff = GameManager.Instance.BallCtrl.EffPrefabs[(int)effectKind];
             clone = Instantiate(eff.gameObject) as GameObject;
             clone.transform.parent = transform;
             clone.transform.localPosition = Vector3.zero;
             clone.transform.localScale = Vector3.one;
             clone.transform.parent = PinManager.Instance.Cleaner;
 
-            eff = GameManager.Instance.BallCtrl.EffPrefabs[(int)effkindA];
+            eff = GameManager.Instance.BallCtrl.EffPrefabs[(int)scatterKind];
             for(int i = 0; i < BallController.CrntBallParam.weight * 5; i++)
             {
                 clone = Instantiate(eff.gameObject) as GameObject;
