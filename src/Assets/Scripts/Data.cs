@@ -48,7 +48,7 @@ public static class Data {
 	public static bool GetBgmEnable() { return (GetInt("SOUND_BGM_MUTE") == 0); }
 	public static void SetBgmEnable(int muteFlag) { SetInt("SOUND_BGM_MUTE", muteFlag); }
 	public static bool GetScreenLockEnable() { return (GetInt("SCREEN_LOCK_OFF") == 0); }
-	public static void SetScreenLockEnable(int flag) { SetInt("SCREEN_LOCK_OFF", flag); }
+	public static void SetScreenLockEnable(int offFlag) { SetInt("SCREEN_LOCK_OFF", offFlag); }
 
 	// ゲーム(ID = ステージ*100+ゲーム)の解放、ハイスコア、ハイポイント
 	public static bool IsUnlockStage(int gameId) { return GetFlag("UNLOCK_" + gameId); }
