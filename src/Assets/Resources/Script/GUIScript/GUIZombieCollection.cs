@@ -119,16 +119,16 @@ public class GUIZombieCollection : TweenMover
                         elemVec.x += p_ListSize.x * j + j * p_ListBlank.x * 2;
                         elemVec.y -= p_ListSize.y * i + i * p_ListBlank.y * 2;
                         elemVec.z = -2.0f;
-                        Transform me = null;
+                        Transform page = null;
 
                         //新たな生成
                         if (!Property.release)
                         {
                             Debug.Log("l:" + k);
                         }
-                        me = transform.FindChild("Page" + k);
+                        page = transform.FindChild("Page" + k);
 
-                        listObj.transform.parent = me;
+                        listObj.transform.parent = page;
                         listObj.transform.localPosition = elemVec;
                         listObj.name = string.Format("obj{0:D2}", j + i * elemWidth);
                         listObj.Index = j + i * elemWidth;
@@ -303,9 +303,9 @@ public class GUIZombieCollection : TweenMover
 				time_up = Time.fixedTime;
 			}
             m_nowmove = -(downpos.x -nowpos.x);
-            float test;
-            test = Mathf.Abs(m_nowmove);
-            if (test < 10.0f)
+            float moveAmount;
+            moveAmount = Mathf.Abs(m_nowmove);
+            if (moveAmount < 10.0f)
             {
                 m_nowmove = 0.0f;
             }
@@ -475,11 +475,11 @@ public class GUIZombieCollection : TweenMover
                     Transform meChild = null;
 
 					meChild = meparent.FindChild("Mark"+j);
-					exSprite spPower = meChild.GetComponent<exSprite>();
-					spPower.color = Color.gray;
+					exSprite markSprite = meChild.GetComponent<exSprite>();
+					markSprite.color = Color.gray;
 					if(j == NowIndex)
 					{    
-						spPower.color = new Color(0.3f, 1.0f, 0.0f, 1.0f);
+						markSprite.color = new Color(0.3f, 1.0f, 0.0f, 1.0f);
 					}
 				}
             #endregion
@@ -496,13 +496,13 @@ public class GUIZombieCollection : TweenMover
     ///</summary>
     public bool CheckTime()
     {
-        float f = time_up - time_down;
-        if(f <= 0)
+        float pressTime = time_up - time_down;
+        if(pressTime <= 0)
         {
-            f = 0;
+            pressTime = 0;
         }
         
-        if(f < 0.5f && f != 0)
+        if(pressTime < 0.5f && pressTime != 0)
         {
             return true;
         }
@@ -643,19 +643,19 @@ public class GUIZombieCollection : TweenMover
         ZombieParam param = ParamManager.GetZombieParamId(ZombieDialogIndex + 1);
 
         #region ゾンビ名表示
-        Transform parent = null;
-        parent = dialog.FindChild("NameBg/NameText");
+        Transform nameText = null;
+        nameText = dialog.FindChild("NameBg/NameText");
 
-        exSpriteFont name = parent.GetComponent<exSpriteFont>();
-        name.text = param.viewName[Property.LanguageIndex];
+        exSpriteFont nameFont = nameText.GetComponent<exSpriteFont>();
+        nameFont.text = param.viewName[Property.LanguageIndex];
         #endregion
 
         #region ゾンビNo.表示
-        Transform sprite = null;
-        sprite = dialog.FindChild("ZombieNum");
+        Transform numberText = null;
+        numberText = dialog.FindChild("ZombieNum");
 
-        exSpriteFont num = sprite.GetComponent<exSpriteFont>();
-        num.text = string.Format("No.{0:D2}", (ZombieDialogIndex + 1));
+        exSpriteFont numberFont = numberText.GetComponent<exSpriteFont>();
+        numberFont.text = string.Format("No.{0:D2}", (ZombieDialogIndex + 1));
         #endregion
         #region ゾンビのキル数
         Transform kill = null;
@@ -667,10 +667,10 @@ public class GUIZombieCollection : TweenMover
         #endregion
 
         #region ゾンビの情報
-        Transform chara = null;
-        chara = dialog.FindChild("Description");
+        Transform description = null;
+        description = dialog.FindChild("Description");
 
-        exSpriteFont info = chara.GetComponent<exSpriteFont>();
+        exSpriteFont info = description.GetComponent<exSpriteFont>();
         info.text = param.description[Property.LanguageIndex];
         #endregion
 
@@ -699,7 +699,7 @@ public class GUIZombieCollection : TweenMover
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
             obj.transform.localScale = new Vector3(100f, 100f, 100f);
-            obj.layer = 9;//Layer番号は9番
+            obj.layer = (int)Common.Layer.UI;//Layer番号は9番
             Common.SetLayer(obj, Common.Layer.UI);
 
             zombieModel = obj;
@@ -821,29 +821,29 @@ public class GUIZombieCollection : TweenMover
     public void Incentive()
     {
         #region bonussettext
-        Transform ButtonINFO = transform.FindChild("IncentiveDiaLog/Text");
-        if(ButtonINFO!=null)
+        Transform incentiveText = transform.FindChild("IncentiveDiaLog/Text");
+        if(incentiveText!=null)
         {
-            exSpriteFont zombitext=ButtonINFO.GetComponent<exSpriteFont>();
-            zombitext.text = GameStrings.GetString("ZombieCompletionBonus");
+            exSpriteFont incentiveFont=incentiveText.GetComponent<exSpriteFont>();
+            incentiveFont.text = GameStrings.GetString("ZombieCompletionBonus");
         }
         #endregion
 
         #region bonusoff
         for (int i = 0; i < 5; i++)
         {//まずはオフ
-            Transform me = null;
-            me = transform.FindChild("IncentiveDiaLog/IncentiveTex" + i);
-            if (me != null)
+            Transform incentiveTex = null;
+            incentiveTex = transform.FindChild("IncentiveDiaLog/IncentiveTex" + i);
+            if (incentiveTex != null)
             {
-                exSprite sp = me.GetComponent<exSprite>();
+                exSprite sp = incentiveTex.GetComponent<exSprite>();
                 sp.enabled = false;
             }
         }
         #endregion
         //ボーナス
 
-        if(GetZombieNum0 == 8 && !Data.GetZombieCollectionIncentive(0))
+        if(GetZombieNum0 == p_PageZombieListCount && !Data.GetZombieCollectionIncentive(0))
         {
             IncentiveDiaLog.Scale();
 
@@ -855,7 +855,7 @@ public class GUIZombieCollection : TweenMover
 
             Data.SetZombieCollectionIncentive(0);
         }
-        else if (GetZombieNum1 == 8 && !Data.GetZombieCollectionIncentive(1))
+        else if (GetZombieNum1 == p_PageZombieListCount && !Data.GetZombieCollectionIncentive(1))
         {
             IncentiveDiaLog.Scale();
 
@@ -867,7 +867,7 @@ public class GUIZombieCollection : TweenMover
 
             Data.SetZombieCollectionIncentive(1);
         }
-        else if (GetZombieNum2 == 8 && !Data.GetZombieCollectionIncentive(2))
+        else if (GetZombieNum2 == p_PageZombieListCount && !Data.GetZombieCollectionIncentive(2))
         {
             IncentiveDiaLog.Scale();
 
@@ -879,7 +879,7 @@ public class GUIZombieCollection : TweenMover
 
             Data.SetZombieCollectionIncentive(2);
         }
-        else if (GetZombieNum3 == 8 && !Data.GetZombieCollectionIncentive(3))
+        else if (GetZombieNum3 == p_PageZombieListCount && !Data.GetZombieCollectionIncentive(3))
         {
             IncentiveDiaLog.Scale();
 
@@ -891,7 +891,7 @@ public class GUIZombieCollection : TweenMover
 
             Data.SetZombieCollectionIncentive(3);
         }
-        else if (GetZombieNum4 == 8 && !Data.GetZombieCollectionIncentive(4))
+        else if (GetZombieNum4 == p_PageZombieListCount && !Data.GetZombieCollectionIncentive(4))
         {
             IncentiveDiaLog.Scale();
 
@@ -909,15 +909,15 @@ public class GUIZombieCollection : TweenMover
 
     public void Newcheck()
     {
-        Transform me = null;
+        Transform newIcon = null;
         for (int i = 0; i < ZombieMax; i++)
         {
             for (int j = 0; j < p_PageZombieListCount; j++)
             {
-                me = transform.FindChild("Page" + i + "/" + string.Format("obj{0:D2}", (i * p_PageZombieListCount + j)) + "/NewIcon");
-                if (me != null)
+                newIcon = transform.FindChild("Page" + i + "/" + string.Format("obj{0:D2}", (i * p_PageZombieListCount + j)) + "/NewIcon");
+                if (newIcon != null)
                 {
-                    me.gameObject.SetActive(false);
+                    newIcon.gameObject.SetActive(false);
 
                     #region 新規ゾンビ
                     if (!Data.GetNewZombie(i * p_PageZombieListCount + j))
@@ -925,7 +925,7 @@ public class GUIZombieCollection : TweenMover
                        
                         if (Data.GetZombieCount(i * p_PageZombieListCount + j) != 0)
                         {
-                            me.gameObject.SetActive(true);
+                            newIcon.gameObject.SetActive(true);
                         }                   
                     }
                     #endregion
@@ -936,11 +936,11 @@ public class GUIZombieCollection : TweenMover
 
     public void IncentiveTexCheck(int i)
     {
-        Transform parent = null;
-        parent = transform.FindChild("IncentiveDiaLog/IncentiveTex" + i);
-        if (parent != null)
+        Transform incentiveTex = null;
+        incentiveTex = transform.FindChild("IncentiveDiaLog/IncentiveTex" + i);
+        if (incentiveTex != null)
         {
-            exSprite tex = parent.GetComponent<exSprite>();
+            exSprite tex = incentiveTex.GetComponent<exSprite>();
             tex.enabled = true;
 
         }
@@ -948,30 +948,30 @@ public class GUIZombieCollection : TweenMover
 
     public void IncentiveTextCheck(int i)
     {
-        Transform ButtonINFO = transform.FindChild("IncentiveDiaLog/NumText");
-        if (ButtonINFO != null)
+        Transform numText = transform.FindChild("IncentiveDiaLog/NumText");
+        if (numText != null)
         {
-            exSpriteFont zombitext = ButtonINFO.GetComponent<exSpriteFont>();
+            exSpriteFont numFont = numText.GetComponent<exSpriteFont>();
 
             switch (i)
             {
                 case 0:
                     var bp = ParamManager.GetBallParamId(4);
-                    zombitext.text = bp.viewName[Property.LanguageIndex].Replace("\r", " ").Replace("\n", " ").Replace("\r\n", " ") + GameStrings.GetString("asta") + "10";
+                    numFont.text = bp.viewName[Property.LanguageIndex].Replace("\r", " ").Replace("\n", " ").Replace("\r\n", " ") + GameStrings.GetString("asta") + "10";
                     break;
                 case 1:
                     bp = ParamManager.GetBallParamId(5);
-                    zombitext.text = bp.viewName[Property.LanguageIndex].Replace("\r", " ").Replace("\n", " ").Replace("\r\n", " ") + GameStrings.GetString("asta") + "10";
+                    numFont.text = bp.viewName[Property.LanguageIndex].Replace("\r", " ").Replace("\n", " ").Replace("\r\n", " ") + GameStrings.GetString("asta") + "10";
                     break;
                 case 2:
-                    zombitext.text = GameStrings.GetString("Shopnogutter") + GameStrings.GetString("asta") + "3";
+                    numFont.text = GameStrings.GetString("Shopnogutter") + GameStrings.GetString("asta") + "3";
                     break;
                 case 3:
-                    zombitext.text = GameStrings.GetString("ShopReplace") + GameStrings.GetString("asta") + "10";
+                    numFont.text = GameStrings.GetString("ShopReplace") + GameStrings.GetString("asta") + "10";
                     break;
                 case 4:
                     bp = ParamManager.GetBallParamId(8);
-                    zombitext.text = bp.viewName[Property.LanguageIndex].Replace("\r", " ").Replace("\n", " ").Replace("\r\n", " ") + GameStrings.GetString("asta") + "10";
+                    numFont.text = bp.viewName[Property.LanguageIndex].Replace("\r", " ").Replace("\n", " ").Replace("\r\n", " ") + GameStrings.GetString("asta") + "10";
                     break;
             }
         }
