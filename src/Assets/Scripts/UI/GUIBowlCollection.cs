@@ -49,16 +49,16 @@ public class GUIBowlCollection : TweenMover
         //offset座標+始めのスペース
         Vector3 Pos = Vector3.zero;
 
-        int num_x = (int)p_ListElem.x;
-        int num_y = (int)p_ListElem.y;
+        int elemWidth = (int)p_ListElem.x;
+        int elemHeight = (int)p_ListElem.y;
 
         //生成数のカウント
         int Count = 0;
         //生成したオブジェクト
         BowlListObj CreateObj = null;
-        for (int i = 0; i < num_y; ++i)
+        for (int i = 0; i < elemHeight; ++i)
         {
-            for (int j = 0; j < num_x; ++j)
+            for (int j = 0; j < elemWidth; ++j)
             {
                 if (p_BowlListObj == null)
                 {
@@ -94,12 +94,12 @@ public class GUIBowlCollection : TweenMover
                     CreateObj.transform.localPosition = Pos;
 
                     //リスト名
-                    CreateObj.name = string.Format("obj{0:D2}", j + (i * num_x));
-                    CreateObj.Index = j + (i * num_x);
+                    CreateObj.name = string.Format("obj{0:D2}", j + (i * elemWidth));
+                    CreateObj.Index = j + (i * elemWidth);
 
-                    Transform parent = null;
-                    parent = transform.FindChild(string.Format("obj{0:D2}", CreateObj.Index) + "/BowlTex/BowlTex");
-                    parent.name = "BowlTex" + CreateObj.Index;
+                    Transform bowlTex = null;
+                    bowlTex = transform.FindChild(string.Format("obj{0:D2}", CreateObj.Index) + "/BowlTex/BowlTex");
+                    bowlTex.name = "BowlTex" + CreateObj.Index;
 
 					
 
@@ -107,18 +107,17 @@ public class GUIBowlCollection : TweenMover
                     {
                         CreateObj.transform.localPosition = new Vector3(232,-226,-2);
 
-                        parent = null;
-                        parent = transform.FindChild("obj09/BowlTex");
-                        exSpriteBorder ess = parent.GetComponent<exSpriteBorder>();
+                        bowlTex = null;
+                        bowlTex = transform.FindChild("obj09/BowlTex");
+                        exSpriteBorder ess = bowlTex.GetComponent<exSpriteBorder>();
                         ess.width = 250;
-                        parent = null;
+                        bowlTex = null;
 
 						
 						
-                        parent = transform.FindChild("obj09/BowlTex/BowlTex9");
-                        BoxCollider bs = parent.GetComponent<BoxCollider>();
-                        Vector3 ss = new Vector3(250,160,0.2f);
-                        bs.size = ss;
+                        bowlTex = transform.FindChild("obj09/BowlTex/BowlTex9");
+                        BoxCollider bs = bowlTex.GetComponent<BoxCollider>();
+                        bs.size = new Vector3(250,160,0.2f);
 						
 						
                     }
@@ -153,17 +152,14 @@ public class GUIBowlCollection : TweenMover
     {
         foreach (Transform TransObj in transform)
         {
-            int num_x = (int)p_ListElem.x;
-            int num_y = (int)p_ListElem.y;
+            int elemWidth = (int)p_ListElem.x;
+            int elemHeight = (int)p_ListElem.y;
 
-            int Count = 0;
-            BowlListObj CreateObj = null;
-
-            for (int i = 0; i < num_y; ++i)
+            for (int i = 0; i < elemHeight; ++i)
             {
-                for (int j = 0; j < num_x; ++j)
+                for (int j = 0; j < elemWidth; ++j)
                 {
-                    if (TransObj.name == string.Format("obj{0:D2}", j + (i * num_x)))
+                    if (TransObj.name == string.Format("obj{0:D2}", j + (i * elemWidth)))
                     {
                         Destroy(TransObj.gameObject);
                     }
