@@ -507,7 +507,7 @@ public class GUIResult : TweenMover
 		{
 			if (this.m_success_nextstateFlag)
 			{
-				this.TimeWait();
+				this.StartStampStars();
 			}
 			SoundMan.PlaySE(SE_KIND.RESULT_STAMP, 0f, 1f, false);
 			SetNextState(RESULTSTATE.NEWSTAGECHECK);
@@ -648,9 +648,8 @@ public class GUIResult : TweenMover
 		Star = this.m_LoadParts.transform.FindChild("Result_Star" + second * 10f);
 		if (Star != null)
 		{
-			exSprite component = Star.GetComponent<exSprite>();
-			sprite = component;
-			if (component != null)
+			sprite = Star.GetComponent<exSprite>();
+			if (sprite != null)
 			{
 				sprite.color = aGray;
 				if (second * 10f < (float)starCount)
@@ -666,7 +665,7 @@ public class GUIResult : TweenMover
 		yield break;
 	}
 
-	private void TimeWait()
+	private void StartStampStars()
 	{
 		for (int i = 0; i < 3; i++)
 		{
@@ -699,7 +698,7 @@ public class GUIResult : TweenMover
 						{
 							newMark.gameObject.SetActive(true);
 							Native.TrackGetZombieID(j + 1);
-							int page = j / 8;
+							int page = j / ZombieParameter.pageMaxId;
 							if (ParamManager.GetZombieParameter().IsCompletePage(page, j))
 							{
 								Native.TrackCompletePage(page);
