@@ -156,27 +156,27 @@ public class GUIStageSelect : TweenMover
 			for(int i = 0; i < StageMax; i++ )
 		    {
 				//Texture表示
-                Transform tf1 = transform;
-                Transform child1 = null;
-                child1 = tf1.FindChild(m_LoadPartsName + "/TVTex/Stage" + i);
-                child1.gameObject.SetActive(false);
+                Transform canvas = transform;
+                Transform stageTex = null;
+                stageTex = canvas.FindChild(m_LoadPartsName + "/TVTex/Stage" + i);
+                stageTex.gameObject.SetActive(false);
                 if(i == 0)
                 {
-                    child1.gameObject.SetActive(true);
+                    stageTex.gameObject.SetActive(true);
                 }
 
 				//ステージボタン更新
-                Transform t2 = null;
-                Transform UI2 = null;
-                t2 = transform.FindChild(m_LoadPartsName + "/Button" + i);
-                UI2 = t2.FindChild("Frame");
-                UI2.gameObject.SetActive(false);
-                if (t2 != null)
+                Transform button = null;
+                Transform frame = null;
+                button = transform.FindChild(m_LoadPartsName + "/Button" + i);
+                frame = button.FindChild("Frame");
+                frame.gameObject.SetActive(false);
+                if (button != null)
                 {
-					exSprite s = t2.GetComponent<exSprite>();
+					exSprite s = button.GetComponent<exSprite>();
 					s.SetSprite(s.atlas, m_index, false);
 
-					Transform ft = t2.FindChild("ButtonText");
+					Transform ft = button.FindChild("ButtonText");
 					exSpriteFont sf = ft.GetComponent<exSpriteFont>();
 					sf.text = (i + 1) + string.Empty;
 
@@ -191,17 +191,17 @@ public class GUIStageSelect : TweenMover
 					{
 						s.SetSprite(s.atlas, m_index+1, false);
 						sf.text = "Go";
-						t2.animation.Play("TapToStart");
+						button.animation.Play("TapToStart");
 						ft.localPosition = new Vector3(0, 5, -1);
 						sf.botColor = new Color( 1.0f,  1.0f,  0.322f, 1.0f);
 						sf.topColor = new Color( 1.0f,  1.0f,  0.322f, 1.0f);
-                        UI2.gameObject.SetActive(true);
+                        frame.gameObject.SetActive(true);
 					}
 				}
 		    }
 
 			Transform RobbyParts;
-			for(int i = 0; i < 10; i++ )
+			for(int i = 0; i < gameSelectNumMax; i++ )
 			{
 				RobbyParts = m_TVGameSelect.transform.FindChild("Game_"+i);
 				RobbyParts.gameObject.SetActive(false);
@@ -230,16 +230,16 @@ public class GUIStageSelect : TweenMover
             for (int i = 0; i < StageMax; i++)
             {
 
-                Transform t2 = null;
-                t2 = transform.FindChild(m_LoadPartsName + "/Button" + i);
+                Transform button = null;
+                button = transform.FindChild(m_LoadPartsName + "/Button" + i);
 
                 if (GUIManager.IsButtonPressed("Button" + i) && i != IndexPage)
                 {
-                    UpdateStageData(IndexPage, i, t2);
+                    UpdateStageData(IndexPage, i, button);
                     GameManager.Instance.onClickSound();
                 }
                 else if (GUIManager.IsButtonPressed("Button" + i) && i == IndexPage 
-                    && ParamManager.GetStageParameter().IsUnlockStage(i) && anim()
+                    && ParamManager.GetStageParameter().IsUnlockStage(i) && IsAnimEnd()
                     )
                 {
 					if(GUIMulutiSelect.m_multi_select_flag)
@@ -262,7 +262,7 @@ public class GUIStageSelect : TweenMover
 						//ステージ制覇数カウント
 						Transform RobbyParts;
 						int clearedCount = 0;
-						for(int j = 0; j < 10; j++ )
+						for(int j = 0; j < gameSelectNumMax; j++ )
 						{
 							RobbyParts = m_TVGameSelect.transform.FindChild("Game_"+j);
 							RobbyParts.gameObject.SetActive(true);
@@ -276,8 +276,8 @@ public class GUIStageSelect : TweenMover
 								clearedCount += 1;
 							}
 						}
-						exSpriteFont st2 = m_ClearedText.GetComponent<exSpriteFont>();
-						st2.text = clearedCount + "/10  " + GameStrings.GetString("Clear");
+						exSpriteFont clearedFont = m_ClearedText.GetComponent<exSpriteFont>();
+						clearedFont.text = clearedCount + "/10  " + GameStrings.GetString("Clear");
 
 		                GameSelect();
 		                CheckUnlockedGame();
@@ -319,20 +319,20 @@ public class GUIStageSelect : TweenMover
 			
 			if( !Data.GetTutorialEnd(1) && tutFlag)
 			{
-                Transform t4 = null;
-                t4 = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_0/GoTex");
-                t4.gameObject.SetActive(true);
-                t4.animation.Play("StageSelectFrame");
-                Transform bt = null;
-                bt = parent.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_0/Frame");
-                bt.gameObject.SetActive(true);
+                Transform goTex = null;
+                goTex = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_0/GoTex");
+                goTex.gameObject.SetActive(true);
+                goTex.animation.Play("StageSelectFrame");
+                Transform frame = null;
+                frame = parent.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_0/Frame");
+                frame.gameObject.SetActive(true);
 		        StageParam	param = ParamManager.GetStageParamId(0);
-		        exSpriteFont st = m_ScoreBorderText.GetComponent<exSpriteFont>();
-				st.text = GameStrings.GetString("BorderLine") + ":" + param.clearNorma;
-				exSpriteFont st1 = m_StageText.GetComponent<exSpriteFont>();
-				st1.text = param.viewName[ Property.LanguageIndex ];
-				exSpriteFont st2 = m_HightScoreText.GetComponent<exSpriteFont>();
-				st2.text = GameStrings.GetString("HightScore") + ":" + Data.GetGamePoint(GameManager.m_StageNum*100);
+		        exSpriteFont borderFont = m_ScoreBorderText.GetComponent<exSpriteFont>();
+				borderFont.text = GameStrings.GetString("BorderLine") + ":" + param.clearNorma;
+				exSpriteFont stageFont = m_StageText.GetComponent<exSpriteFont>();
+				stageFont.text = param.viewName[ Property.LanguageIndex ];
+				exSpriteFont highScoreFont = m_HightScoreText.GetComponent<exSpriteFont>();
+				highScoreFont.text = GameStrings.GetString("HightScore") + ":" + Data.GetGamePoint(GameManager.m_StageNum*100);
 				ZombieTex( GameManager.m_StageNum*100 );
 			    clickcheck[0] = true;
 			}
@@ -353,7 +353,7 @@ public class GUIStageSelect : TweenMover
                 }
 
                 Transform GameTextUI = null;
-                exSpriteFont s1;
+                exSpriteFont gameTextFont;
                 StageParam param = ParamManager.GetStageParamId(GameManager.m_StageNum*100+i);
                 if (frameCheck)
                 {
@@ -362,8 +362,8 @@ public class GUIStageSelect : TweenMover
                 }
 
                 GameTextUI = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + i + "/GameText");
-                s1 = GameTextUI.GetComponent<exSpriteFont>();
-                s1.text = (GameManager.m_StageNum + 1) + "-" + (i + 1);
+                gameTextFont = GameTextUI.GetComponent<exSpriteFont>();
+                gameTextFont.text = (GameManager.m_StageNum + 1) + "-" + (i + 1);
                 exSprite s = GameUI.GetComponent<exSprite>();
                 s.SetSprite(s.atlas, index + GameManager.m_StageNum, false);
 
@@ -371,14 +371,14 @@ public class GUIStageSelect : TweenMover
                 if (GUIManager.IsButtonPressed("Game_" + i ))
                 {
 					tutFlag = false;
-                    Transform FrameUI1 = null;
-                    Transform GoTexUI1 = null;
-                    exSpriteFont st = m_ScoreBorderText.GetComponent<exSpriteFont>();
-                    st.text = GameStrings.GetString("BorderLine") + ":" + param.clearNorma;
-                    exSpriteFont st1 = m_StageText.GetComponent<exSpriteFont>();
-                    st1.text = param.viewName[Property.LanguageIndex];
-                    exSpriteFont st2 = m_HightScoreText.GetComponent<exSpriteFont>();
-                    st2.text = GameStrings.GetString("HightScore") + ":" + Data.GetGamePoint(GameManager.m_StageNum * 100 + i);
+                    Transform eachFrameUI = null;
+                    Transform eachGoTexUI = null;
+                    exSpriteFont borderFont = m_ScoreBorderText.GetComponent<exSpriteFont>();
+                    borderFont.text = GameStrings.GetString("BorderLine") + ":" + param.clearNorma;
+                    exSpriteFont stageFont = m_StageText.GetComponent<exSpriteFont>();
+                    stageFont.text = param.viewName[Property.LanguageIndex];
+                    exSpriteFont highScoreFont = m_HightScoreText.GetComponent<exSpriteFont>();
+                    highScoreFont.text = GameStrings.GetString("HightScore") + ":" + Data.GetGamePoint(GameManager.m_StageNum * 100 + i);
                     ZombieTex(GameManager.m_StageNum * 100 + i);
 					if( clickcheck[i] )
 					{
@@ -404,13 +404,13 @@ public class GUIStageSelect : TweenMover
 				
 				    for(int j = 0; j < gameSelectNumMax; j++ )
 			        {
-                        FrameUI1 = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_"+j+"/Frame");
-                        FrameUI1.gameObject.SetActive(false);
+                        eachFrameUI = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_"+j+"/Frame");
+                        eachFrameUI.gameObject.SetActive(false);
 
-                        GoTexUI1 = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_"+j+"/GoTex");
-                        GoTexUI1.gameObject.SetActive(false);
-                        GoTexUI1.animation.Stop("StageSelectFrame");
-                        GoTexUI1.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
+                        eachGoTexUI = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_"+j+"/GoTex");
+                        eachGoTexUI.gameObject.SetActive(false);
+                        eachGoTexUI.animation.Stop("StageSelectFrame");
+                        eachGoTexUI.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
                         if (i != j)
                         {
                             clickcheck[j] = false;
@@ -437,9 +437,9 @@ public class GUIStageSelect : TweenMover
                 GameSelect();
                 Retire();
                 CheckUnlockedGame();
-                Transform st = null;
-                st = transform.FindChild( m_LoadPartsName + "/Button" + IndexPage );
-                UpdateStageData( -1, IndexPage, st );
+                Transform button = null;
+                button = transform.FindChild( m_LoadPartsName + "/Button" + IndexPage );
+                UpdateStageData( -1, IndexPage, button );
                 m_Stage0.gameObject.SetActive(false);
                 m_Stage1.gameObject.SetActive(false);
                 m_Stage2.gameObject.SetActive(false);
@@ -499,7 +499,7 @@ public class GUIStageSelect : TweenMover
     }
     
     //アニメ中もボタンスルーできるように
-    public bool anim()
+    public bool IsAnimEnd()
     {
         //初期化
         if (now == null)
@@ -552,15 +552,15 @@ public class GUIStageSelect : TweenMover
                 GameManager.Instance.onCancelSound();
                 
                 //includeで全ターンオフしてるので,ステージ選択のターンオン
-                Transform st = null;
-                st = m_TV.transform.FindChild("Stage" + GameManager.m_StageNum);
-                st.localScale = new Vector3(1f, 1f, 1f);
-                st.gameObject.SetActive(true);
+                Transform stage = null;
+                stage = m_TV.transform.FindChild("Stage" + GameManager.m_StageNum);
+                stage.localScale = new Vector3(1f, 1f, 1f);
+                stage.gameObject.SetActive(true);
                 m_Sandstorm.SetActive(true);
 
 
                 Transform LockUI = null;
-                LockUI = st.FindChild("LockObj");
+                LockUI = stage.FindChild("LockObj");
                 if (ParamManager.GetStageParameter().IsUnlockStage(IndexPage) && LockUI != null)
                 {
                     LockUI.gameObject.SetActive(false);
@@ -582,45 +582,45 @@ public class GUIStageSelect : TweenMover
         Transform canvas = transform;
 
         // ゲームのアイコーン制御
-        Transform s0 = null;
-        Transform s1 = null;
+        Transform lockUI = null;
+        Transform star = null;
         exSprite sp = null;
-        Color c = new Color( 50f/255f, 50f/255f, 50f/255f, 255f );    //UNLOCK時にSTARが暗くなるのでColorを変えた
-        Color c4 = Color.white;     //黒くなったSTARの色を戻す
+        Color starOffColor = new Color( 50f/255f, 50f/255f, 50f/255f, 255f );    //UNLOCK時にSTARが暗くなるのでColorを変えた
+        Color starOnColor = Color.white;     //黒くなったSTARの色を戻す
         const int StarNum = 3;   //ゲーム制覇のマス数
 
         for (int i = 0; i < gameSelectNumMax; i++)
         {
             int GameNum = IndexPage * 100 + i;
-            bool stamp = Data.IsUnlockStage(GameNum);
+            bool unlocked = Data.IsUnlockStage(GameNum);
             int Score = Data.GetGameScore(GameNum);
 			int Point = Data.GetGamePoint( GameNum );
-			int stamp1 = ParamManager.CheckStageNorma( GameNum, Score, Point );
-            s0 = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + i + "/Lock");
-            if (s0 != null)			// ステージのロック
+			int starCount = ParamManager.CheckStageNorma( GameNum, Score, Point );
+            lockUI = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + i + "/Lock");
+            if (lockUI != null)			// ステージのロック
             {
-				ObjectUtil.SetActive( s0.gameObject, !stamp );
+				ObjectUtil.SetActive( lockUI.gameObject, !unlocked );
             }
             for (int j = 0; j < StarNum; j++)		// ゲーム制覇したマス数
             {
-                s1 = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + i + "/Star_" + j);
-                if (s1 != null)
+                star = canvas.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + i + "/Star_" + j);
+                if (star != null)
                 {
-                    if ((sp = s1.GetComponent<exSprite>()) != null)
+                    if ((sp = star.GetComponent<exSprite>()) != null)
                     {
-                        if (!stamp)
+                        if (!unlocked)
                         {
-                            sp.color = c;
+                            sp.color = starOffColor;
                         }
                         else
                         {
-                            if (j < stamp1)
+                            if (j < starCount)
                             {
-                                sp.color = c4;
+                                sp.color = starOnColor;
                             }
                             else
                             {
-                                sp.color = c;
+                                sp.color = starOffColor;
                             }
                         }
                     }
@@ -651,14 +651,14 @@ public class GUIStageSelect : TweenMover
             GoTexUI.animation.Stop("StageSelectFrame");
             GoTexUI.transform.localScale = new Vector3(1f, 1f, 1f);
         }
-		exSpriteFont st  = m_ScoreBorderText.GetComponent<exSpriteFont>();
-        st.text = GameStrings.GetString("BorderLine") + ":";
-        exSpriteFont st1  = m_CharacterText.GetComponent<exSpriteFont>();
-        st1.text = string.Empty;
-        exSpriteFont st2  = m_StageText.GetComponent<exSpriteFont>();
-        st2.text = string.Empty;
-        exSpriteFont st3  = m_HightScoreText.GetComponent<exSpriteFont>();
-        st3.text = GameStrings.GetString("HightScore") + ":";
+		exSpriteFont borderFont  = m_ScoreBorderText.GetComponent<exSpriteFont>();
+        borderFont.text = GameStrings.GetString("BorderLine") + ":";
+        exSpriteFont characterFont  = m_CharacterText.GetComponent<exSpriteFont>();
+        characterFont.text = string.Empty;
+        exSpriteFont stageFont  = m_StageText.GetComponent<exSpriteFont>();
+        stageFont.text = string.Empty;
+        exSpriteFont highScoreFont  = m_HightScoreText.GetComponent<exSpriteFont>();
+        highScoreFont.text = GameStrings.GetString("HightScore") + ":";
 
 		//ゾンビテクスチャ非表示
 		Transform tf = null;
@@ -696,11 +696,11 @@ public class GUIStageSelect : TweenMover
      m_Description.SetActive(false);
      m_Sandstorm.SetActive(false);
 
-     Transform st = null;
+     Transform button = null;
      Transform FrameUI = null;
      for (int i = 0; i < StageMax; i++)
      {
-       st = transform.FindChild("Button" + i); 
+       button = transform.FindChild("Button" + i); 
        FrameUI = transform.FindChild("Button" + i + "/Frame");
        if ( FrameUI != null )
        {
@@ -711,22 +711,22 @@ public class GUIStageSelect : TweenMover
            }
        }
 
-       if (st != null && i == GameManager.m_StageNum)
+       if (button != null && i == GameManager.m_StageNum)
        {
-          st.animation.Play("TapToStart");
+          button.animation.Play("TapToStart");
        }
        
        
      }
-     Transform tf1 = null;
-     Transform tf2 = null;
+     Transform gameFrame = null;
+     Transform goTex = null;
      StageParam	param = ParamManager.GetStageParamId(GameManager.m_StageNum*100+GameManager.m_GameNum);
-     exSpriteFont st1 = m_ScoreBorderText.GetComponent<exSpriteFont>();
-	 st1.text = GameStrings.GetString("BorderLine") + ":"+param.clearNorma;
-	 exSpriteFont st2 = m_StageText.GetComponent<exSpriteFont>();
-	 st2.text = param.viewName[ Property.LanguageIndex ];
-	 exSpriteFont st3 = m_HightScoreText.GetComponent<exSpriteFont>();
-	 st3.text = GameStrings.GetString("HightScore") + ":"+Data.GetGamePoint(GameManager.m_StageNum*100+GameManager.m_GameNum);
+     exSpriteFont borderFont = m_ScoreBorderText.GetComponent<exSpriteFont>();
+	 borderFont.text = GameStrings.GetString("BorderLine") + ":"+param.clearNorma;
+	 exSpriteFont stageFont = m_StageText.GetComponent<exSpriteFont>();
+	 stageFont.text = param.viewName[ Property.LanguageIndex ];
+	 exSpriteFont highScoreFont = m_HightScoreText.GetComponent<exSpriteFont>();
+	 highScoreFont.text = GameStrings.GetString("HightScore") + ":"+Data.GetGamePoint(GameManager.m_StageNum*100+GameManager.m_GameNum);
 	 ZombieTex( GameManager.m_StageNum*100+GameManager.m_GameNum );
 
 	 if( clickcheck[GameManager.m_GameNum] )
@@ -754,10 +754,10 @@ public class GUIStageSelect : TweenMover
        FrameUI = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + j + "/Frame");
        FrameUI.gameObject.SetActive(false);
 
-       tf2 = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + j + "/GoTex");
-       tf2.gameObject.SetActive(false);
-       tf2.animation.Stop("StageSelectFrame");
-       tf2.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+       goTex = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + j + "/GoTex");
+       goTex.gameObject.SetActive(false);
+       goTex.animation.Stop("StageSelectFrame");
+       goTex.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
        if (GameManager.m_GameNum != j)
        {
            clickcheck[j] = false;
@@ -765,11 +765,11 @@ public class GUIStageSelect : TweenMover
      }
 	 clickcheck[GameManager.m_GameNum] =  true;
 
-     tf1 = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + GameManager.m_GameNum + "/Frame");
-     tf1.gameObject.SetActive(true);
-     tf2 = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + GameManager.m_GameNum + "/GoTex");
-     tf2.gameObject.SetActive(true);
-     tf2.animation.Play("StageSelectFrame");
+     gameFrame = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + GameManager.m_GameNum + "/Frame");
+     gameFrame.gameObject.SetActive(true);
+     goTex = transform.FindChild(m_LoadPartsName + "/TVTexGameselect/Game_" + GameManager.m_GameNum + "/GoTex");
+     goTex.gameObject.SetActive(true);
+     goTex.animation.Play("StageSelectFrame");
     }
 
     // 縮小
@@ -835,13 +835,13 @@ public class GUIStageSelect : TweenMover
     public static void NewCheck()
     {
         // ステージの新・未紹介ゾンビ付きMARK
-        Transform st = null;
-		for(int i=0;i<5;i++)
+        Transform newIcon = null;
+		for(int i=0;i<StageParameter.StageMax;i++)
 		{
-            st = parent.FindChild(m_LoadPartsName + "/Button" + i + "/NewIcon");
-	        if ( st != null )			// ステージのロック
+            newIcon = parent.FindChild(m_LoadPartsName + "/Button" + i + "/NewIcon");
+	        if ( newIcon != null )			// ステージのロック
 	        {
-	            exSprite ex = st.GetComponent<exSprite>();
+	            exSprite ex = newIcon.GetComponent<exSprite>();
 	            ex.enabled = false;
 			    if( !Data.GetNewStage(i) && ParamManager.GetStageParameter().IsUnlockStage(i) )
 			    {
@@ -909,16 +909,16 @@ public class GUIStageSelect : TweenMover
             }
 
             // Button
-            Transform t2 = null;
-            t2 = transform.FindChild(m_LoadPartsName + "/Button" + j);
-            t2.animation.Stop("TapToStart");
-            t2.transform.localScale = new Vector3(1f, 1f, 1f);
+            Transform button = null;
+            button = transform.FindChild(m_LoadPartsName + "/Button" + j);
+            button.animation.Stop("TapToStart");
+            button.transform.localScale = new Vector3(1f, 1f, 1f);
             if (buttonobj != null && j != IndexPage)
             {
-                exSprite s = t2.GetComponent<exSprite>();
+                exSprite s = button.GetComponent<exSprite>();
                 s.SetSprite(s.atlas, m_index, false);
 
-                Transform ft = t2.FindChild("ButtonText");
+                Transform ft = button.FindChild("ButtonText");
                 exSpriteFont sf = ft.GetComponent<exSpriteFont>();
                 sf.text = (j + 1) + string.Empty;
 
@@ -930,11 +930,11 @@ public class GUIStageSelect : TweenMover
                 }
             }
 
-            Transform f2 = null;
-            f2 = buttonobj.FindChild("Frame");
-            if (f2 != null)
+            Transform selectedFrame = null;
+            selectedFrame = buttonobj.FindChild("Frame");
+            if (selectedFrame != null)
             {
-                f2.gameObject.SetActive(true);
+                selectedFrame.gameObject.SetActive(true);
             }
         }
 
