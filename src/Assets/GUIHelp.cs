@@ -243,7 +243,7 @@ public class GUIHelp : TweenMover {
 			}
 		}
 		
-		for (int num = 0; num < 6 ; num++)
+		for (int num = 0; num < HelpMax ; num++)
 		{
 			Transform	find_page = null;
 			find_page = this.transform.FindChild("Mark" + num);

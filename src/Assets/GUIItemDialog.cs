@@ -123,7 +123,7 @@ public class GUIItemDialog : TweenMover
 				if (Data.GetItemCount(itemNum) == 0)
 				{
 					GameManager.SetNextState(STATE.SHOP);
-					(GUIManager.Instance.Panels[7].TargetObj).gameObject.SetActive(true);
+					(GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.SHOP].TargetObj).gameObject.SetActive(true);
 					GUIManager.Instance.PanelMove(GUIManager.PANEL_KIND.SHOP);
 					itemNum = -1;
 					return;
@@ -143,7 +143,7 @@ public class GUIItemDialog : TweenMover
 				if (Data.GetItemCount(itemNum) == 0)
 				{
 					GameManager.SetNextState(STATE.SHOP);
-					(GUIManager.Instance.Panels[7].TargetObj).gameObject.SetActive(true);
+					(GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.SHOP].TargetObj).gameObject.SetActive(true);
 					GUIManager.Instance.PanelMove(GUIManager.PANEL_KIND.SHOP);
 					itemNum = -1;
 					return;

@@ -137,7 +137,7 @@ public class GUIGameSelect : TweenMover
     public override void OnFinishMove()
     {
         base.OnFinishMove();
-        GUIManager.Instance.Panels[4].TargetObj.gameObject.SetActive(false);
+        GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.STAGESELECT].TargetObj.gameObject.SetActive(false);
         pin_display.SetActive(false);
     }
 
