@@ -78,9 +78,7 @@ public class GUIHelp : TweenMover {
 		
 		m_nowmove = -(downpos.x - nowpos.x);
 		
-		float hik;
-		hik = Mathf.Abs(m_nowmove);
-		if (hik < 10) m_nowmove = 0;
+		if (Mathf.Abs(m_nowmove) < 10) m_nowmove = 0;
 		
 		if (m_nowmove > 0)
 		{

@@ -8,7 +8,7 @@ public class BowlListView : ListViewBase<BowlListObj> {
 
 	public Vector2	p_ListOffset = Vector2.zero;					/// レイアウトの左上位置
 	public Vector2	p_ListSize = Vector2.zero;						/// リストのサイズ
-	public Vector3	p_ListBlank = (Vector3)Vector2.zero;			/// リストの余白
+	public Vector3	p_ListBlank = Vector2.zero;			/// リストの余白
 	public Vector2	p_ScrollElem = Vector2.zero;					/// スクロール表示する要素数
 
 	public float	p_TapMagnitude=30;								/// タップ判定の幅

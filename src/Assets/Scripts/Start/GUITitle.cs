@@ -31,8 +31,7 @@ public class GUITitle : TweenMover
             titleFlag = false;
         }
 
-        var input = Input.GetButtonDown("Fire1");
-        if(input)
+        if(Input.GetButtonDown("Fire1"))
         {
             m_Bg.transform.localPosition = new Vector3(0, -20, 0);
             m_Logo.transform.localRotation = Quaternion.identity;

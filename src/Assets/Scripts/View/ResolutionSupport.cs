@@ -11,8 +11,8 @@ public class ResolutionSupport : MonoBehaviour
 	void Start()
 	{
 		//比率を求める
-		correction_width = (float)Screen.width/480.0f;
-		correction_height = (float)Screen.height/800.0f;
+		correction_width = Screen.width/480.0f;
+		correction_height = Screen.height/800.0f;
 		//最初に拡大率を取得しておく
 		scaleinfo = this.transform.localScale;
 		this.transform.localScale = new Vector3( scaleinfo.x * correction_width, scaleinfo.y * correction_height, scaleinfo.z);
