@@ -137,9 +137,9 @@ public class BowlListView : ListViewBase<BowlListObj> {
 		if( phase == TouchPhase.Ended ) {
 			m_EdPos = point;
 		}
-		var obj2 = Common.RaycastNearObject( p_UICamera, point, 1000.0f, "ListView", p_ScrollLayer.value );
-		if( obj2 != null ) {
-			obj = obj2.GetComponent<BowlListObj>();
+		var hitObj = Common.RaycastNearObject( p_UICamera, point, 1000.0f, "ListView", p_ScrollLayer.value );
+		if( hitObj != null ) {
+			obj = hitObj.GetComponent<BowlListObj>();
 			if( obj!=null ) {
 				if(obj.renderer.enabled && phase==TouchPhase.Ended) {
 					if( (m_EdPos - m_StPos).magnitude < p_TapMagnitude) {

@@ -9,12 +9,12 @@ public class TestListObj : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        Transform tmptr = null;
+        Transform child = null;
 
-        tmptr = transform.FindChild("Text");
-        if (tmptr != null)
+        child = transform.FindChild("Text");
+        if (child != null)
         {
-            m_SpriteFont = tmptr.GetComponent<exSpriteFont>();
+            m_SpriteFont = child.GetComponent<exSpriteFont>();
         }
 	}
 

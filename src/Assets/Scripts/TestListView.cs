@@ -16,8 +16,8 @@ public class TestListView : ListViewBase<TestListObj>
 	// Use this for initialization
 	void Start () {
 
-        exCollisionHelper tmpch = null;
-        Vector3 tmppos = Vector3.zero;
+        exCollisionHelper helper = null;
+        Vector3 pos = Vector3.zero;
 
         int scrollElementW = (int)(p_ScrollWidth / (p_ListSize.x + p_ListBlank.x * 2.0f));
         int scrollElementH = (int)(p_ScrollHeight / (p_ListSize.y + p_ListBlank.y * 2.0f));
@@ -30,12 +30,12 @@ public class TestListView : ListViewBase<TestListObj>
                 TestListObj  newobj = (TestListObj)Instantiate(p_TestListObj);
                 if (newobj != null)
                 {
-                    tmppos.x = p_ListOffset.x;
-                    tmppos.y = -p_ListOffset.y;
-                    tmppos += p_ListBlank;
-                    tmppos.x += (p_ListSize.x * x) + (x * p_ListBlank.x * 2.0f);
-                    tmppos.y -= (p_ListSize.y * y) + (y * p_ListBlank.y * 2.0f);
-                    tmppos.z = -2;
+                    pos.x = p_ListOffset.x;
+                    pos.y = -p_ListOffset.y;
+                    pos += p_ListBlank;
+                    pos.x += (p_ListSize.x * x) + (x * p_ListBlank.x * 2.0f);
+                    pos.y -= (p_ListSize.y * y) + (y * p_ListBlank.y * 2.0f);
+                    pos.z = -2;
 
                     if (p_ScrollDir == (int)SCROLL_DIR.VERTICAL)
                     {		// 縦方向だけ
@@ -55,7 +55,7 @@ public class TestListView : ListViewBase<TestListObj>
                     //親の設定
                     newobj.transform.parent = m_ListObject;
                     //FixedPoint設置
-                    newobj.transform.localPosition = tmppos;
+                    newobj.transform.localPosition = pos;
                     newobj.name = string.Format("obj{0:D2}", x + (y * scrollElementW));
 
 
@@ -63,10 +63,10 @@ public class TestListView : ListViewBase<TestListObj>
                     newobj.SetText("" + newobj.g_Index);
 
                     //update collider
-                    tmpch = newobj.GetComponent<exCollisionHelper>();
-                    if (tmpch != null)
+                    helper = newobj.GetComponent<exCollisionHelper>();
+                    if (helper != null)
                     {
-                        tmpch.UpdateCollider();
+                        helper.UpdateCollider();
                     }
 
 
@@ -86,8 +86,8 @@ public class TestListView : ListViewBase<TestListObj>
 
     public override void UpdateArticle()
     {
-        TestListObj tmpobj = null;
-        Vector3 tmppos = Vector3.zero;
+        TestListObj obj = null;
+        Vector3 pos = Vector3.zero;
         GameObject gameObj = null;
 
         m_PushIndex = -1;
@@ -97,7 +97,7 @@ public class TestListView : ListViewBase<TestListObj>
             {
                 return;
             }
-            tmppos = Input.GetTouch(0).position;
+            pos = Input.GetTouch(0).position;
         }
         else
         {
@@ -105,18 +105,18 @@ public class TestListView : ListViewBase<TestListObj>
             {
                 return;
             }
-            tmppos = Input.mousePosition;
+            pos = Input.mousePosition;
         }
 
 
 
-        gameObj = Common.RaycastNearObject(p_UICamera, tmppos, 1000.0f, "ListView", p_ScrollLayer.value);
+        gameObj = Common.RaycastNearObject(p_UICamera, pos, 1000.0f, "ListView", p_ScrollLayer.value);
         if (gameObj != null)
         {
-            tmpobj = gameObj.GetComponent<TestListObj>();
-            if (tmpobj != null)
+            obj = gameObj.GetComponent<TestListObj>();
+            if (obj != null)
             {
-                m_PushIndex = tmpobj.g_Index;
+                m_PushIndex = obj.g_Index;
                 Debug.Log("m_PushIndex " + m_PushIndex );
 
             }

@@ -14,11 +14,11 @@ public class ZombieListObj : ListObjBase {
 
 	// Update is called once per frame
 	void Update () {
-		Transform tmptr = null;
+		Transform child = null;
 
-		tmptr = gameObject.transform.FindChild("ZombieTex");
+		child = gameObject.transform.FindChild("ZombieTex");
 		if( zIndex == -1 ) {
-			objIndex = tmptr.GetComponent<exSprite>().index;
+			objIndex = child.GetComponent<exSprite>().index;
 		}
 	}
 }

@@ -34,8 +34,8 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 		m_StPos = Vector3.zero;
 		m_EdPos = Vector3.zero;
 
-        exCollisionHelper tmpch = null;
-        Vector3 tmppos = Vector3.zero;
+        exCollisionHelper helper = null;
+        Vector3 pos = Vector3.zero;
 
         int scrollElementW = (int)(p_ScrollElem.x);
         int scrollElementH = (int)(p_ScrollElem.y);
@@ -61,12 +61,12 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 				newobj = (ZombieListObj)Instantiate(p_ZombieListObj);
                 if (newobj != null)
                 {
-                    tmppos.x = p_ListOffset.x;
-                    tmppos.y = -p_ListOffset.y;
-                    tmppos += p_ListBlank;
-                    tmppos.x += (p_ListSize.x * x) + (x * p_ListBlank.x * 2.0f);
-                    tmppos.y -= (p_ListSize.y * y) + (y * p_ListBlank.y * 2.0f);
-                    tmppos.z = -2;
+                    pos.x = p_ListOffset.x;
+                    pos.y = -p_ListOffset.y;
+                    pos += p_ListBlank;
+                    pos.x += (p_ListSize.x * x) + (x * p_ListBlank.x * 2.0f);
+                    pos.y -= (p_ListSize.y * y) + (y * p_ListBlank.y * 2.0f);
+                    pos.z = -2;
 
                     if (p_ScrollDir == (int)SCROLL_DIR.VERTICAL)
                     {		// 縦方向だけ
@@ -86,7 +86,7 @@ public class ZombieListView : ListViewBase<ZombieListObj>
                     //親の設定
                     newobj.transform.parent = m_ListObject;
                     //FixedPoint設置
-                    newobj.transform.localPosition = tmppos;
+                    newobj.transform.localPosition = pos;
                     newobj.name = string.Format("obj{0:D2}", x + (y * scrollElementW));
 
 					// ゾンビのIndexを設定(objIndexを０からにしている）
@@ -94,17 +94,17 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 
 					// ゾンビ全てに共通なパーツがある場合は、ここで初期化
 					if( m_ZombieIndex == -1 ) {
-						Transform	tmptr = null;
-						tmptr = transform.FindChild("clip/list/obj00/ZombieTex");
-						exSprite spr = tmptr.GetComponent<exSprite>();
+						Transform	child = null;
+						child = transform.FindChild("clip/list/obj00/ZombieTex");
+						exSprite spr = child.GetComponent<exSprite>();
 						m_ZombieIndex = spr.index;
 					}
 
 					// update collider
-                    tmpch = newobj.GetComponent<exCollisionHelper>();
-                    if (tmpch != null)
+                    helper = newobj.GetComponent<exCollisionHelper>();
+                    if (helper != null)
                     {
-                        tmpch.UpdateCollider();
+                        helper.UpdateCollider();
                     }
 
 					//リストに追加する
@@ -125,15 +125,15 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 
     public override void UpdateArticle()
     {
-		ZombieListObj	tmpobj = null;
-        Vector3 tmppos = Vector3.zero;
-		TouchPhase tp = TouchPhase.Stationary;
+		ZombieListObj	obj = null;
+        Vector3 pos = Vector3.zero;
+		TouchPhase phase = TouchPhase.Stationary;
 
 		m_PushIndex = -1;
         if (Input.touchCount > 0)
         {
-            tmppos = Input.GetTouch(0).position;
-            tp = Input.GetTouch(0).phase;
+            pos = Input.GetTouch(0).position;
+            phase = Input.GetTouch(0).phase;
 			if( m_PressTime == 0.0f ) {
 				m_PressTime = Time.time;
 			}
@@ -142,8 +142,8 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 		{
 			if (Input.GetMouseButtonDown(0))
 			{
-				tp = TouchPhase.Began;
-				tmppos = Input.mousePosition;
+				phase = TouchPhase.Began;
+				pos = Input.mousePosition;
 
 				if( m_PressTime == 0.0f ) {
 					m_PressTime = Time.time;
@@ -153,8 +153,8 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 			{
 				if (Input.GetMouseButtonUp(0))
 				{
-					tp = TouchPhase.Ended;
-					tmppos = Input.mousePosition;
+					phase = TouchPhase.Ended;
+					pos = Input.mousePosition;
 				}
 				else
 				{
@@ -164,29 +164,29 @@ public class ZombieListView : ListViewBase<ZombieListObj>
 			}
 		}
 
-		if( tp == TouchPhase.Began ) {
-			m_StPos = tmppos;
+		if( phase == TouchPhase.Began ) {
+			m_StPos = pos;
 			m_EdPos = m_StPos;
 		}
 
-		if( tp == TouchPhase.Ended ) {
-			m_EdPos = tmppos;
+		if( phase == TouchPhase.Ended ) {
+			m_EdPos = pos;
 		}
 
         GameObject gameObj = Common.RaycastNearObject(p_UICamera, 
-																		tmppos, 
+																		pos, 
 																		1000.0f, 
 																		"ListView", 
 																		p_ScrollLayer.value);
         if (gameObj != null)
         {
-            tmpobj = gameObj.GetComponent<ZombieListObj>();
-            if (tmpobj != null && tmpobj.renderer.enabled )
+            obj = gameObj.GetComponent<ZombieListObj>();
+            if (obj != null && obj.renderer.enabled )
             {
-				if( tp == TouchPhase.Ended ) {
+				if( phase == TouchPhase.Ended ) {
 					if( (m_EdPos - m_StPos).magnitude < p_TapMagnitude )
 				    {
-						m_PushIndex = tmpobj.Index;
+						m_PushIndex = obj.Index;
 					}
                 }
             }
@@ -273,11 +273,11 @@ public class ZombieListView : ListViewBase<ZombieListObj>
             return;
         }
         
-		Transform	tmptr = null;
-		tmptr = transform.FindChild("clip/list/"+obj.name+"/ZombieTex");
+		Transform	child = null;
+		child = transform.FindChild("clip/list/"+obj.name+"/ZombieTex");
 		
-		if( tmptr != null ) {
-			exSprite spr = tmptr.GetComponent<exSprite>();
+		if( child != null ) {
+			exSprite spr = child.GetComponent<exSprite>();
 			spr.SetSprite( spr.atlas, obj.Index );
 		}
     }
