@@ -241,13 +241,13 @@ public class GUIHelp : TweenMover {
 			}
 		}
 		
-		for (int num = 0; num < HelpMax ; num++)
+		for (int page = 0; page < HelpMax ; page++)
 		{
-			Transform	find_page = null;
-			find_page = this.transform.FindChild("Mark" + num);
-			exSprite	mark = find_page.GetComponent<exSprite>();
+			Transform	find_mark = null;
+			find_mark = this.transform.FindChild("Mark" + page);
+			exSprite	mark = find_mark.GetComponent<exSprite>();
 			mark.color = Color.gray;
-			if(num == NowIndex)
+			if(page == NowIndex)
 			{
 				mark.color = new Color(0.3f,1.0f,0.0f,1f);
 			}
@@ -289,11 +289,11 @@ public class GUIHelp : TweenMover {
 		
 		Transform parent = this.transform;
 		Transform find_page;
-		for (int num = 0; num < HelpMax; num++)
+		for (int page = 0; page < HelpMax; page++)
 		{
-			find_page = parent.FindChild("Page" + num);
+			find_page = parent.FindChild("Page" + page);
 			find_page.gameObject.SetActive(false);
-			if (num == 0)
+			if (page == 0)
 			{
 				find_page.localPosition = new Vector3(0f, 0f, -1f);
 			}
@@ -307,9 +307,9 @@ public class GUIHelp : TweenMover {
 		
 		Transform parent = this.transform;
 		Transform find_page;
-		for (int num = 0; num < HelpMax; num++)
+		for (int page = 0; page < HelpMax; page++)
 		{
-			find_page = parent.FindChild("Page" + num);
+			find_page = parent.FindChild("Page" + page);
 			find_page.gameObject.SetActive(true);
 		}
 		base.OnFinishMove();
@@ -319,9 +319,9 @@ public class GUIHelp : TweenMover {
 	{
 		Transform parent = this.transform;
 		Transform find_page;
-		for (int num = 0; num < HelpMax; num++)
+		for (int page = 0; page < HelpMax; page++)
 		{
-			find_page = parent.FindChild("Page" + num);
+			find_page = parent.FindChild("Page" + page);
 			find_page.localPosition = new Vector3(Screen.width, 0f, 0f);
 			find_page.gameObject.SetActive(false);
 		}

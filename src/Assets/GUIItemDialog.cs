@@ -188,35 +188,35 @@ public class GUIItemDialog : TweenMover
 	
 	public void TextInfo()
 	{
-		Transform find_page;
+		Transform child;
 		
-		find_page = this.transform.FindChild("CancelButton/CancelText");
-		exSpriteFont message = find_page.GetComponent<exSpriteFont>();
+		child = this.transform.FindChild("CancelButton/CancelText");
+		exSpriteFont message = child.GetComponent<exSpriteFont>();
 		
 		message.text = GameStrings.GetString("purchaseCancel");
 		
-		find_page = this.transform.FindChild("GutterButton/GutterText");
-		exSpriteFont itemtext1 = find_page.GetComponent<exSpriteFont>();
+		child = this.transform.FindChild("GutterButton/GutterText");
+		exSpriteFont gutterText = child.GetComponent<exSpriteFont>();
 		
 		
-		itemtext1.text = GameStrings.GetString("Shopnogutter");
+		gutterText.text = GameStrings.GetString("Shopnogutter");
 		
 		GutterNumTextInfo();
 		Data.SetPurchasedItemCount(0,0);
 		
-		find_page = this.transform.FindChild("ReplaceButton/ReplaceText");
-		exSpriteFont itemtext2 = find_page.GetComponent<exSpriteFont>();
-		itemtext2.text = GameStrings.GetString("ShopReplace");
+		child = this.transform.FindChild("ReplaceButton/ReplaceText");
+		exSpriteFont replaceText = child.GetComponent<exSpriteFont>();
+		replaceText.text = GameStrings.GetString("ShopReplace");
 		
 		ReplaceNumTextInfo();
 		Data.SetPurchasedItemCount(1,0);
 		
-		find_page = this.transform.FindChild("UseButton/UseText");
-		exSpriteFont useText = find_page.GetComponent<exSpriteFont>();
+		child = this.transform.FindChild("UseButton/UseText");
+		exSpriteFont useText = child.GetComponent<exSpriteFont>();
 		useText.text = GameStrings.GetString("use");
 		
-		find_page = this.transform.FindChild("WhichText");
-		exSpriteFont whichText = find_page.GetComponent<exSpriteFont>();
+		child = this.transform.FindChild("WhichText");
+		exSpriteFont whichText = child.GetComponent<exSpriteFont>();
 		whichText.text = GameStrings.GetString("ItemWhich");
 		
 	}
@@ -225,10 +225,10 @@ public class GUIItemDialog : TweenMover
 	{
 		if (GutterNumText == null)
 		{
-			Transform find_page;
+			Transform child;
 			
-			find_page = this.transform.FindChild("GutterButton/GutterNum");
-			GutterNumText = find_page.GetComponent<exSpriteFont>();
+			child = this.transform.FindChild("GutterButton/GutterNum");
+			GutterNumText = child.GetComponent<exSpriteFont>();
 		}
 		
 		GutterNumText.text =  GameStrings.GetString("asta") + " " + Data.GetItemCount(0);
@@ -238,10 +238,10 @@ public class GUIItemDialog : TweenMover
 	{
 		if (ReplaceNumText == null)
 		{
-			Transform find_page;
+			Transform child;
 			
-			find_page = this.transform.FindChild("ReplaceButton/ReplaceNum");
-			ReplaceNumText = find_page.GetComponent<exSpriteFont>();
+			child = this.transform.FindChild("ReplaceButton/ReplaceNum");
+			ReplaceNumText = child.GetComponent<exSpriteFont>();
 		}
 		
 		ReplaceNumText.text =  GameStrings.GetString("asta") + " " + Data.GetItemCount(1);

@@ -99,11 +99,11 @@ public class GUIMultiResult : TweenMover {
 		exSpriteFont Frame3 = null;
 		exSpriteFont sum = null;
 		
-		GameObject load = Resources.Load("UI/ResultPlayerParts") as GameObject;
+		GameObject prefab = Resources.Load("UI/ResultPlayerParts") as GameObject;
 
 		for( int j = 0;j < 4;j++ )
 		{
-			if( load == null )
+			if( prefab == null )
 			{
 				break;
 			}
@@ -118,7 +118,7 @@ public class GUIMultiResult : TweenMover {
 				exSpriteFont SumZombie = null;
 				exSpriteFont ZombiePoint = null;
 				
-				GameObject clone = Instantiate(load) as GameObject;
+				GameObject clone = Instantiate(prefab) as GameObject;
 				clone.name = "Player" + j;
 				clone.transform.parent = transform;
 				clone.transform.localPosition = new Vector3(0,150 - 160 * j,-10);

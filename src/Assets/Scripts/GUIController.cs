@@ -71,10 +71,10 @@ public class GUIController : MonoBehaviour
     {
         if (m_UICamera == null)
         {
-            GameObject objfind = GameObject.Find("UICamera");
-            if (objfind != null)
+            GameObject cameraObj = GameObject.Find("UICamera");
+            if (cameraObj != null)
             {
-                m_UICamera = objfind.camera;
+                m_UICamera = cameraObj.camera;
             }
             if (m_UICamera == null)
             {

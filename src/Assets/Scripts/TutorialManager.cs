@@ -21,66 +21,66 @@ public class TutorialManager : MonoBehaviour {
 	void Awake ()
 	{
 		s_this = gameObject;
-		Transform tmptr = null;
+		Transform child = null;
 
-		tmptr = transform.FindChild("BallHole");
-		if (tmptr != null)
+		child = transform.FindChild("BallHole");
+		if (child != null)
 		{
-			BallHole = tmptr;
-		}
-
-		tmptr = transform.FindChild("BlackBg0");
-		if (tmptr != null)
-		{
-			BlackBg0 = tmptr;
+			BallHole = child;
 		}
 
-		tmptr = transform.FindChild("BlackBg1");
-		if (tmptr != null)
+		child = transform.FindChild("BlackBg0");
+		if (child != null)
 		{
-			BlackBg1 = tmptr;
-		}
-		
-		tmptr = transform.FindChild("BlackBg2");
-		if (tmptr != null)
-		{
-			BlackBg2 = tmptr;
-		}
-		
-		tmptr = transform.FindChild("Hand0");
-		if (tmptr != null)
-		{
-			Hand0 = tmptr;
-		}
-		
-		tmptr = transform.FindChild("Arrow0");
-		if (tmptr != null)
-		{
-			Arrow0 = tmptr;
-		}
-		
-		tmptr = transform.FindChild("Arrow1");
-		if (tmptr != null)
-		{
-			Arrow1 = tmptr;
+			BlackBg0 = child;
 		}
 
-		tmptr = transform.FindChild("TextBg");
-		if (tmptr != null)
+		child = transform.FindChild("BlackBg1");
+		if (child != null)
 		{
-			TextBg = tmptr;
+			BlackBg1 = child;
 		}
 		
-		tmptr = transform.FindChild("TextBg/Text");
-		if (tmptr != null)
+		child = transform.FindChild("BlackBg2");
+		if (child != null)
 		{
-			Text = tmptr.GetComponent<exSpriteFont>();
+			BlackBg2 = child;
+		}
+		
+		child = transform.FindChild("Hand0");
+		if (child != null)
+		{
+			Hand0 = child;
+		}
+		
+		child = transform.FindChild("Arrow0");
+		if (child != null)
+		{
+			Arrow0 = child;
+		}
+		
+		child = transform.FindChild("Arrow1");
+		if (child != null)
+		{
+			Arrow1 = child;
 		}
 
-		tmptr = transform.FindChild("TextBg/TapToContinue");
-		if (tmptr != null)
+		child = transform.FindChild("TextBg");
+		if (child != null)
 		{
-			TapToContinue = tmptr.GetComponent<exSpriteFont>();
+			TextBg = child;
+		}
+		
+		child = transform.FindChild("TextBg/Text");
+		if (child != null)
+		{
+			Text = child.GetComponent<exSpriteFont>();
+		}
+
+		child = transform.FindChild("TextBg/TapToContinue");
+		if (child != null)
+		{
+			TapToContinue = child.GetComponent<exSpriteFont>();
 		}
 
 		s_this.SetActive(true);
@@ -229,8 +229,8 @@ public class TutorialManager : MonoBehaviour {
 			BlackBg2.transform.localPosition = new Vector3(708,-775,0);
 			Hand0.gameObject.SetActive( true );
 			Hand0.transform.localPosition = new Vector3(80,-240,-1);
-			exSprite s = Hand0.GetComponent<exSprite>();
-			s.scale = new Vector2(1,-1);
+			exSprite handSprite = Hand0.GetComponent<exSprite>();
+			handSprite.scale = new Vector2(1,-1);
 			TextBg.gameObject.SetActive( true );
 			TextBg.transform.localPosition = new Vector3(0,0,-1);
 			Text.text = GameStrings.GetString( "ResultNext" );

@@ -96,9 +96,9 @@ public class GUIStart : TweenMover
 		GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.gameObject.SetActive(false);
 		GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.transform.localScale = new Vector3(0, 0, 1);
 		
-		GUIMultiResult pm = GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.GetComponent<GUIMultiResult>();
-		if(pm != null){
-			pm.DestroyPlayerObjects();
+		GUIMultiResult multiResult = GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.GetComponent<GUIMultiResult>();
+		if(multiResult != null){
+			multiResult.DestroyPlayerObjects();
 		}
 		
 		if(Title!=null){

@@ -22,25 +22,25 @@ public class GUIGameSelect : TweenMover
         index = sp.index;
 
 
-        Transform insTrans = null;
+        Transform frameTrans = null;
 
         for (int i = 0; i < gameSelectNumMax; ++i)
         {
-            insTrans = parent.FindChild("Game_" + i + "/Frame");
-            insTrans.gameObject.SetActive(false);
+            frameTrans = parent.FindChild("Game_" + i + "/Frame");
+            frameTrans.gameObject.SetActive(false);
         }
-		Transform Bor = null;
-		Transform Cha = null;
+		Transform trBorder = null;
+		Transform trCharacter = null;
 	
-		Bor = transform.FindChild("ScoreBorderText");
-		Cha = transform.FindChild("CharacterText");
+		trBorder = transform.FindChild("ScoreBorderText");
+		trCharacter = transform.FindChild("CharacterText");
 
-		exSpriteFont BoFon = Bor.GetComponent<exSpriteFont>();
+		exSpriteFont borderText = trBorder.GetComponent<exSpriteFont>();
 		//ボーダー表示
-		BoFon.text = "BorderLine:";
-		exSpriteFont BaFon = Cha.GetComponent<exSpriteFont>();
+		borderText.text = "BorderLine:";
+		exSpriteFont characterText = trCharacter.GetComponent<exSpriteFont>();
 		//キャラクター表示
-		BaFon.text = "Character:";
+		characterText.text = "Character:";
     }
 
     void Update()
@@ -58,27 +58,27 @@ public class GUIGameSelect : TweenMover
             frame = parent.FindChild("Game_" + i + "/Frame");
             sprite = parent.FindChild("Game_" + i);
 
-            Transform noChg = null;
+            Transform trGameText = null;
             if (frameCheck)
             {
                 frame.gameObject.SetActive(false);
             }
-            noChg = parent.FindChild("Game_" + i + "/GameText");
-            exSpriteFont ExFont = noChg.GetComponent<exSpriteFont>();
-            ExFont.text = (GameManager.m_StageNum + 1) + "-" + (i + 1);
+            trGameText = parent.FindChild("Game_" + i + "/GameText");
+            exSpriteFont gameText = trGameText.GetComponent<exSpriteFont>();
+            gameText.text = (GameManager.m_StageNum + 1) + "-" + (i + 1);
 
             exSprite spr = sprite.GetComponent<exSprite>();
             spr.SetSprite(spr.atlas, index + GameManager.m_StageNum);
 
             if (GUIManager.IsButtonPressed("Game_" + i))
             {
-                Transform GClear = null;
+                Transform otherFrame = null;
                 StageParam Stage = ParamManager.GetStageParamId(GameManager.m_StageNum * 100 + i);
-                Transform Bor = null;
-                Bor = transform.FindChild("ScoreBorderText");
+                Transform trBorder = null;
+                trBorder = transform.FindChild("ScoreBorderText");
 
-                exSpriteFont BoFon = Bor.GetComponent<exSpriteFont>();
-                BoFon.text = "BorderLine:" + Stage.clearNorma;
+                exSpriteFont borderText = trBorder.GetComponent<exSpriteFont>();
+                borderText.text = "BorderLine:" + Stage.clearNorma;
 
                 if (clickcheck[i])
                 {
@@ -99,8 +99,8 @@ public class GUIGameSelect : TweenMover
 
                 for (int j = 0; j < gameSelectNumMax; ++j)
                 {
-                    GClear = parent.FindChild("Game_" + j + "/Frame");
-                    GClear.gameObject.SetActive(false);
+                    otherFrame = parent.FindChild("Game_" + j + "/Frame");
+                    otherFrame.gameObject.SetActive(false);
 
                     if (i != j)
                     {
@@ -159,11 +159,11 @@ public class GUIGameSelect : TweenMover
         }
     }
 	public void Reset(){
-		Transform Bor = null;	
-		Bor = transform.FindChild("ScoreBorderText");
+		Transform trBorder = null;	
+		trBorder = transform.FindChild("ScoreBorderText");
 
-		exSpriteFont BoFon = Bor.GetComponent<exSpriteFont>();
-		BoFon.text = "BorderLine:";
+		exSpriteFont borderText = trBorder.GetComponent<exSpriteFont>();
+		borderText.text = "BorderLine:";
 				
 	}
 
@@ -198,8 +198,8 @@ public class GUIGameSelect : TweenMover
     public void CheckUnlockedGame()
     {
         Transform trans = transform;
-        Transform insTrans = null;
-        Transform insStarTrans = null;
+        Transform lockTrans = null;
+        Transform starTrans = null;
         exSprite exSp = null;
         int stageNum = GUIStageSelect.StageNum;
         Color LockColor = new Color(0.19607843f, 0.19607843f, 0.19607843f, 255f);
@@ -207,21 +207,21 @@ public class GUIGameSelect : TweenMover
 
         for (int i = 0; i < gameSelectNumMax; ++i)
         {
-            int earned_game_num = stageNum * 100 + i;
-            bool unlockflg = Data.IsUnlockStage(earned_game_num);
+            int game_id = stageNum * 100 + i;
+            bool unlockflg = Data.IsUnlockStage(game_id);
 
-            int score = Data.GetGameScore(earned_game_num);
-            int point = Data.GetGamePoint(earned_game_num);
-            int norma = ParamManager.CheckStageNorma(earned_game_num, score, point);
+            int score = Data.GetGameScore(game_id);
+            int point = Data.GetGamePoint(game_id);
+            int norma = ParamManager.CheckStageNorma(game_id, score, point);
 
-            insTrans = trans.FindChild("Game_" + i + "/Lock");
-            if (insTrans != null) ObjectUtil.SetActive(insTrans.gameObject, !unlockflg);
+            lockTrans = trans.FindChild("Game_" + i + "/Lock");
+            if (lockTrans != null) ObjectUtil.SetActive(lockTrans.gameObject, !unlockflg);
             for (int j = 0; j < 3; ++j) // 3 = ボーダー星配置数
             {
-                insStarTrans = trans.FindChild("Game_" + i + "/Star_" + j);
-                if (insStarTrans != null)
+                starTrans = trans.FindChild("Game_" + i + "/Star_" + j);
+                if (starTrans != null)
                 {
-                    exSp = insStarTrans.GetComponent<exSprite>();
+                    exSp = starTrans.GetComponent<exSprite>();
                     if (exSp != null)
                     {
                         if (!unlockflg)

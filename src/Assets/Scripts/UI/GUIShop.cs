@@ -44,34 +44,34 @@ public class GUIShop : TweenMover {
 
     public void TextInfo()
     {
-        Transform tTitle_Object = null;
-        tTitle_Object = transform.FindChild("ReplaceBg/ReplaceText");
-        exSpriteFont tTextTitle = tTitle_Object.GetComponent<exSpriteFont>();
-        tTextTitle.text = GameStrings.GetString("ShopReplace");
+        Transform child = null;
+        child = transform.FindChild("ReplaceBg/ReplaceText");
+        exSpriteFont replaceTitle = child.GetComponent<exSpriteFont>();
+        replaceTitle.text = GameStrings.GetString("ShopReplace");
 
-        tTitle_Object = null;
-        tTitle_Object = transform.FindChild("ReplaceBg/ReplaceTextDescription");
-        exSpriteFont tTextDescription = tTitle_Object.GetComponent<exSpriteFont>();
-        tTextDescription.text = GameStrings.GetString("ShopReplacedescription");
+        child = null;
+        child = transform.FindChild("ReplaceBg/ReplaceTextDescription");
+        exSpriteFont replaceDescription = child.GetComponent<exSpriteFont>();
+        replaceDescription.text = GameStrings.GetString("ShopReplacedescription");
 
-        tTitle_Object = null;
-        tTitle_Object = transform.FindChild("GutterBg/GutterText");
-        exSpriteFont tTextTitle1 = tTitle_Object.GetComponent<exSpriteFont>();
-        tTextTitle1.text = GameStrings.GetString("Shopnogutter");
+        child = null;
+        child = transform.FindChild("GutterBg/GutterText");
+        exSpriteFont gutterTitle = child.GetComponent<exSpriteFont>();
+        gutterTitle.text = GameStrings.GetString("Shopnogutter");
 
-        tTitle_Object = null;
-        tTitle_Object = transform.FindChild("GutterBg/GutterTextDescription");
-        exSpriteFont tTextDescription1 = tTitle_Object.GetComponent<exSpriteFont>();
-        tTextDescription1.text = GameStrings.GetString("Shopnogutterdescription");
+        child = null;
+        child = transform.FindChild("GutterBg/GutterTextDescription");
+        exSpriteFont gutterDescription = child.GetComponent<exSpriteFont>();
+        gutterDescription.text = GameStrings.GetString("Shopnogutterdescription");
 
-        tTitle_Object = null;
-        tTitle_Object = transform.FindChild("AdBg/AdText");
-        exSpriteFont tTextTitle2 = tTitle_Object.GetComponent<exSpriteFont>();
-        tTextTitle2.text = GameStrings.GetString("ShopAd");
+        child = null;
+        child = transform.FindChild("AdBg/AdText");
+        exSpriteFont adTitle = child.GetComponent<exSpriteFont>();
+        adTitle.text = GameStrings.GetString("ShopAd");
 
-        tTitle_Object = null;
-        tTitle_Object = transform.FindChild("AdBg/AdTextDescription");
-        exSpriteFont tTextDescription2 = tTitle_Object.GetComponent<exSpriteFont>();
-        tTextDescription2.text = GameStrings.GetString("ShopAddescription");
+        child = null;
+        child = transform.FindChild("AdBg/AdTextDescription");
+        exSpriteFont adDescription = child.GetComponent<exSpriteFont>();
+        adDescription.text = GameStrings.GetString("ShopAddescription");
     }
 }

@@ -52,11 +52,11 @@ public class PinchZoom : MonoBehaviour
 	{
 		if( Enable && ( 2 == Input.touchCount ) )
 		{
-			Vector2 vBegin = Input.GetTouch(0).position;
-			Vector2 vEnded = Input.GetTouch(1).position;
+			Vector2 vTouch0 = Input.GetTouch(0).position;
+			Vector2 vTouch1 = Input.GetTouch(1).position;
 			
 			
-			float length = ( vBegin - vEnded ).magnitude;
+			float length = ( vTouch0 - vTouch1 ).magnitude;
 			if( mIsTouch )
 			{
 				SetZoom( mTarget + (mPreviousLength - length) * ZoomSpeed );
