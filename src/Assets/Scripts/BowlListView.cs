@@ -8,7 +8,7 @@ public class BowlListView : ListViewBase<BowlListObj> {
 
 	public Vector2	p_ListOffset = Vector2.zero;					/// レイアウトの左上位置
 	public Vector2	p_ListSize = Vector2.zero;						/// リストのサイズ
-	public Vector3	p_ListBlank = (Vector3)Vector2.zero;			/// リストの余白
+	public Vector3	p_ListBlank = Vector2.zero;			/// リストの余白
 	public Vector2	p_ScrollElem = Vector2.zero;					/// スクロール表示する要素数
 
 	public float	p_TapMagnitude=30;								/// タップ判定の幅
@@ -137,9 +137,9 @@ public class BowlListView : ListViewBase<BowlListObj> {
 		if( phase == TouchPhase.Ended ) {
 			m_EdPos = point;
 		}
-		var obj2 = Common.RaycastNearObject( p_UICamera, point, 1000.0f, "ListView", p_ScrollLayer.value );
-		if( obj2 != null ) {
-			obj = obj2.GetComponent<BowlListObj>();
+		var hitObj = Common.RaycastNearObject( p_UICamera, point, 1000.0f, "ListView", p_ScrollLayer.value );
+		if( hitObj != null ) {
+			obj = hitObj.GetComponent<BowlListObj>();
 			if( obj!=null ) {
 				if(obj.renderer.enabled && phase==TouchPhase.Ended) {
 					if( (m_EdPos - m_StPos).magnitude < p_TapMagnitude) {

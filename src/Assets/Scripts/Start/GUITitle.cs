@@ -31,8 +31,7 @@ public class GUITitle : TweenMover
             titleFlag = false;
         }
 
-        var input = Input.GetButtonDown("Fire1");
-        if(input)
+        if(Input.GetButtonDown("Fire1"))
         {
             m_Bg.transform.localPosition = new Vector3(0, -20, 0);
             m_Logo.transform.localRotation = Quaternion.identity;
@@ -68,7 +67,7 @@ public class GUITitle : TweenMover
     public override void OnFinishScale()
     {
         base.OnFinishScale();
-        GUIManager.Instance.Panels[(int)PANELID.TITLE].TargetObj.gameObject.SetActive(false);
+        GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.TITLE].TargetObj.gameObject.SetActive(false);
     }
 
     /// <summary>
