@@ -68,17 +68,17 @@ public class ZombieListView : ListViewBase<ZombieListObj>
                     tmppos.y -= (p_ListSize.y * y) + (y * p_ListBlank.y * 2.0f);
                     tmppos.z = -2;
 
-                    if (p_ScrollDir == SCROLLDIR.UP)
+                    if (p_ScrollDir == (int)SCROLL_DIR.VERTICAL)
                     {		// 縦方向だけ
 
                     }
 
-                    if (p_ScrollDir == SCROLLDIR.TATE_YOKO)
+                    if (p_ScrollDir == (int)SCROLL_DIR.ALL)
                     {	// 縦横
 
                     }
 
-                    if (p_ScrollDir == SCROLLDIR.YOKO)
+                    if (p_ScrollDir == (int)SCROLL_DIR.HORIZON)
                     {		// 横方向だけ
 
                     }

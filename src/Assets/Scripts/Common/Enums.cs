@@ -66,24 +66,3 @@ public enum SE_KIND
     OK, CANSEL, COUNT, RESULT_SUCCESS, RESULT_FAILED, RESULT_STAMP, PIN_SETTING, COIN1, BOOING, CHEERING, TURKEY,
     VOX_SPARE, VOX_STRIKE, VOX_DOUBLE, VOX_TURKEY, BALL_SLASH, BALL_SHOTGUN,
 }
-
-/// <summary>
-/// パネル番号 (GUIManager.PANEL_KIND の値)
-/// </summary>
-public enum PANELID
-{
-    TITLE = 9,          // PANEL_KIND.TITLE
-    M_FIND = 17,        // PANEL_KIND.MULTISELECT (プレイヤー選択)
-    MULTI_RESULT = 18,  // PANEL_KIND.MULTIRESULT
-    M_PAUSE = 18,       // PANEL_KIND.MULTIRESULT (GUIMultiResultを持つ拡大ダイアログ)
-}
-
-/// <summary>
-/// スクロール方向 (ListViewBase.SCROLL_DIR の値)
-/// </summary>
-public static class SCROLLDIR
-{
-    public const int YOKO = 0;      // HORIZON 横
-    public const int UP = 1;        // VERTICAL 縦
-    public const int TATE_YOKO = 2; // ALL 縦横
-}

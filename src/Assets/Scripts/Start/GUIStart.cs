@@ -83,20 +83,20 @@ public class GUIStart : TweenMover
 	public override void OnFinishMove()
 	{
 	    // reset result panel
-		if(GUIManager.Instance.Panels[(int)PANELID.MULTI_RESULT].TargetObj != null)
+		if(GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj != null)
 		{
-			GUIManager.Instance.Panels[(int)PANELID.MULTI_RESULT].TargetObj.gameObject.SetActive(false);
-			GUIManager.Instance.Panels[(int)PANELID.MULTI_RESULT].TargetObj.transform.localScale = new Vector3(1, 1, 1);
+			GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.gameObject.SetActive(false);
+			GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.transform.localScale = new Vector3(1, 1, 1);
 		}
 
         
-		GUIManager.Instance.Panels[(int)PANELID.M_FIND].TargetObj.gameObject.SetActive(false);
-		GUIManager.Instance.Panels[(int)PANELID.M_FIND].TargetObj.transform.localPosition = new Vector3(0, 0, -20);
+		GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTISELECT].TargetObj.gameObject.SetActive(false);
+		GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTISELECT].TargetObj.transform.localPosition = new Vector3(0, 0, -20);
 
-		GUIManager.Instance.Panels[(int)PANELID.M_PAUSE].TargetObj.gameObject.SetActive(false);
-		GUIManager.Instance.Panels[(int)PANELID.M_PAUSE].TargetObj.transform.localScale = new Vector3(0, 0, 1);
+		GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.gameObject.SetActive(false);
+		GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.transform.localScale = new Vector3(0, 0, 1);
 		
-		GUIMultiResult pm = GUIManager.Instance.Panels[(int)PANELID.M_PAUSE].TargetObj.GetComponent<GUIMultiResult>();
+		GUIMultiResult pm = GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.MULTIRESULT].TargetObj.GetComponent<GUIMultiResult>();
 		if(pm != null){
 			pm.DestroyPlayerObjects();
 		}

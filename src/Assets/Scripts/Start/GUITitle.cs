@@ -68,7 +68,7 @@ public class GUITitle : TweenMover
     public override void OnFinishScale()
     {
         base.OnFinishScale();
-        GUIManager.Instance.Panels[(int)PANELID.TITLE].TargetObj.gameObject.SetActive(false);
+        GUIManager.Instance.Panels[(int)GUIManager.PANEL_KIND.TITLE].TargetObj.gameObject.SetActive(false);
     }
 
     /// <summary>
