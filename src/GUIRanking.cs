@@ -70,7 +70,7 @@ public class GUIRanking : TweenMover {
 	
 	public override void OnFinishMove(){
 		base.OnFinishMove();
-		EL_Singleton<RankingController>.GetInstance().getDataDaily();
+		EL_Singleton<RankingController>.Instance.getDataDaily();
 	}
 
 	public override void Back(){

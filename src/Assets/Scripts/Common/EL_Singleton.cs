@@ -10,11 +10,6 @@ public class EL_Singleton<T> : MonoBehaviour where T : EL_Singleton<T>
 
 	public static T Instance { get { return m_Instance; } }
 
-	public static T GetInstance()
-	{
-		return m_Instance;
-	}
-
 	void Awake()
 	{
 		m_Instance = (T)this;

@@ -773,7 +773,7 @@ public class GameManager: MonoBehaviour
             // クリック音
             onClickSound();
             
-            EL_Singleton<RankingController>.GetInstance().showRankingDialog();
+            EL_Singleton<RankingController>.Instance.showRankingDialog();
             
             if (!Property.release) Debug.Log ("send");
         }
