@@ -160,7 +160,7 @@ public class StateGameMain
 		return m_framePinCounts[player];
 	}
 	
-	public int[] GetFramePinAllPlayer2( int player)
+	public int[] GetScoreForViewPlayer( int player)
 	{
 		return m_frameScoresForView[player];
 	}	

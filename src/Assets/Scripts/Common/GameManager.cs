@@ -275,7 +275,7 @@ public class GameManager: MonoBehaviour
 
     void ExecInit ()
     {
-        ((Behaviour)MainCamera).enabled = false;
+        MainCamera.enabled = false;
         
         Data.InitData();
         PlayerState.Init();
@@ -531,7 +531,7 @@ public class GameManager: MonoBehaviour
             GameMainScore.ScoreReset();
             GUIStageSelect.NextStateFlag = false; 
 
-            ((Behaviour)MainCamera).enabled = true;
+            MainCamera.enabled = true;
             
             //タイトル表示
             StageParam stagepram = ParamManager.GetStageParamId(m_StageNum * 100 + m_GameNum);
@@ -612,13 +612,13 @@ public class GameManager: MonoBehaviour
         if (m_State == STATE.RESULT)
         {
             //クリアクリアチェック
-            StageParam m_stageparam = ParamManager.GetStageParamId(StageGameNum);
+            StageParam stageParam = ParamManager.GetStageParamId(StageGameNum);
 
-            if (m_stageparam != null)
+            if (stageParam != null)
             {
                 if (!Property.release)
                 {
-                    Debug.Log("isNorma : " + StateGameMain.BreakPoint + " >= " + m_stageparam.clearNorma);
+                    Debug.Log("isNorma : " + StateGameMain.BreakPoint + " >= " + stageParam.clearNorma);
                 }
 
                 GameManager.m_NextGameNum = StageGameNum + 1;
@@ -629,7 +629,7 @@ public class GameManager: MonoBehaviour
 
                 int PlayerBreakPoint = (int)((StateGameMain.BreakPoint + GetSocre()[9]) * GetScoreBonus(GetSocre()[9]));
 
-                if (PlayerBreakPoint >= m_stageparam.clearNorma)
+                if (PlayerBreakPoint >= stageParam.clearNorma)
                 {
                     Native.TrackClearGame(StageGameNum);
 
@@ -1112,9 +1112,9 @@ public class GameManager: MonoBehaviour
     {
         return Instance.m_GameMain.GetFramePinAllPlayer(player);
     }
-    public static int[] GetScoreFramePlayer2(int player)
+    public static int[] GetScoreForViewPlayer(int player)
     {
-        return Instance.m_GameMain.GetFramePinAllPlayer2(player);
+        return Instance.m_GameMain.GetScoreForViewPlayer(player);
     }
     
     public static int[] GetSocrePlayer(int player)
@@ -1140,7 +1140,7 @@ public class GameManager: MonoBehaviour
         if (frame < 0 || frame >= 10) return false;
         if (elem < 0 || elem >= 10) return false;
 
-        return (GetPinPlaces()[frame] / (int)Mathf.Pow(10, (float)elem) % 10 == 1);
+        return (GetPinPlaces()[frame] / (int)Mathf.Pow(10, elem) % 10 == 1);
     }
 
     public static bool IsPinPlacePlayer(int player,int frame, int elem)
@@ -1148,14 +1148,14 @@ public class GameManager: MonoBehaviour
         if (frame < 0 || frame >= 10) return false;
         if (elem < 0 || elem >= 10) return false;
         
-        return (GetPinPlacesPlayer(player)[frame] / (int)Mathf.Pow(10, (float)elem) % 10 == 1);
+        return (GetPinPlacesPlayer(player)[frame] / (int)Mathf.Pow(10, elem) % 10 == 1);
     }
 
     public static bool StageClearJudgement ()
     {
-        StageParam m_stageparam = ParamManager.GetStageParamId(GameManager.m_StageNum * 100 + GameManager.m_GameNum);
+        StageParam stageParam = ParamManager.GetStageParamId(GameManager.m_StageNum * 100 + GameManager.m_GameNum);
         
-        if (((GameManager.GetSocre()[9] + StateGameMain.BreakPoint) * GameManager.GetScoreBonus(GameManager.GetSocre()[9]) >= m_stageparam.clearNorma))
+        if (((GameManager.GetSocre()[9] + StateGameMain.BreakPoint) * GameManager.GetScoreBonus(GameManager.GetSocre()[9]) >= stageParam.clearNorma))
         {
             return true;
         }
@@ -1320,7 +1320,7 @@ public class GameManager: MonoBehaviour
         if(GUIMulutiSelect.m_multi_select_flag)
         {
             Transform righttrans = null;
-            Transform styletrans1 = null;
+            Transform player1 = null;
             Transform player2 = null;
             Transform player3 = null;
             Transform player4 = null;
@@ -1328,10 +1328,10 @@ public class GameManager: MonoBehaviour
             
             righttrans = FaceUI.transform.FindChild("CenterRight");
             
-            styletrans1 = righttrans.FindChild("PlayerText0");
-            if (styletrans1 != null)
+            player1 = righttrans.FindChild("PlayerText0");
+            if (player1 != null)
             {
-                exSpriteFont textcomp = styletrans1.GetComponent<exSpriteFont>();
+                exSpriteFont textcomp = player1.GetComponent<exSpriteFont>();
                 textcomp.text = GameStrings.GetString("PLAYER") + "1";
             }
             
@@ -1386,16 +1386,16 @@ public class GameManager: MonoBehaviour
         else
         {
             Transform righttrans = null;
-            Transform styletrans1 = null;
+            Transform player1 = null;
             Transform player2 = null;
             Transform player3 = null;
             Transform player4 = null;
             
             righttrans = FaceUI.transform.FindChild("CenterRight");
-            styletrans1 = righttrans.FindChild("PlayerText0");
-            if (styletrans1 != null)
+            player1 = righttrans.FindChild("PlayerText0");
+            if (player1 != null)
             {
-                exSpriteFont textcomp = styletrans1.GetComponent<exSpriteFont>();
+                exSpriteFont textcomp = player1.GetComponent<exSpriteFont>();
                 textcomp.text = "";
             }
             
@@ -1426,7 +1426,7 @@ public class GameManager: MonoBehaviour
     {
         for(int j=0;j<GetMultiNum();j++)
         {
-            int[] scoreflames = GetScoreFramePlayer2(j);
+            int[] scoreflames = GetScoreForViewPlayer(j);
             int[] sumpoint = GetSocrePlayer(j);
             int[] scoreset = GetScoreFramePlayer(j);
             
