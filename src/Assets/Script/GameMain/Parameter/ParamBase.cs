@@ -32,8 +32,7 @@ public class ParamBase : EL_IDMapValue<string>, System.IComparable<ParamBase>
 	}
 	public string GetViewNameCurrent()
 	{
-		int RankNumber = Property.LanguageIndex;
-		return GetViewName(RankNumber);
+		return GetViewName(Property.LanguageIndex);
 	}
 
 	public string GetDescription(int num)
@@ -42,8 +41,7 @@ public class ParamBase : EL_IDMapValue<string>, System.IComparable<ParamBase>
 	}
 	public string GetDescriptionCurrent()
 	{
-		int RankNumber = Property.LanguageIndex;
-		return GetDescription(RankNumber);
+		return GetDescription(Property.LanguageIndex);
 	}
 
     public string GetID()

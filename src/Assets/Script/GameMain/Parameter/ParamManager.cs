@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class ParamManager : MonoBehaviour
 {
-    static ObstacleParameter ObstacleParam;
-    static StageParameter StageParam;
-    static BallParameter BallParam;
-    static LevelParameter LevelParam;
+    static ObstacleParameter m_ObstacleParameter;
+    static StageParameter m_StageParameter;
+    static BallParameter m_BallParameter;
+    static LevelParameter m_LevelParameter;
 
-    static ZombieParameter ZombieParam = null;
+    static ZombieParameter m_ZombieParameter = null;
     public static ZombieParameter GetZombieParameter()
     {
-        if (null == ZombieParam)
+        if (null == m_ZombieParameter)
         {
             GameObject pParam = GameObject.Find("Parameter");
             if (null != pParam)
@@ -18,7 +18,7 @@ public class ParamManager : MonoBehaviour
                 ZombieParameter pZombieP = pParam.transform.FindChild("ZombieParam").GetComponent<ZombieParameter>();
                 if (null != pZombieP)
                 {
-                    ZombieParam = pZombieP;
+                    m_ZombieParameter = pZombieP;
                 }
                 else
                 {
@@ -26,7 +26,7 @@ public class ParamManager : MonoBehaviour
                 }
             }
         }
-        return ZombieParam;
+        return m_ZombieParameter;
     }
     public static ZombieParam[] GetZombieList()
     {
@@ -49,15 +49,15 @@ public class ParamManager : MonoBehaviour
 
     public static ObstacleParameter GetObstacleParameter()
 	{
-        if (null == ObstacleParam)
+        if (null == m_ObstacleParameter)
         {
             GameObject pParam = GameObject.Find("Parameter");
             if (null != pParam)
             {
-                ObstacleParameter pObamP = pParam.transform.FindChild("ObstacleParam").GetComponent<ObstacleParameter>();
-                if (null != pObamP)
+                ObstacleParameter pObstacleP = pParam.transform.FindChild("ObstacleParam").GetComponent<ObstacleParameter>();
+                if (null != pObstacleP)
                 {
-                    ObstacleParam = pObamP;
+                    m_ObstacleParameter = pObstacleP;
                 }
                 else
                 {
@@ -65,7 +65,7 @@ public class ParamManager : MonoBehaviour
                 }
             }
         }
-        return ObstacleParam;
+        return m_ObstacleParameter;
 	}
 	public static ObstacleParam[] GetObstacleList()
 	{
@@ -106,7 +106,7 @@ public class ParamManager : MonoBehaviour
 
     public static StageParameter GetStageParameter()
     {
-        if (null == StageParam)
+        if (null == m_StageParameter)
         {
             GameObject pParam = GameObject.Find("Parameter");
             if (null != pParam)
@@ -114,7 +114,7 @@ public class ParamManager : MonoBehaviour
                 StageParameter pStageP = pParam.transform.FindChild("GameParam").GetComponent<StageParameter>();
                 if (null != pStageP)
                 {
-                    StageParam = pStageP;
+                    m_StageParameter = pStageP;
                 }
                 else
                 {
@@ -122,7 +122,7 @@ public class ParamManager : MonoBehaviour
                 }
             }
         }
-        return StageParam;
+        return m_StageParameter;
     }
 
     public static StageParam[] GetStageList()
@@ -192,7 +192,7 @@ public class ParamManager : MonoBehaviour
 
     public static BallParameter GetBallParameter()
     {
-        if (null == BallParam)
+        if (null == m_BallParameter)
         {
             GameObject pParam = GameObject.Find("Parameter");
             if (null != pParam)
@@ -200,7 +200,7 @@ public class ParamManager : MonoBehaviour
                 BallParameter pBallP = pParam.transform.FindChild("BallParam").GetComponent<BallParameter>();
                 if (null != pBallP)
                 {
-                    BallParam = pBallP;
+                    m_BallParameter = pBallP;
                 }
                 else
                 {
@@ -208,7 +208,7 @@ public class ParamManager : MonoBehaviour
                 }
             }
         }
-        return BallParam;
+        return m_BallParameter;
     }
     public static BallParam[] GetBallList()
     {
@@ -231,7 +231,7 @@ public class ParamManager : MonoBehaviour
 
     public static LevelParameter GetLevelParameter()
     {
-        if (null == LevelParam)
+        if (null == m_LevelParameter)
         {
             GameObject pParam = GameObject.Find("Parameter");
             if (null != pParam)
@@ -239,7 +239,7 @@ public class ParamManager : MonoBehaviour
                 LevelParameter pLevleP = pParam.transform.FindChild("LevelParam").GetComponent<LevelParameter>();
                 if (null != pLevleP)
                 {
-                    LevelParam = pLevleP;
+                    m_LevelParameter = pLevleP;
                 }
                 else
                 {
@@ -247,7 +247,7 @@ public class ParamManager : MonoBehaviour
                 }
             }
         }
-        return LevelParam;
+        return m_LevelParameter;
     }
     public static int[] GetLevelList()
     {
