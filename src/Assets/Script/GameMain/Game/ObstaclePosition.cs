@@ -90,14 +90,14 @@ public class ObstaclePosition : MonoBehaviour
 
     }
 
-    public static bool sGetObsTrans(string number, ref Transform[] value)
+    public static bool sGetObsTrans(string patternName, ref Transform[] value)
     {
-        return m_Instance.GetObsTrans(number, ref value);
+        return m_Instance.GetObsTrans(patternName, ref value);
     }
 
-    public bool GetObsTrans(string number, ref Transform[] value)
+    public bool GetObsTrans(string patternName, ref Transform[] value)
     {
-        return m_PositionList.TryGetValue(number, out value);
+        return m_PositionList.TryGetValue(patternName, out value);
     }
 
     public ObsPtn GetList(int stage)
