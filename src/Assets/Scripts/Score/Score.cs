@@ -18,7 +18,7 @@ public class Score : MonoBehaviour
 	private exSpriteFont[] second;       
 	private exSpriteFont[] sum;
 	private exSpriteFont[] third;
-	public Vector3[] nowpos = new Vector3[10];
+	public Vector3[] nowpos = new Vector3[FRAME_COUNT];
 	private int m_lastStageNum = -1;
 
 	void Start()
@@ -113,7 +113,7 @@ public class Score : MonoBehaviour
 				stageFramecolor = new Vector4(0.14f, 0.44f, 0.14f, 1f);
 			}
 
-			for (int i = 0; i < 10; ++i)
+			for (int i = 0; i < FRAME_COUNT; ++i)
 			{
 				frame[i].GetComponent<exSprite>().color = stageFramecolor;
 
@@ -207,11 +207,11 @@ public class Score : MonoBehaviour
 		if (Socreboard[18] >= 0 || Socreboard[19] >= 0)
 		{
 			exSpriteFont second = this.second[9];
-			if (Socreboard[GameManager.GetFrameCount() * 2] + Socreboard[GameManager.GetFrameCount() * 2 + 1] == FRAME_COUNT && Socreboard[GameManager.GetFrameCount() * 2 + 1] != 0)
+			if (Socreboard[GameManager.GetFrameCount() * 2] + Socreboard[GameManager.GetFrameCount() * 2 + 1] == 10 && Socreboard[GameManager.GetFrameCount() * 2 + 1] != 0)
 			{
 				second.text = "M";
 			}
-            if (Socreboard[GameManager.GetFrameCount() * 2] != 0 && Socreboard[GameManager.GetFrameCount() * 2 + 1] == FRAME_COUNT)
+            if (Socreboard[GameManager.GetFrameCount() * 2] != 0 && Socreboard[GameManager.GetFrameCount() * 2 + 1] == 10)
             {
                 second.text = "W";
             }
@@ -225,11 +225,11 @@ public class Score : MonoBehaviour
 			exSpriteFont third = this.third[9];
 						
 			third.text = Socreboard[20] + "";
-			if (Socreboard[18] == FRAME_COUNT && Socreboard[19] + Socreboard[20] == FRAME_COUNT)
+			if (Socreboard[18] == 10 && Socreboard[19] + Socreboard[20] == 10)
 			{
 				third.text = "M";
 			}
-            if ((Socreboard[18] == FRAME_COUNT && Socreboard[19] == FRAME_COUNT && Socreboard[20] == FRAME_COUNT) ||  (Socreboard[19] != 0 && Socreboard[18] + Socreboard[19] == FRAME_COUNT && Socreboard[20] == FRAME_COUNT))
+            if ((Socreboard[18] == 10 && Socreboard[19] == 10 && Socreboard[20] == 10) ||  (Socreboard[19] != 0 && Socreboard[18] + Socreboard[19] == 10 && Socreboard[20] == 10))
             {
                 third.text = "W";
             }
@@ -289,7 +289,7 @@ public class Score : MonoBehaviour
 
 	public void ScoreReset()
 	{
-		for (int i = 0; i < 10; ++i)
+		for (int i = 0; i < FRAME_COUNT; ++i)
 		{
 			Transform first = null;
 			Transform second = null;
@@ -378,7 +378,7 @@ public class Score : MonoBehaviour
 				frame.localPosition = new Vector3(nowpos[i].x - 45.0f, nowpos[i].y, nowpos[i].z);
 				pin_display.gameObject.SetActive(true);
 
-				for (int j = 0; j < FRAME_COUNT; ++j)
+				for (int j = 0; j < 10; ++j)
 				{
 					pintrans = transform.FindChild("Frame" + i + "/PinDisplay/Pin" + j);
 					if(pintrans != null)
