@@ -101,7 +101,7 @@ public class ListViewBase< Type > : MonoBehaviour
 
     private void GetAddSpeed( bool touch, ref Vector3 speed )
     {
-        bool sokudo = false;           // スクロールオーバーフラグ
+        bool isOver = false;           // スクロールオーバーフラグ
         float backX = 0.0f;            // 右端
         float endX = p_ScrollWidth - m_ClipWidth;     // 左端
 		endX*=-1;
@@ -114,7 +114,7 @@ public class ListViewBase< Type > : MonoBehaviour
         {
             if (p_ScrollDir == (int)SCROLL_DIR.HORIZON || p_ScrollDir == (int)SCROLL_DIR.ALL)
             {
-                sokudo = true;
+                isOver = true;
                 workx = (backX - m_ListObject.localPosition.x) / p_ScrollPullLength;
             }
         }
@@ -123,7 +123,7 @@ public class ListViewBase< Type > : MonoBehaviour
         {
             if (p_ScrollDir == (int)SCROLL_DIR.VERTICAL || p_ScrollDir == (int)SCROLL_DIR.ALL)
             {
-                sokudo = true;
+                isOver = true;
                 worky = (backY - m_ListObject.localPosition.y) / p_ScrollPullLength;
             }
         }
@@ -132,7 +132,7 @@ public class ListViewBase< Type > : MonoBehaviour
         {
             if (p_ScrollDir == (int)SCROLL_DIR.HORIZON || p_ScrollDir == (int)SCROLL_DIR.ALL)
             {
-                sokudo = true;
+                isOver = true;
                 workx = (endX - m_ListObject.localPosition.x) / p_ScrollPullLength;
             }
         }
@@ -141,12 +141,12 @@ public class ListViewBase< Type > : MonoBehaviour
         {
             if (p_ScrollDir == (int)SCROLL_DIR.VERTICAL || p_ScrollDir == (int)SCROLL_DIR.ALL)
             {
-                sokudo = true;
+                isOver = true;
                 worky = (endY - m_ListObject.localPosition.y) / p_ScrollPullLength;
             }
         }
 
-        if ( sokudo )
+        if ( isOver )
         {
             if ( touch )
             {
@@ -267,7 +267,7 @@ public class ListViewBase< Type > : MonoBehaviour
     private void TouchMove( Vector3 touchPos )
     {
         Vector3 move_length = touchPos - m_TouchParentPos;
-        float work = Property.screen.y / Screen.height;
+        float uiScale = Property.screen.y / Screen.height;
         if ( !m_TouchFlag )
         {
             return;
@@ -282,8 +282,8 @@ public class ListViewBase< Type > : MonoBehaviour
         }
 
         m_TouchParentPos = touchPos;
-        move_length.x = move_length.x * work;    // uiへ座標変換
-        move_length.y = move_length.y * work;
+        move_length.x = move_length.x * uiScale;    // uiへ座標変換
+        move_length.y = move_length.y * uiScale;
         if ( p_ScrollDir == ( int )SCROLL_DIR.HORIZON )
         {
             move_length.y = 0.0f;
