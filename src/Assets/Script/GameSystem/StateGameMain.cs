@@ -1061,7 +1061,7 @@ public class StateGameMain
 	
 	public void LogScoreForView()
 	{
-		for(int p=0; p < 4; ++p){
+		for(int p=0; p < m_PlayerMax; ++p){
 			int [] scores = GameManager.GetSocrePlayer( p);
 			int [] hit = GameManager.GetScoreFramePlayer( p);
 			
