@@ -7,7 +7,7 @@ public class GUIRankingDialog : TweenMover {
 	}
 	
 	void Update () {
-		if ( getMoveCounter()){
+		if ( IsMoveEnd()){
 			ButtonInfo();
 		}
 	}

@@ -11,8 +11,8 @@ public class ResultTests
     /// <summary>9 pins and a miss each frame: score 90 + 90 zombie points = 180 points, over the border line (100), under the second norma (200).</summary>
     internal static readonly int[] Nines = Enumerable.Repeat(new[] { 1, 9, 0, 0 }, 10).SelectMany(k => k).ToArray();
 
-    internal static bool RankingDialogUp() { return GameManager.GetState() == STATE.RANKINGDIALOG && TweenMover.getMoveCounter(); }
-    internal static bool AtButtons() { return GUIResult.GetState() == RESULTSTATE.END && TweenMover.getMoveCounter(); }
+    internal static bool RankingDialogUp() { return GameManager.GetState() == STATE.RANKINGDIALOG && TweenMover.IsMoveEnd(); }
+    internal static bool AtButtons() { return GUIResult.GetState() == RESULTSTATE.END && TweenMover.IsMoveEnd(); }
 
     /// <summary>Lets the result run until done holds two frames running (a tutorial opens the frame after its step),
     /// tapping through the tutorials that open; returns them.</summary>

@@ -128,7 +128,7 @@ public class GUIHelp : TweenMover {
 		now = m_GUIHelp.transform.FindChild("Page" + NowIndex);
 		next = m_GUIHelp.transform.FindChild("Page" + NextIndex);
 		
-		if(Input.GetButton("Fire1") && getMoveCounter())
+		if(Input.GetButton("Fire1") && IsMoveEnd())
 		{
 			
 			if (now != null)
@@ -160,7 +160,7 @@ public class GUIHelp : TweenMover {
 		{
 			nextPage = next.GetComponent<TweenMover>();
 		}
-		if(now != null && getMoveCounter())
+		if(now != null && IsMoveEnd())
 		{
 			if ((now.transform.localPosition.x > -(Screen.width / 2f))&&( now.transform.localPosition.x < 0 )&&(Input.GetButtonUp("Fire1") && !CheckTime()))
 			{

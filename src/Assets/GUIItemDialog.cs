@@ -20,7 +20,7 @@ public class GUIItemDialog : TweenMover
 	// Update is called once per frame
 	void Update ()
 	{
-		if (getMoveCounter())
+		if (IsMoveEnd())
 		{
 			ButtonInfo();
 		}

@@ -48,7 +48,7 @@ public class GUIMenu : TweenMover {
 	
 	// Update is called once per frame
 	void Update () {
-		if(TweenMover.getMoveCounter())
+		if(TweenMover.IsMoveEnd())
 		{
 			ButtonInfo();
 		}

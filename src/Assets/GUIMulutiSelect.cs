@@ -26,7 +26,7 @@ public class GUIMulutiSelect : TweenMover {
 			m_multi_start_flag = false;
 		}
 
-		if(TweenMover.getMoveCounter())
+		if(TweenMover.IsMoveEnd())
 		{
 			ButtonInfo();
 		}

@@ -11,7 +11,7 @@ public class GUINewStageDialog : TweenMover {
 	
 	// Update is called once per frame
 	void Update () {
-		if(TweenMover.getMoveCounter())
+		if(TweenMover.IsMoveEnd())
 		{
 			if(GUIManager.IsButtonPressed("DialogButton") || GUIManager.IsKeyEscape() )
 			{

@@ -431,7 +431,7 @@ public class StateGameMain
 		{
 			SetNextState(GAME_STATE.ATTACK);	
 		}
-		if(TweenMover.getMoveCounter())
+		if(TweenMover.IsMoveEnd())
 		{	
 			if(GUIManager.IsKeyEscape())
 			{	//ポーズメニューへ

@@ -301,7 +301,7 @@ public class GameManager: MonoBehaviour
 
     void ExecTitle ()
     {
-        if (TweenMover.getMoveCounter() && GUIManager.IsButtonPressed("TapToStart"))
+        if (TweenMover.IsMoveEnd() && GUIManager.IsButtonPressed("TapToStart"))
         {
             SoundMan.StopBGM(0.0f);
             SoundMan.PlayBGM("Menu", 2.0f, EL_Singleton<SoundMan>.Instance.g_VolumeBGM);
@@ -323,7 +323,7 @@ public class GameManager: MonoBehaviour
 
     void ExecStart()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (checkInviteOwnSucceed())
             {
@@ -413,7 +413,7 @@ public class GameManager: MonoBehaviour
 
     void ExecZombieCollection ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.ZOMBIECOLLECTION) || GUIManager.IsKeyEscape())
             {
@@ -427,7 +427,7 @@ public class GameManager: MonoBehaviour
 
     void ExecBowlCollection ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.BOWLCOLLECTION) || GUIManager.IsKeyEscape())
             {
@@ -447,7 +447,7 @@ public class GameManager: MonoBehaviour
     
     void ExecPauseMenu ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.IsButtonPressed("PoseOptionButton"))
             {
@@ -485,7 +485,7 @@ public class GameManager: MonoBehaviour
             GUIStageSelect.StageSelectFlag = false;
             SetNextState (STATE.GAME_SELECT);
         }
-        else if (TweenMover.getMoveCounter())
+        else if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressMoveButton(GUIManager.PANEL_KIND.START) || GUIManager.IsKeyEscape())
             {
@@ -508,7 +508,7 @@ public class GameManager: MonoBehaviour
     
     void ExecGameSelect ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
         }
         
@@ -563,7 +563,7 @@ public class GameManager: MonoBehaviour
             StageNameText.text = stagepram.viewName[Property.LanguageIndex];
         }
 
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             //メニュー
             if (GUIManager.IsButtonPressed("MenuButton"))
@@ -687,7 +687,7 @@ public class GameManager: MonoBehaviour
     
     void ExecBallSelect ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.BALLSELECT) || GUIManager.IsKeyEscape())
             {
@@ -703,7 +703,7 @@ public class GameManager: MonoBehaviour
 
     void ExecResult ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (m_ResultFlag)
             {
@@ -768,7 +768,7 @@ public class GameManager: MonoBehaviour
     
     void ExecRankingDialog ()
     {
-        if (TweenMover.getMoveCounter() && GUIManager.IsButtonPressed("SendButton"))
+        if (TweenMover.IsMoveEnd() && GUIManager.IsButtonPressed("SendButton"))
         {
             // クリック音
             onClickSound();
@@ -781,7 +781,7 @@ public class GameManager: MonoBehaviour
     
     void ExecOption ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.OPTION) || GUIManager.IsKeyEscape())
             {
@@ -795,7 +795,7 @@ public class GameManager: MonoBehaviour
 
     void ExecShop ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.SHOP) || GUIManager.IsKeyEscape())
             { 
@@ -810,7 +810,7 @@ public class GameManager: MonoBehaviour
 
     void ExecHelp ()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.HELP) || GUIManager.IsKeyEscape())
             {
@@ -824,7 +824,7 @@ public class GameManager: MonoBehaviour
 
     void ExecFriend ()
     {
-        if(TweenMover.getMoveCounter())
+        if(TweenMover.IsMoveEnd())
         {
             if (checkInvitedSucceed())
             {
@@ -844,7 +844,7 @@ public class GameManager: MonoBehaviour
 
     void ExecHowTo()
     {
-        if(TweenMover.getMoveCounter())
+        if(TweenMover.IsMoveEnd())
         {
             if(GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.HOWTO) || GUIManager.IsKeyEscape())
             {
@@ -861,7 +861,7 @@ public class GameManager: MonoBehaviour
     
     void ExecRanking()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.RANKING) || GUIManager.IsKeyEscape())
             {
@@ -874,7 +874,7 @@ public class GameManager: MonoBehaviour
     
     void ExecMultiSelect()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             if (GUIManager.Instance.IsPressBackButton(GUIManager.PANEL_KIND.MULTISELECT) || GUIManager.IsKeyEscape())
             {

@@ -520,7 +520,7 @@ public class GUIResult : TweenMover
 		{
 			SetNextState(RESULTSTATE.COMPSTAGECHECK);
 		}
-		if (TweenMover.getMoveCounter() && !this.m_dialogcheckendflag && !this.NewStageDiaLog.m_closefinishflag)
+		if (TweenMover.IsMoveEnd() && !this.m_dialogcheckendflag && !this.NewStageDiaLog.m_closefinishflag)
 		{
 			this.NewStageCheck();
 		}
@@ -532,7 +532,7 @@ public class GUIResult : TweenMover
 		{
 			SetNextState(RESULTSTATE.COMPZOMBIECHECK);
 		}
-		if (TweenMover.getMoveCounter() && !this.m_compstagecheck && !this.CompleteStage.m_stage_closefinish)
+		if (TweenMover.IsMoveEnd() && !this.m_compstagecheck && !this.CompleteStage.m_stage_closefinish)
 		{
 			this.CompStageCheck();
 		}
@@ -544,7 +544,7 @@ public class GUIResult : TweenMover
 		{
 			SetNextState(RESULTSTATE.RANKINGCHEC);
 		}
-		if (TweenMover.getMoveCounter() && !this.m_compzombiecheck && !this.CompleteZombie.m_zombie_closefinish)
+		if (TweenMover.IsMoveEnd() && !this.m_compzombiecheck && !this.CompleteZombie.m_zombie_closefinish)
 		{
 			this.m_zombiecompcount = 0;
 			this.CompZombieCheck();
@@ -553,7 +553,7 @@ public class GUIResult : TweenMover
 
 	private void ExecRanking()
 	{
-		if (TweenMover.getMoveCounter() && this.m_rankingflag)
+		if (TweenMover.IsMoveEnd() && this.m_rankingflag)
 		{
 			this.RankingCheck();
 			this.m_rankingflag = false;
@@ -581,7 +581,7 @@ public class GUIResult : TweenMover
 			}
 			this.m_goreviewflag = false;
 		}
-		if (TweenMover.getMoveCounter())
+		if (TweenMover.IsMoveEnd())
 		{
 			this.ButtonInfo();
 		}

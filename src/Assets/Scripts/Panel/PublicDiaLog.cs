@@ -14,7 +14,7 @@ public class PublicDiaLog : TweenMover
 	// Update is called once per frame
 	void Update()
 	{
-		if( TweenMover.getMoveCounter() )
+		if( TweenMover.IsMoveEnd() )
 		{
 			if( GUIManager.IsButtonPressed( "DialogButton" ) ||
                 GUIManager.IsKeyEscape() )

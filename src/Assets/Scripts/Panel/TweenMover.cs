@@ -44,7 +44,7 @@ public class TweenMover : MonoBehaviour
 	/// <summary>
 	/// true while no panel is moving (a panel hidden or destroyed mid-move no longer counts).
 	/// </summary>
-	public static bool getMoveCounter()
+	public static bool IsMoveEnd()
 	{
 		MovingList.RemoveAll(m => m == null || !m.gameObject.activeInHierarchy);
 		return m_MovingList.Count == 0;

@@ -25,7 +25,7 @@ public class GUIStart : TweenMover
 	// Update is called once per frame
 	private void Update()
 	{
-		if(TweenMover.getMoveCounter())
+		if(TweenMover.IsMoveEnd())
 		{
 			// 現在ステートで分岐
 			STATE state = GameManager.GetState();

@@ -170,7 +170,7 @@ public class GUIBowlCollection : TweenMover
 
     void Update()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             ButtonInfo();
         }

@@ -13,7 +13,7 @@ public class GUICompStageDialog : TweenMover {
 	// Update is called once per frame
 	void Update () 
 	{
-	    if(TweenMover.getMoveCounter()){
+	    if(TweenMover.IsMoveEnd()){
 			if(GameManager.GetState() == STATE.STAGECOMPLETE){
 				if( GUIManager.IsButtonPressed ( "StageCompDialogButton" ) ||
 				    GUIManager.IsKeyEscape() ) {

@@ -12,7 +12,7 @@ public class GUICompZombieDialog : TweenMover {
 	// Update is called once per frame
 	void Update () 
 	{
-		if(TweenMover.getMoveCounter()){
+		if(TweenMover.IsMoveEnd()){
 			if(GameManager.GetState() == STATE.ZOMBIECOMPLETE){
 				if (GUIManager.IsButtonPressed ("ZombieCompDialogButton") ||
 				    GUIManager.IsKeyEscape())

@@ -22,7 +22,7 @@ public class GUIFriend : TweenMover {
 	// Update is called once per frame
 	void Update () 
 	{
-	    if(TweenMover.getMoveCounter()){
+	    if(TweenMover.IsMoveEnd()){
 			ButtonInfo();
 		}
 	}

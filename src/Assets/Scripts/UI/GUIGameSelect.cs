@@ -45,7 +45,7 @@ public class GUIGameSelect : TweenMover
 
     void Update()
     {
-        if (TweenMover.getMoveCounter())
+        if (TweenMover.IsMoveEnd())
         {
             ButtonInfo();
         }

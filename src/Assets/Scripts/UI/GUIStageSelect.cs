@@ -134,7 +134,7 @@ public class GUIStageSelect : TweenMover
         }
         
 
-        if(TweenMover.getMoveCounter())
+        if(TweenMover.IsMoveEnd())
         {
             // 按下了左上角的三个按键
             ButtonInfo();
@@ -382,7 +382,7 @@ public class GUIStageSelect : TweenMover
                     ZombieTex(GameManager.m_StageNum * 100 + i);
 					if( clickcheck[i] )
 					{
-	                    if (TweenMover.getMoveCounter())
+	                    if (TweenMover.IsMoveEnd())
 	                    {
 	                            if (Data.IsUnlockStage(GameManager.m_StageNum * 100 + i))
 	                            {

@@ -349,7 +349,7 @@ public class GUIZombieCollection : TweenMover
             m_lmove = -Screen.width - (downpos.x - nowpos.x);
 			now = m_GUIZombieCollection.transform.FindChild("Page"+NowIndex);
 			next = m_GUIZombieCollection.transform.FindChild("Page"+NextIndex);
-			if(Input.GetButton("Fire1") && TweenMover.getMoveCounter())//移動
+			if(Input.GetButton("Fire1") && TweenMover.IsMoveEnd())//移動
             {               
     			if(now != null)
     			{
@@ -380,7 +380,7 @@ public class GUIZombieCollection : TweenMover
                 nextPage = next.GetComponent<TweenMover>();
             }
 
-			if(now!=null && TweenMover.getMoveCounter())
+			if(now!=null && TweenMover.IsMoveEnd())
 			{//ページに反映
 				if(now.transform.localPosition.x >-Screen.width/2)
 				{
@@ -485,7 +485,7 @@ public class GUIZombieCollection : TweenMover
             #endregion
         }
 
-        if(TweenMover.getMoveCounter())
+        if(TweenMover.IsMoveEnd())
         {
             ButtonInfo();
         }
